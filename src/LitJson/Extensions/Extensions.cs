@@ -1,0 +1,30 @@
+namespace LitJson.Extensions
+{
+    /// <summary>
+    /// Shortcuts that write a property name and its value as one call; the writer must be inside an
+    /// object.
+    /// </summary>
+    public static class Extensions
+    {
+        public static void WriteProperty(this JsonWriter w, string name, long value)
+        {
+            w.WritePropertyName(name);
+            w.Write(value);
+        }
+        public static void WriteProperty(this JsonWriter w, string name, string value)
+        {
+            w.WritePropertyName(name);
+            w.Write(value);
+        }
+        public static void WriteProperty(this JsonWriter w, string name, bool value)
+        {
+            w.WritePropertyName(name);
+            w.Write(value);
+        }
+        public static void WriteProperty(this JsonWriter w, string name, double value)
+        {
+            w.WritePropertyName(name);
+            w.Write(value);
+        }
+    }
+}
