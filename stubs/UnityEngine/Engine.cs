@@ -50,6 +50,12 @@ namespace StandIn
 
         public static void LoadScene(string name) { pendingScene = name; }
 
+        /// <summary>The object's component of type T, if it has one; unlike GetComponent it never makes one.</summary>
+        public static T Peek<T>(GameObject go) where T : Component
+        {
+            return go.components.OfType<T>().FirstOrDefault(c => !c.destroyed);
+        }
+
         /// <summary>Active components of type T in the running scenes.</summary>
         public static List<T> FindAll<T>()
         {

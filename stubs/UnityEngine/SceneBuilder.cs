@@ -16,6 +16,7 @@ namespace StandIn
     public sealed class SceneBuilder
     {
         readonly List<GameObject> roots = new List<GameObject>();
+        readonly List<Component> shared = new List<Component>();
 
         /// <summary>A root object holding a T; it wakes when the set-up ends.</summary>
         public T Add<T>(string name = null) where T : Component
@@ -23,6 +24,14 @@ namespace StandIn
             var go = new GameObject(name ?? typeof(T).Name) { activeSelfFlag = false };
             roots.Add(go);
             return (T)Engine.Attach(go, typeof(T));
+        }
+
+        /// <summary>A root object with no script (an object that scripts find by name).</summary>
+        public GameObject Root(string name)
+        {
+            var go = new GameObject(name) { activeSelfFlag = false };
+            roots.Add(go);
+            return go;
         }
 
         /// <summary>Another component on the same object as the owner.</summary>
@@ -36,15 +45,22 @@ namespace StandIn
             return (T)Engine.Attach(go, typeof(T));
         }
 
+        /// <summary>The one object of its type in the scene: every field of that type gets it.</summary>
+        public T Share<T>(T component) where T : Component
+        {
+            shared.Add(component);
+            return component;
+        }
+
         internal void Finish()
         {
             foreach (GameObject root in roots) FillTree(root);
             foreach (GameObject root in roots) if (!root.destroyed) root.SetActive(true);
         }
 
-        static void FillTree(GameObject go)
+        void FillTree(GameObject go)
         {
-            foreach (Component c in go.components.ToList()) Fill(c, new List<Component>());
+            foreach (Component c in go.components.ToList()) Fill(c, shared);
             foreach (Transform child in go.transform.children.ToList()) FillTree(child.gameObject);
         }
 
@@ -69,7 +85,7 @@ namespace StandIn
         {
             if (t == typeof(GameObject)) return Child(owner, name);
             if (!typeof(Component).IsAssignableFrom(t)) return Named((Object)Activator.CreateInstance(t, true), name);
-            Component link = chain.FirstOrDefault(t.IsInstanceOfType);
+            Component link = chain.FirstOrDefault(x => t.IsInstanceOfType(x));
             if (link != null) return link;
             GameObject go = Child(owner, name);
             Component made = t == typeof(Transform) || t == typeof(RectTransform) ? go.transform : Engine.Attach(go, t);
@@ -77,7 +93,8 @@ namespace StandIn
             return made;
         }
 
-        static GameObject Child(Component owner, string name)
+        /// <summary>A child object of the owner's object, standing for a scene object (see GameObject.GetComponent).</summary>
+        public static GameObject Child(Component owner, string name)
         {
             var go = new GameObject(name) { placeholder = true };
             go.transform.SetParent(owner.transform, false);
