@@ -63,7 +63,7 @@ namespace AssemblyCSharp
                 player.ResetPlayerImage ( );
                 player.HideHammer ( );
                 player.HideWinnerTextImage ( );
-                player.ChaalType = (int)ChaalType.BLIND;
+                player.ChaalType = (int)model.ChaalType.BLIND;
                 player.PreviousChaal = new decimal( -1 );
                 player.HideCardsPanel ( );
                 player.HideShowView ( );

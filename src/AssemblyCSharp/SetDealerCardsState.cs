@@ -26,7 +26,7 @@ namespace AssemblyCSharp
 			Debug.Log("SetDealerCardsStateEnter");
 			
 			var temp = new PlayerController();
-			temp.ChaalType = ChaalType.Blind;
+			temp.ChaalType = (int)model.ChaalType.BLIND;
 			this.TableController.SetChaalButtonText("Blind");
 
 			this.TableController.PotPanel.startShowPotAnimation();

@@ -10,6 +10,8 @@ using Photon;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using JsonWriter = Pathfinding.Serialization.JsonFx.JsonWriter;
+using JsonReader = Pathfinding.Serialization.JsonFx.JsonReader;
 
 
 namespace AssemblyCSharp
