@@ -14,12 +14,3 @@ namespace Pathfinding.Serialization.JsonFx
         public static T Deserialize<T>(string value) { return JsonConvert.DeserializeObject<T>(value); }
     }
 }
-
-namespace AssemblyCSharp
-{
-    // TeenPattiController.cs imports both JsonFx and LitJson, and both name a JsonWriter and a JsonReader.
-    // A type of the file's own namespace comes before both imports, so there these names mean JsonFx's.
-    public class JsonWriter : Pathfinding.Serialization.JsonFx.JsonWriter { }
-
-    public class JsonReader : Pathfinding.Serialization.JsonFx.JsonReader { }
-}
