@@ -1,20 +1,7 @@
-using UnityEngine;
-using UnityEngine.UI;
-
 /// <summary>
-/// A popup with one message; SetMessage only sets the text and Show brings it up.
+/// The message popup works as the coming-soon one does: SetMessage sets its text, Show brings it up
+/// and its OK button closes it with the overlay.
 /// </summary>
-public class MessagePopupScript : MonoBehaviour
+public class MessagePopupScript : ComingSoonScript
 {
-	public Text Message;
-
-	public void SetMessage(string Msg)
-	{
-		Message.text = Msg;
-	}
-
-	public void Show()
-	{
-		gameObject.SetActive(true);
-	}
 }
