@@ -21,6 +21,8 @@ public static class PhotonNetwork
 
     public static readonly ServerSettings PhotonServerSettings = new ServerSettings();
 
+    /// <summary>PUN's default: on reaching the master server the client joins the default lobby (OnJoinedLobby)
+    /// instead of calling OnConnectedToMaster. The game sets it false before connecting.</summary>
     public static bool autoJoinLobby = true;
 
     public static bool connected { get { return networkingPeer.status > NetworkingPeer.Status.Connecting; } }
@@ -46,14 +48,14 @@ public static class PhotonNetwork
 
     public static bool JoinOrCreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
     {
-        if (!networkingPeer.OnMaster("JoinOrCreateRoom")) return false;
+        if (!networkingPeer.BeginJoin("JoinOrCreateRoom")) return false;
         networkingPeer.server.JoinRoom(networkingPeer, roomName, roomOptions ?? new RoomOptions(), typedLobby, player.customProperties);
         return true;
     }
 
     public static bool JoinRandomRoom(Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers, MatchmakingMode matchingType, TypedLobby typedLobby, string sqlLobbyFilter, string[] expectedUsers = null)
     {
-        if (!networkingPeer.OnMaster("JoinRandomRoom")) return false;
+        if (!networkingPeer.BeginJoin("JoinRandomRoom")) return false;
         networkingPeer.server.JoinRandomRoom(networkingPeer, typedLobby, sqlLobbyFilter, expectedMaxPlayers, player.customProperties);
         return true;
     }
@@ -137,7 +139,7 @@ public class NetworkingPeer : LoadBalancingPeer, IPhotonClient
         return true;
     }
 
-    internal bool OnMaster(string operation)
+    internal bool BeginJoin(string operation)
     {
         if (status == Status.ConnectedToMaster)
         {
