@@ -49,6 +49,7 @@ namespace AssemblyCSharp
 						// Registers for Photon callbacks once the manager exists, which is why
 						// this waits for Start rather than Awake.
 						PhotonInstance.Attach (this);
+						ConnectToServer ();
 				}
 
 				public void AttachScene (IBaseScene BaseScene)

@@ -158,6 +158,13 @@ namespace StandIn
             Roots.Add(go);
         }
 
+        internal static void Forget(GameObject go)
+        {
+            go.destroyed = true;
+            All.Remove(go);
+            Roots.Remove(go);
+        }
+
         internal static void QueueDestroy(Object o) { if (!destroyQueue.Contains(o)) destroyQueue.Add(o); }
 
         static void DestroyNow(Object o)

@@ -17,19 +17,20 @@ namespace StandIn
     {
         readonly List<GameObject> roots = new List<GameObject>();
         readonly List<Component> shared = new List<Component>();
+        // Roots wait under an inactive object until the set-up ends, so that none wakes before it is linked.
+        readonly GameObject stage = new GameObject("(loading)") { activeSelfFlag = false };
 
-        /// <summary>A root object holding a T; it wakes when the set-up ends.</summary>
+        /// <summary>A root object holding a T; it wakes when the set-up ends, unless the set-up hid it.</summary>
         public T Add<T>(string name = null) where T : Component
         {
-            var go = new GameObject(name ?? typeof(T).Name) { activeSelfFlag = false };
-            roots.Add(go);
-            return (T)Engine.Attach(go, typeof(T));
+            return (T)Engine.Attach(Root(name ?? typeof(T).Name), typeof(T));
         }
 
         /// <summary>A root object with no script (an object that scripts find by name).</summary>
         public GameObject Root(string name)
         {
-            var go = new GameObject(name) { activeSelfFlag = false };
+            var go = new GameObject(name);
+            go.transform.SetParent(stage.transform, false);
             roots.Add(go);
             return go;
         }
@@ -55,7 +56,8 @@ namespace StandIn
         internal void Finish()
         {
             foreach (GameObject root in roots) FillTree(root);
-            foreach (GameObject root in roots) if (!root.destroyed) root.SetActive(true);
+            foreach (GameObject root in roots) root.transform.SetParent(null, false);
+            Engine.Forget(stage);
         }
 
         void FillTree(GameObject go)

@@ -1,0 +1,109 @@
+// The three scenes the game loads, built from their root scripts, with the few links that placeholders
+// cannot make: shared singletons, the seven seats, each popup's panel and script on one object, the
+// objects a scene starts with hidden, and the clip events of the Animator states the scripts play.
+using System;
+using System.Reflection;
+using AssemblyCSharp;
+using StandIn;
+using UnityEngine;
+
+public static class Scenes
+{
+    public static void Register()
+    {
+        Engine.RegisterScene("login_scene", Login);
+        Engine.RegisterScene("choose_scene", Lobby);
+        Engine.RegisterScene("TeenPattiGamePlay", Table);
+        Engine.AddClipEvent("See State", typeof(ShowCardNoAnimation), "ShowCards");
+        Engine.AddClipEvent("See State Joker", typeof(ShowCardNoAnimation), "ShowCardsJoker");
+        Engine.AddClipEvent("ChalViewHide State", typeof(ChalView), "chalViewHideAnimFinished");
+        for (int i = 0; i < 5; i++) Engine.AddClipEvent("Winner State" + i, typeof(PotPanel), "WinnerAnimEnd");
+        Engine.AddClipEvent("sparkle", typeof(StarImageScript), "AnimEnd");
+    }
+
+    /// <summary>The first scene holds the persistent singletons; a second copy of one destroys itself.</summary>
+    static void Login(SceneBuilder s)
+    {
+        s.Add<GameController>();
+        s.Add<PhotonManager>();
+        s.Add<SoundManager>();
+        s.Add<LogManager>();
+        s.Add<OSNotificationManager>();
+        s.Add<LoginSceneScript>();
+    }
+
+    static void Lobby(SceneBuilder s)
+    {
+        var lobby = s.Add<ChooseGameSceneScript>();
+        var popups = s.Share(s.Add<ChoosePopScript>("Popups"));
+        popups.gameObject.SetActive(false);
+        s.Share(s.Add<IAPPurchaser>());
+        s.Add<AddMobScript>();
+        lobby.WaitPanel = SceneBuilder.Child(lobby, "WaitPanel");
+        SceneBuilder.Child(lobby.WaitPanel.transform, "Background");
+        SceneBuilder.Child(lobby.WaitPanel.transform, "Dots");
+        Hide(s, lobby, "LoginOverlay", "BonusOverlay", "ReConnectPopup", "WithdrawPopup", "InfoPopup", "TransactionPanel", "VariationPanel", "WaitForGameStart", "GetBonusImg");
+        Panels(s, popups, "SettingPopup:PopSetting", "BuyPopup:BuyPopups", "AboutPopup:AboutUsPopup", "SupportPopup:SupportUsPopup",
+            "PrivateTablePopup:PrivateTablePopupScript", "MessagePopupObject:MessagePopup", "EnterCodePopup:EnterCodepopupScript",
+            "InboxPopups:InboxPopupScript", "InvitePopups:InvitePopup", "ComingSoonPopup:CommingSoonScript", "BonusPoupPopup:BonusPopupScript",
+            "UpdatePopup:UpdatepopupScript", "NotBotPopup:BotNotAvailablePopupScript", "GiftPopup:GiftPopupScript", "VipCloubPopup:Vipclubscript",
+            "RangePopup:RangePopupScript", "BlockUserPopup:BlockPopupScript", "AvtarPopup:AvtarPopupScript", "BankPopup:BankPopupScript");
+    }
+
+    static void Table(SceneBuilder s)
+    {
+        var game = s.Add<TeenPattiController>();
+        s.AddTo<PhotonView>(game);
+        game.TableController = s.Share(s.Add<TableController>());
+        game.PlayerController0 = s.Add<MyPlayerController>("Player0");
+        game.PlayerController1 = s.Add<PlayerController>("Player1");
+        game.PlayerController2 = s.Add<PlayerController>("Player2");
+        game.PlayerController3 = s.Add<PlayerController>("Player3");
+        game.PlayerController4 = s.Add<PlayerController>("Player4");
+        game.PlayerController5 = s.Add<PlayerController>("Player5");
+        game.PlayerController6 = s.Add<PlayerController>("Player6");
+        foreach (PlayerController seat in new[] { game.PlayerController0, game.PlayerController1, game.PlayerController2,
+            game.PlayerController3, game.PlayerController4, game.PlayerController5, game.PlayerController6 })
+        {
+            s.AddTo<DisabledState>(seat);
+            seat.WinnerSparkleImage = s.AddChild<StarImageScript>(seat, "WinnerSparkleImage").gameObject;
+            seat.CardAnimator = s.AddChild<Animator>(seat, "CardAnimator");
+            seat.ShowAnimation = s.AddTo<ShowCardNoAnimation>(seat.CardAnimator);
+        }
+        GameObject coins = s.Root("CoinPanel");
+        for (int i = 0; i < 7; i++) SceneBuilder.Child(coins.transform, "Chips" + i);
+        var popups = s.Add<PopupHandler>();
+        Hide(s, game.TableController, "WithdrawPopup", "InfoPopup");
+        Panels(s, popups, "MenuPopup:MenuPopupInstance", "ChatPopup:ChatPopupInstance", "InformationPopup:InformationPopupInstance",
+            "SettingPopup:SettingPopupInstance", "AboutPopup:AboutUsPopup", "SupportPopup:SupportUsPopup", "BuyPopup:BuyPopupScript",
+            "MessagePopupObject:MessagePopup", "BotNotAvailabelPopup:BotNotAvailablePopupScript");
+    }
+
+    /// <summary>Objects the scene starts with hidden, made now so that they are not filled as shown ones.</summary>
+    static void Hide(SceneBuilder s, Component owner, params string[] fields)
+    {
+        foreach (string name in fields)
+        {
+            FieldInfo f = owner.GetType().GetField(name);
+            Type t = f.FieldType;
+            GameObject go = SceneBuilder.Child(owner, name);
+            go.SetActive(false);
+            f.SetValue(owner, t == typeof(GameObject) ? go : (object)go.AddComponent(t));
+        }
+    }
+
+    /// <summary>Each "panel:script" pair of a popup root: the script sits on its panel's object, hidden until shown.</summary>
+    static void Panels(SceneBuilder s, Component root, params string[] pairs)
+    {
+        foreach (string pair in pairs)
+        {
+            string[] names = pair.Split(':');
+            FieldInfo panel = root.GetType().GetField(names[0]), script = root.GetType().GetField(names[1]);
+            GameObject go = SceneBuilder.Child(root, names[0]);
+            go.SetActive(false);
+            Component c = s.Share((Component)go.AddComponent(script.FieldType));
+            script.SetValue(root, c);
+            panel.SetValue(root, panel.FieldType == typeof(GameObject) ? go : (object)go.AddComponent(panel.FieldType));
+        }
+    }
+}
