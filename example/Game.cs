@@ -14,14 +14,17 @@ using Object = UnityEngine.Object;
 
 public static class Game
 {
+    /// <summary>The in-process server the game reaches (Photon's cloud, the room plugin and the web server).</summary>
+    public static PhotonServer Server { get; private set; }
+
     /// <summary>Sets the server stand-in up, registers the scenes and loads the first one.</summary>
     public static void Boot()
     {
         Engine.Reset();
         PlayerPrefs.DeleteAll();
-        var server = new PhotonServer();
-        server.Store.ReceiptValidator = IssuedByTheStore;
-        PhotonNetwork.PhotonServerSettings.Server = server;
+        Server = new PhotonServer();
+        Server.Store.ReceiptValidator = IssuedByTheStore;
+        PhotonNetwork.PhotonServerSettings.Server = Server;
         Scenes.Register();
         Engine.LoadScene("login_scene");
         Engine.Run(1f);

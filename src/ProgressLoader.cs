@@ -11,12 +11,15 @@ public class ProgressLoader : MonoBehaviour
 	private string InitialText;     // initial progress text
 
 	// Use this for initialization
-	void Start()
+	void Awake()
 	{
         ProgressText = ProgressTextView.text;
         InitialText = ProgressTextView.text;
+	}
 
-        // start coroutine
+	// Hiding the loader stops its coroutine, so it starts again each time the loader is shown.
+	void OnEnable()
+	{
         StartCoroutine(AnimateLoadingText());
 	}
 

@@ -1,0 +1,43 @@
+using System.IO;
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Drives the game through the start, as a user types its commands, and reads the screen.</summary>
+public static class Play
+{
+    static StringWriter output;
+
+    /// <summary>A fresh start: new server, empty saved settings, the login scene.</summary>
+    public static void Boot()
+    {
+        Engine.Output = output = new StringWriter();
+        Game.Boot();
+    }
+
+    public static void Do(params string[] lines)
+    {
+        foreach (string line in lines) Game.Do(line);
+    }
+
+    /// <summary>What the game printed since the start.</summary>
+    public static string Log { get { return output.ToString(); } }
+
+    public static GameObject Object(string name)
+    {
+        return Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+    }
+
+    /// <summary>The text of the active object of that name, or null when none is shown.</summary>
+    public static string Text(string name)
+    {
+        GameObject go = Object(name);
+        return go == null ? null : Engine.Peek<Text>(go)?.text;
+    }
+
+    public static T Script<T>() where T : Component { return Engine.FindAll<T>().FirstOrDefault(); }
+}
