@@ -29,8 +29,8 @@ namespace GameServer
 
         public PhotonServer()
         {
-            // The room plugin registers itself when its file is part of the build.
-            typeof(PhotonServer).Assembly.GetType("GameServer.TeenPattiPlugin")?.GetMethod("Register")?.Invoke(null, new object[] { this });
+            // The game's room plugin, which the client names when it creates a room.
+            TeenPattiPlugin.Register(this);
         }
 
         /// <summary>The rooms open now, in the order they were created.</summary>
