@@ -6,6 +6,7 @@ using System.Reflection;
 using AssemblyCSharp;
 using StandIn;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Scenes
 {
@@ -42,12 +43,59 @@ public static class Scenes
         lobby.WaitPanel = SceneBuilder.Child(lobby, "WaitPanel");
         SceneBuilder.Child(lobby.WaitPanel.transform, "Background");
         SceneBuilder.Child(lobby.WaitPanel.transform, "Dots");
-        Hide(s, lobby, "LoginOverlay", "BonusOverlay", "ReConnectPopup", "WithdrawPopup", "InfoPopup", "TransactionPanel", "VariationPanel", "WaitForGameStart", "GetBonusImg");
+        Hide(s, lobby, "LoginOverlay", "BonusOverlay", "ReConnectPopup", "WithdrawPopup", "InfoPopup", "TransactionPanel", "VariationPanel", "WaitForGameStart", "GetBonusImg",
+            "TypeBackgroundPanel", "HidePanel1", "HidePanel2", "HidePanel3", "HidePanel4");
         Panels(s, popups, "SettingPopup:PopSetting", "BuyPopup:BuyPopups", "AboutPopup:AboutUsPopup", "SupportPopup:SupportUsPopup",
             "PrivateTablePopup:PrivateTablePopupScript", "MessagePopupObject:MessagePopup", "EnterCodePopup:EnterCodepopupScript",
             "InboxPopups:InboxPopupScript", "InvitePopups:InvitePopup", "ComingSoonPopup:CommingSoonScript", "BonusPoupPopup:BonusPopupScript",
             "UpdatePopup:UpdatepopupScript", "NotBotPopup:BotNotAvailablePopupScript", "GiftPopup:GiftPopupScript", "VipCloubPopup:Vipclubscript",
             "RangePopup:RangePopupScript", "BlockUserPopup:BlockPopupScript", "AvtarPopup:AvtarPopupScript", "BankPopup:BankPopupScript");
+        Hide(s, popups, "CoinLimitPopup", "VipBuyScript");
+        s.AddTo<CoinBigPopupScript>(popups.CoinLimitPopup.transform);
+        // Prefabs are objects out of the scene that scripts copy: the list cells, and the private table slider's tick with its label.
+        GameObject prefabs = s.Root("Prefabs");
+        prefabs.SetActive(false);
+        popups.PrivateTablePopupScript.MeasurementTape = SceneBuilder.Child(prefabs.transform, "MeasurementTape");
+        SceneBuilder.Child(popups.PrivateTablePopupScript.MeasurementTape.transform, "Label");
+        Lists(prefabs, (popups.BuyPopups, typeof(BuyListScript), typeof(VipBuyItemScript)),
+            (popups.InboxPopupScript, typeof(NotificationListScript), typeof(NotificationListItemScript)),
+            (popups.AvtarPopupScript, typeof(AvtarListScript), typeof(AvtarImageScript)),
+            (popups.RangePopupScript, typeof(RangeScript), typeof(RangeItemScript)));
+        Typed(s, popups.PrivateTablePopupScript, popups.EnterCodepopupScript);
+        popups.BankPopupScript.mainSlider = s.AddChild<Slider>(popups.BankPopupScript, "mainSlider");
+        popups.BankPopupScript.mainSlider.maxValue = 100;
+        popups.PopSetting.btnSound = Switch(s, popups.PopSetting, "btnSound");
+        popups.PopSetting.btnVibrate = Switch(s, popups.PopSetting, "btnVibrate");
+    }
+
+    /// <summary>A settings switch: a button whose image has the icon sprite that the popup swaps.</summary>
+    static Button Switch(SceneBuilder s, Component owner, string name)
+    {
+        Button b = s.AddChild<Button>(owner, name);
+        b.image.sprite = Resources.Load<Sprite>("notification2");
+        return b;
+    }
+
+    /// <summary>Each popup's list script on a child of the popup, and the cell prefab it copies, holding the cell script.</summary>
+    static void Lists(GameObject prefabs, params (Component popup, Type list, Type cell)[] lists)
+    {
+        foreach (var (popup, list, cell) in lists)
+        {
+            GameObject prefab = SceneBuilder.Child(prefabs.transform, cell.Name);
+            prefab.AddComponent(cell);
+            list.GetField("CellPrefab").SetValue(SceneBuilder.Child(popup, list.Name).AddComponent(list), prefab);
+        }
+    }
+
+    /// <summary>The owners' EnterCodeText is the text of an input field that the player types into.</summary>
+    static void Typed(SceneBuilder s, params Component[] owners)
+    {
+        foreach (Component owner in owners)
+        {
+            Text shown = s.AddChild<Text>(owner, "EnterCodeText");
+            owner.GetType().GetField("EnterCodeText").SetValue(owner, shown);
+            s.AddTo<InputField>(shown).textComponent = shown;
+        }
     }
 
     static void Table(SceneBuilder s)

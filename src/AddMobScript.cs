@@ -41,6 +41,16 @@ public class AddMobScript : BaseScene
 
     #endregion
 
+    /// <summary>
+    /// The ad outlives the scene and a lobby loaded again attaches its own handlers, so this one's go;
+    /// else each reward would be paid once for every lobby loaded so far.
+    /// </summary>
+    void OnDestroy()
+    {
+        rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
+    }
+
     void AddVideoReward()
     {
         #region AddVideoReward

@@ -1,8 +1,7 @@
-using UnityEngine;
-
 /// <summary>
-/// The "no bot available" popup. Its hosts show and hide its object; nothing calls into it.
+/// The "no bot available" popup works as the coming-soon one does: its hosts show its object and its
+/// OK button closes it with the overlay.
 /// </summary>
-public class BotNotAvailablePopupScript : MonoBehaviour
+public class BotNotAvailablePopupScript : ComingSoonScript
 {
 }

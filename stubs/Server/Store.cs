@@ -42,7 +42,8 @@ namespace GameServer
             new Plan { PlanId = "3", StoreKey = "chips_1000000", TotalCoins = 1000000, TotalHammer = 150, PlanPrice = "9.99", Extra = "50" },
         };
 
-        internal readonly Dictionary<string, string> PrivateTables = new Dictionary<string, string>();
+        /// <summary>The private tables: each invite code with its room's name.</summary>
+        public readonly Dictionary<string, string> PrivateTables = new Dictionary<string, string>();
         internal readonly HashSet<string> UsedReceipts = new HashSet<string>();
         internal int LastOfferId;
 

@@ -36,7 +36,7 @@ namespace GameServer
                         adminshare = new[] { new { AdminShare } },
                         tablerules = store.TableRules,
                         signupbenefit = new[] { SignUpBenefit(name, store) },
-                        bootsetting = new[] { new { MinBoot = "100", MaxBoot = "10000", Differance = "100" } },
+                        bootsetting = new[] { new { MinBoot = "100", MaxBoot = "1000", Differance = "100" } },
                     });
                 case "SignUpBenefit": return T(SignUpBenefit(name, store));
                 case "getplanlist":
@@ -64,12 +64,14 @@ namespace GameServer
             switch (name)
             {
                 case "getuserdatanew":
+                    // The balance before the gift: the lobby adds the gift's coins when the player takes it.
+                    object score = Score(name, user, Get("SessionKey"));
                     Offer gift = TakeGift(user);
                     return Bare(new
                     {
                         Method = name,
                         PlayTime = new[] { new { GameTime = store.GameOpen ? 1 : 0, Msg = store.GameOpen ? "" : store.ClosedMessage } },
-                        Score = new[] { Score(name, user, Get("SessionKey")) },
+                        Score = new[] { score },
                         redeemoffer = gift == null ? new object[0] : new[] { Gift(name, user, gift) },
                         bonustime = new[] { BonusTime(name, user) },
                         invitedate = new[] { Invite(name, user) },

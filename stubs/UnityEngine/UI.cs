@@ -76,9 +76,21 @@ namespace UnityEngine.UI
         }
     }
 
+    /// <summary>What is typed shows in its textComponent, the Text that scripts may read instead.</summary>
     public class InputField : Selectable
     {
-        public string text { get; set; } = "";
+        string typed = "";
+        public Text textComponent { get; set; }
+
+        public string text
+        {
+            get { return typed; }
+            set
+            {
+                typed = value;
+                if (textComponent != null) textComponent.text = value;
+            }
+        }
     }
 
     public class Slider : Selectable

@@ -1,0 +1,433 @@
+using System;
+using System.Linq;
+using AssemblyCSharp;
+using GameServer;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The lobby's jobs (J6 to J23), run from the start.</summary>
+public class LobbyJobsTests : IDisposable
+{
+    public LobbyJobsTests() { Play.Boot(); }
+
+    public void Dispose()
+    {
+        Environment.SetEnvironmentVariable("FB_USER_ID", null);
+        Environment.SetEnvironmentVariable("FB_USER_NAME", null);
+        Facebook.Unity.FB.LogOut();
+    }
+
+    /// <summary>A guest in the lobby once its first user data came; the server's account of that guest.</summary>
+    static StoredUser Lobby()
+    {
+        Play.Do("click GuestLoginButton", "wait 5");
+        return Game.Server.Store.FindUser(PlayerConfig.GetPlayerData().UserID);
+    }
+
+    /// <summary>The server holds a new balance, which the lobby's next poll of the user data brings.</summary>
+    static void Balance(StoredUser user, decimal points)
+    {
+        user.Points = points;
+        Play.Do("wait 10");
+    }
+
+    static string Sprite(string name) { return Play.Object(name).GetComponent<Image>().sprite.name; }
+
+    // J6
+    [Fact]
+    public void TheLobbyWaitsForTheUserDataThenShowsTheAccountAndOpensTheTables()
+    {
+        Play.Do("click GuestLoginButton", "wait 1", "click TeenPattiButton", "wait 1");
+        Assert.Equal("choose_scene", Engine.ActiveScene);
+        Assert.NotNull(Play.Object("WaitPanel"));
+
+        Play.Do("wait 3");
+        Assert.Null(Play.Object("WaitPanel"));
+        Assert.Null(Play.Object("WaitForGameStart"));
+        Assert.Equal(new[] { "Guest", "5K", "30" }, new[] { Play.Text("UserName"), Play.Text("UserCoin"), Play.Text("UserHamer") });
+        Assert.Equal("avatars/1.png", Sprite("UserImage"));
+    }
+
+    [Fact]
+    public void ClosedTablesShowThePlayTimeMessageAndKeepTheTablesShut()
+    {
+        Game.Server.Store.GameOpen = false;
+        Lobby();
+        Assert.Equal(Game.Server.Store.ClosedMessage, Play.Text("WaitForGameStart"));
+        Play.Do("click TeenPattiButton", "click PrivateTableButton", "wait 1");
+        Assert.Equal("choose_scene", Engine.ActiveScene);
+        Assert.Null(Play.Object("PrivateTablePopup"));
+    }
+
+    [Fact]
+    public void ABlockedAccountOrAnotherSessionShowsTheServersMessageAndOkLogsOut()
+    {
+        StoredUser user = Lobby();
+        user.IsActive = false;
+        user.StatusMessage = "Your account is blocked.";
+        Play.Do("wait 10");
+        Assert.Equal("Your account is blocked.", Play.Text("Message"));
+
+        user.IsActive = true;
+        user.SessionKey = "a later log-in";
+        Play.Do("wait 10");
+        Assert.Equal("You have logged in on another device.", Play.Text("Message"));
+
+        Play.Do("click BlockUserPopup/OkButton", "wait 1");
+        Assert.Equal("login_scene", Engine.ActiveScene);
+        Assert.Null(PlayerConfig.GetPlayerData());
+    }
+
+    [Fact]
+    public void ABalancePastTheCoinLimitShowsTheCoinLimitPopupOnceInFiveHours()
+    {
+        Balance(Lobby(), 10000000000m);
+        Assert.NotNull(Play.Object("CoinLimitPopup"));
+        Play.Do("click CoinLimitPopup/OkButton", "wait 10");
+        Assert.Null(Play.Object("CoinLimitPopup"));
+    }
+
+    // J7
+    [Fact]
+    public void ANewerVersionOnTheServerShowsTheUpdatePopupWhoseButtonOpensTheStore()
+    {
+        Game.Server.Store.CurrentVersion = "1.1";
+        Play.Do("wait 5");
+        Lobby();
+        Assert.NotNull(Play.Object("UpdatePopup"));
+        Play.Do("click UpdatePopup/OkButton");
+        Assert.Contains("Application.OpenURL: https://play.google.com/store/apps/details?id=com.example.cardgame", Play.Log);
+    }
+
+    // J8
+    [Theory]
+    [InlineData("TeenPattiButton", GameType.NORMAL_TABLE)]
+    [InlineData("OpenTable", GameType.OPEN_TABLE)]
+    [InlineData("PlatJokerButton", GameType.JOKER_TABLE)]
+    [InlineData("PlayMuflis", GameType.MUFLIS_TABLE)]
+    [InlineData("PlayAK47", GameType.AK47_TABLE)]
+    [InlineData("PlayHukum", GameType.HUKUM)]
+    public void EachTableButtonLoadsTheTableWithItsGame(string button, GameType game)
+    {
+        Lobby();
+        if (button.StartsWith("Play")) Play.Do("click PlayVariationButton", "wait 1");
+        Play.Do("click " + button, "wait 1");
+        Assert.Equal("TeenPattiGamePlay", Engine.ActiveScene);
+        Assert.Equal(game, GameController.Instance.TypeOfGame);
+    }
+
+    [Fact]
+    public void UnderTwoHundredChipsShowsTheBalanceMessageAndALongBalanceOpensTheBank()
+    {
+        StoredUser user = Lobby();
+        Balance(user, 199);
+        Play.Do("click OpenTable");
+        Assert.StartsWith("You don't have enough chips to play game.", Play.Text("Message"));
+        Play.Do("click MessagePopupObject/OkButton");
+        Assert.Null(Play.Object("MessagePopupObject"));
+
+        Balance(user, 1000000000);
+        Play.Do("click OpenTable", "wait 1");
+        Assert.NotNull(Play.Object("BankPopup"));
+        Assert.Equal("choose_scene", Engine.ActiveScene);
+    }
+
+    // J9
+    [Fact]
+    public void TheBankSliderSetsTheChipsTakenToTheTableAndTheSeatShowsThem()
+    {
+        Balance(Lobby(), 1000000000);
+        Play.Do("click TeenPattiButton", "slide mainSlider 50");
+        Assert.Equal("Poket Coin : 49.99Cr", Play.Text("PoketCoinText"));
+        Play.Do("click BankPopup/okButton", "wait 2");
+        Assert.Equal("TeenPattiGamePlay", Engine.ActiveScene);
+        Assert.Equal("50Cr", Play.Script<MyPlayerController>().PlayerScore.text);
+    }
+
+    // J10
+    [Fact]
+    public void APrivateTableIsCreatedWithTheSlidersBootAndSharesItsInviteCode()
+    {
+        Lobby();
+        Play.Do("click PrivateTableButton", "slide SelectionSlider 730", "call PrivateTablePopupScript.SliderButtonUp", "click CreateButton", "wait 3");
+        Assert.Equal("TeenPattiGamePlay", Engine.ActiveScene);
+        string code = Play.Text("InviteNumberText");
+        Assert.Equal("table1_" + code, PhotonNetwork.room.name);
+        Assert.Equal("700", PhotonNetwork.room.customProperties["boot_amount"]);
+        Play.Do("click InviteButton");
+        Assert.Contains("NativeShare: " + code, Play.Log);
+    }
+
+    [Fact]
+    public void APrivateTableIsJoinedByItsCodeAndAWrongCodeIsRefused()
+    {
+        Lobby();
+        Game.Server.Store.PrivateTables["222222"] = "table9_222222";
+        Play.Do("click PrivateTableButton", "type EnterCodeText 111111", "click PrivateTablePopup/EnterButton", "wait 1");
+        Assert.Equal("Entered code is not valid", Play.Text("MessageText"));
+        Play.Do("type EnterCodeText 222222", "click PrivateTablePopup/EnterButton", "wait 3");
+        Assert.Equal("TeenPattiGamePlay", Engine.ActiveScene);
+        Assert.Equal("table9_222222", PhotonNetwork.room.name);
+    }
+
+    // J11: the scene's bonus data call (no code caller) shows "Get Bonus" when due, else the countdown.
+    [Fact]
+    public void ADueBonusIsRedeemedAndCountedInThenTheTimerCountsDownToTheNext()
+    {
+        StoredUser user = Lobby();
+        user.NextBonus = DateTime.Now;
+        Play.Do("wait 10", "call ChooseGameSceneScript.BonusData", "wait 1");
+        Assert.Equal("Get Bonus", Play.Text("BonusTimerText"));
+        Assert.NotNull(Play.Object("GetBonusImg"));
+        Assert.Equal("You Get 500 Bonus Coins.", Play.Text("Message"));
+
+        Play.Do("click BonusPoupPopup/OkButton", "wait 3");
+        Assert.Equal("5.5K", Play.Text("UserCoin"));
+        Assert.Equal(5500, user.Points);
+        Play.Do("call ChooseGameSceneScript.BonusData", "wait 1");
+        Assert.Matches(@"^03:59:\d\d$", Play.Text("BonusTimerText"));
+        Assert.Null(Play.Object("GetBonusImg"));
+    }
+
+    // J12
+    [Fact]
+    public void AGiftInTheUserDataShowsItsMessageAndOkAddsItsCoins()
+    {
+        StoredUser user = Lobby();
+        user.Gifts.Add(new Offer { Message = "A festival gift", Coins = 1000 });
+        Play.Do("wait 10", "call ChooseGameSceneScript.BonusData");
+        Assert.Equal("A festival gift", Play.Text("Message"));
+        Play.Do("click GiftPopup/OkButton", "wait 1");
+        Assert.Equal("6K", Play.Text("UserCoin"));
+        Assert.Equal(6000, user.Points);
+    }
+
+    // J13
+    [Fact]
+    public void TheInvitePopupShowsTheOfferAndTheCodeAndShareSendsTheReferralAddress()
+    {
+        Lobby();
+        Play.Do("click FreeBounsButton");
+        Assert.Equal(new[] { "500", "5", "1000", "TP1001" },
+            new[] { Play.Text("OfferCoinText"), Play.Text("OfferHammerText"), Play.Text("InviteCoinText"), Play.Text("ReffralCodeText") });
+        Play.Do("click ShareRefferalCodeButton");
+        Assert.Contains("NativeShare: teenpatti://invite/TP1001", Play.Log);
+    }
+
+    [Fact]
+    public void AReferralCodeIsInvalidRedeemedWithTheBonusOnceThenAlreadyRedeemed()
+    {
+        Game.Server.Store.Users.Add(new StoredUser { UserID = "50", UserName = "Ravi", ReferralCode = "TP5000" });
+        Lobby();
+        void Redeem(string code) { Play.Do("click FreeBounsButton", "click RefrralClameButton", "type EnterCodeText " + code, "click EnterCodePopup/EnterButton", "wait 1"); }
+
+        Redeem("TP9999");
+        Assert.Equal("Invalid Referral Code", Play.Text("ErrorMessageText"));
+        Play.Do("click EnterCodePopup/CloseButton");
+
+        Redeem("TP5000");
+        Assert.Null(Play.Object("EnterCodePopup"));
+        Assert.Equal("You Get 500 Bonus Coins.", Play.Text("Message"));
+        Play.Do("click BonusPoupPopup/OkButton", "wait 1");
+        Assert.Equal("5.5K", Play.Text("UserCoin"));
+
+        Redeem("TP5000");
+        Assert.Equal("Already Redeemed", Play.Text("ErrorMessageText"));
+    }
+
+    // J14
+    [Fact]
+    public void ThePlanListFillsATapIsUnpaidAndAPaidPurchaseCreditsThePlan()
+    {
+        StoredUser user = Lobby();
+        Play.Do("click BuyCoin", "wait 1");
+        Assert.Equal(new[] { "50000", "300000", "1000000" }, Engine.FindAll<VipBuyItemScript>().Select(c => c.CoinText.text));
+        Play.Do("click VipBuyItemScript(Clone)", "wait 1");
+        Assert.Contains("OnPurchaseFailed: FAIL. Product: 'chips_50000', PurchaseFailureReason: PaymentDeclined", Play.Log);
+        Assert.Equal(5000, user.Points);
+
+        StandIn.Store.PayNextPurchase();
+        Play.Do("click BuyCoin", "wait 1", "click VipBuyItemScript(Clone)", "wait 1");
+        Assert.Equal(55000, user.Points);
+        Assert.Equal("55K", Play.Text("UserCoin"));
+    }
+
+    [Fact]
+    public void APaidPurchaseTheServerNeverHeardOfIsSentAgainWhenTheLobbyStarts()
+    {
+        StoredUser user = Lobby();
+        Play.Do("click BuyCoin", "wait 1");
+        Game.Server.Drop(PhotonNetwork.networkingPeer);
+        StandIn.Store.PayNextPurchase();
+        Play.Do("click VipBuyItemScript(Clone)", "wait 12");
+        Assert.True(PhotonNetwork.connectedAndReady);
+        Assert.Equal(5000, user.Points);
+
+        Engine.LoadScene("choose_scene");
+        Play.Do("wait 3");
+        Assert.Equal(55000, user.Points);
+    }
+
+    // J15
+    [Fact]
+    public void TheVipClubShowsTheThreePlansFromThePlanList()
+    {
+        Lobby();
+        Play.Do("click VipBankButton", "wait 1");
+        Assert.Equal(new[] { "99", "499", "999", "10L", "50L", "1Cr", "1800-000-000" }, new[] { Play.Text("TextMonth1"), Play.Text("TextSixMonth2"),
+            Play.Text("TextYear3"), Play.Text("TextCoinLimt1"), Play.Text("TextCoinLimt2"), Play.Text("TextCoinLimt3"), Play.Text("TextMobile3") });
+    }
+
+    // J16: the start clicks the first of cells of one name, so the test taps the third cell itself.
+    [Fact]
+    public void APickedAvatarIsSentAndBecomesTheLobbyPicture()
+    {
+        StoredUser user = Lobby();
+        Play.Do("click ImagePanel");
+        var cells = Engine.FindAll<AvtarImageScript>();
+        Assert.Equal(new[] { true, false, false, false }, cells.Select(c => c.HightLight.activeSelf));
+        cells[2].GetComponent<Button>().onClick.Invoke();
+        Play.Do("wait 1");
+        Assert.Equal("avatars/3.png", user.ProfilePicUrl);
+        Assert.Equal("avatars/3.png", Sprite("UserImage"));
+        Assert.Null(Play.Object("AvtarPopup"));
+    }
+
+    // J17
+    [Fact]
+    public void TheInboxShowsTheEmptyMessageOrItsItemsAndATapPaysTheItem()
+    {
+        StoredUser user = Lobby();
+        Play.Do("click InboxButton", "wait 1");
+        Assert.NotNull(Play.Object("CurrentRequestText"));
+        Play.Do("click InboxPopups/btnClose");
+
+        Game.Server.Store.AddInboxItem(user, "Welcome back", 200, 0);
+        Play.Do("click InboxButton", "wait 1");
+        Assert.Null(Play.Object("CurrentRequestText"));
+        Assert.Equal("1. Welcome back", Play.Text("Message"));
+        Play.Do("click NotificationListItemScript(Clone)", "wait 1");
+        Assert.Equal("You Get 200 Bonus Coins.", Play.Text("Message"));
+        Play.Do("click BonusPoupPopup/OkButton", "wait 1");
+        Assert.Equal("5.2K", Play.Text("UserCoin"));
+        Assert.Empty(user.Inbox);
+    }
+
+    // J18
+    [Fact]
+    public void SettingsShowThePlayerIdKeepTheSwitchesAndOpenTheirPages()
+    {
+        StoredUser user = Lobby();
+        Play.Do("click SettingButton");
+        Assert.Equal("Player ID = 1001", Play.Text("PlayerId"));
+        Play.Do("click btnSound", "click btnVibrate");
+        Assert.Equal(new[] { 0, 0 }, new[] { PlayerConfig.GetSoundata(), PlayerConfig.GetVibrationData() });
+        Assert.Equal("notification1", Sprite("btnSound"));
+        Assert.DoesNotContain("Handheld.Vibrate", Play.Log);
+        Play.Do("click btnVibrate");
+        Assert.Contains("Handheld.Vibrate", Play.Log);
+
+        Play.Do("click btnAboutUs");
+        Assert.NotNull(Play.Object("AboutPopup"));
+        Play.Do("click AboutPopup/btnClose", "click SettingButton", "click btnSupport");
+        Assert.NotNull(Play.Object("SupportPopup"));
+        Play.Do("click SupportPopup/btnClose", "click SettingButton", "click btnTC", "click btnRateus", "click SettingPopup/btnClose");
+        Assert.Contains("Application.OpenURL: http://www.google.com", Play.Log);
+        Assert.Contains("Application.OpenURL: https://play.google.com/store/apps/details?id=com.cards.realpattitirel", Play.Log);
+
+        // The sound switch is off, so the chips of an inbox item make no sound.
+        Game.Server.Store.AddInboxItem(user, "Welcome back", 200, 0);
+        Play.Do("click InboxButton", "wait 1", "click NotificationListItemScript(Clone)", "wait 1");
+        Assert.False(SoundManager.instance.AudioChipCollection.isPlaying);
+    }
+
+    // J18 (Facebook sign-in from settings) and J23 (a Facebook user's button signs out)
+    [Fact]
+    public void AGuestSignsInWithFacebookFromSettingsAndThenSignsOut()
+    {
+        Lobby();
+        Environment.SetEnvironmentVariable("FB_USER_ID", "fb-7");
+        Environment.SetEnvironmentVariable("FB_USER_NAME", "Meera Iyer");
+        Play.Do("click SettingButton", "click btnFacebookSignIn", "wait 3");
+        Assert.Equal("fb-7", PlayerConfig.GetPlayerData().FacebookID);
+        Assert.Contains("Meera", Play.Text("UserName"));
+
+        Play.Do("click FacebookLoginButton", "wait 1");
+        Assert.Equal("login_scene", Engine.ActiveScene);
+        Assert.Null(PlayerConfig.GetPlayerData());
+    }
+
+    // J19, J21
+    [Fact]
+    public void RateUsOpensTheStoreAndTheTransactionPanelOpensAndCloses()
+    {
+        Lobby();
+        Play.Do("click RateUsButton", "click ActivateTransactionButton");
+        Assert.Contains("Application.OpenURL: https://play.google.com/store/apps/details?id=com.example.cardgame", Play.Log);
+        Assert.NotNull(Play.Object("TransactionPanel"));
+        Play.Do("click DeactivateTransactionButton");
+        Assert.Null(Play.Object("TransactionPanel"));
+    }
+
+    // J20
+    [Fact]
+    public void AWithdrawalAboveTheBalanceUnderFiveHundredOrOfItAllIsRefusedAndAValidOneIsRequested()
+    {
+        StoredUser user = Lobby();
+        Play.Do("click Withdraw", "type InputFieldPaytmNo 9876543210");
+        string Withdraw(string amount)
+        {
+            Play.Do("type InputFieldAmount " + amount, "click Ok", "wait 1");
+            string shown = Play.Text("MsgText");
+            Play.Do("click InfoPopupExit");
+            return shown;
+        }
+
+        Assert.Equal("Withdrawn Amount must be less than Available Amount", Withdraw("5001"));
+        Assert.Equal("Minimum Withdrawl Amount is 500 Chips", Withdraw("499"));
+        Withdraw("5000");
+        Assert.NotNull(Play.Object("WithdrawPopup"));
+        Assert.Empty(Game.Server.Store.Withdrawals);
+
+        Assert.Equal("Withdraw Request Submitted Successfully ! We will get back to you soon.", Withdraw("1000"));
+        Assert.Null(Play.Object("WithdrawPopup"));
+        Withdrawal request = Assert.Single(Game.Server.Store.Withdrawals);
+        Assert.Equal(new[] { user.UserID, "1000", "9876543210" }, new[] { request.UserId, request.Coins, request.MobileNo });
+    }
+
+    // J22
+    [Fact]
+    public void TheRewardedVideoSendsTheVideoBonusAndTheTimerShowsTheWaitForTheNext()
+    {
+        StoredUser user = Lobby();
+        Assert.Equal("Play", Play.Text("TimerText"));
+        Play.Do("click video", "wait 1");
+        Assert.Equal(5100, user.Points);
+        Assert.Matches(@"^00:59:\d\d$", Play.Text("TimerText"));
+        Play.Do("click video", "wait 1");
+        Assert.Equal(5100, user.Points);
+    }
+
+    // J23: the coming-soon, range and bot-not-available popups (the coin-limit and message popups are above).
+    [Fact]
+    public void TheMinorPopupsOpenAndClose()
+    {
+        PlayerConfig.SaveBotAvailabilioty(1);
+        Lobby();
+        Play.Do("click NotBotPopup/OkButton");
+        Assert.Null(Play.Object("NotBotPopup"));
+
+        Play.Do("click PlayVariationButton", "click PlayRoyal");
+        Assert.NotNull(Play.Object("ComingSoonPopup"));
+        Play.Do("click ComingSoonPopup/OkButton");
+        Assert.Null(Play.Object("ComingSoonPopup"));
+
+        // The range popup has no caller in code; a scene button on the popup root, shown here with settings, would call it.
+        Play.Do("click SettingButton", "call ChoosePopScript.ShowRangePopup", "wait 1");
+        Assert.Equal(5, Engine.FindAll<RangeItemScript>().Count);
+        Play.Do("click RangePopup/btnClose");
+        Assert.Null(Play.Object("RangePopup"));
+    }
+}
