@@ -164,7 +164,9 @@ public class LobbyJobsTests : IDisposable
     public void APrivateTableIsJoinedByItsCodeAndAWrongCodeIsRefused()
     {
         Lobby();
+        // A friend's device made the table and waits in its room.
         Game.Server.Store.PrivateTables["222222"] = "table9_222222";
+        new HeadlessClient(Game.Server).JoinRoom("table9_222222");
         Play.Do("click PrivateTableButton", "type EnterCodeText 111111", "click PrivateTablePopup/EnterButton", "wait 1");
         Assert.Equal("Entered code is not valid", Play.Text("MessageText"));
         Play.Do("type EnterCodeText 222222", "click PrivateTablePopup/EnterButton", "wait 3");
