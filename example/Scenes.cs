@@ -6,6 +6,7 @@ using System.Reflection;
 using AssemblyCSharp;
 using StandIn;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Scenes
 {
@@ -55,6 +56,7 @@ public static class Scenes
         var game = s.Add<TeenPattiController>();
         s.AddTo<PhotonView>(game);
         game.TableController = s.Share(s.Add<TableController>());
+        game.TableController.AnimPotPanel = s.AddChild<PotPanelPlaceholder>(game.TableController, "AnimPotPanel").gameObject;
         game.PlayerController0 = s.Add<MyPlayerController>("Player0");
         game.PlayerController1 = s.Add<PlayerController>("Player1");
         game.PlayerController2 = s.Add<PlayerController>("Player2");
@@ -72,11 +74,30 @@ public static class Scenes
         }
         GameObject coins = s.Root("CoinPanel");
         for (int i = 0; i < 7; i++) SceneBuilder.Child(coins.transform, "Chips" + i);
+        // The event message popup shows and hides its own panel with itself.
+        GameObject messagePanel = SceneBuilder.Child(game, "EventMessagePanel");
+        messagePanel.SetActive(false);
+        game.EventMessagePopup = s.AddChild<EventMessagePopup>(messagePanel.transform, "EventMessagePopup");
         var popups = s.Add<PopupHandler>();
+        game.TableController.ChatButton = s.AddChild<Button>(game.TableController, "ChatButton");
+        game.TableController.ChatButton.onClick.AddListener(popups.ShowChatPopup);
         Hide(s, game.TableController, "WithdrawPopup", "InfoPopup");
         Panels(s, popups, "MenuPopup:MenuPopupInstance", "ChatPopup:ChatPopupInstance", "InformationPopup:InformationPopupInstance",
             "SettingPopup:SettingPopupInstance", "AboutPopup:AboutUsPopup", "SupportPopup:SupportUsPopup", "BuyPopup:BuyPopupScript",
             "MessagePopupObject:MessagePopup", "BotNotAvailabelPopup:BotNotAvailablePopupScript");
+        // The settings switches show an icon sprite that the popup swaps; the store lists the plans in cells it copies.
+        foreach (string name in new[] { "btnSound", "btnVibrate" })
+        {
+            Button icon = s.AddChild<Button>(popups.SettingPopupInstance, name);
+            icon.image.sprite = Resources.Load<Sprite>("notification2");
+            typeof(SettingsPopup).GetField(name).SetValue(popups.SettingPopupInstance, icon);
+        }
+        s.Share(s.Add<IAPPurchaser>());
+        GameObject prefabs = s.Root("Prefabs");
+        prefabs.SetActive(false);
+        GameObject cell = SceneBuilder.Child(prefabs.transform, "VipBuyItemScript");
+        cell.AddComponent<VipBuyItemScript>();
+        s.AddChild<BuyListScript>(popups.BuyPopupScript, "BuyListScript").CellPrefab = cell;
     }
 
     /// <summary>Objects the scene starts with hidden, made now so that they are not filled as shown ones.</summary>

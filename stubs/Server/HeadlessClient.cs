@@ -1,6 +1,6 @@
 // Stands in for another player's device (not rebuilt): a Photon client with no scene, for tests that need a
 // second human at the table. It connects to the in-process server, joins a named room with its "profile"
-// player property, raises events, and records what the server sends it.
+// player property, raises events and PunRPCs, and records what the server sends it.
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using StandIn;
@@ -51,6 +51,9 @@ namespace GameServer
         }
 
         public void RaiseEvent(byte code, object content, ReceiverGroup receivers = ReceiverGroup.All) { server.RaiseEvent(this, code, content, receivers); }
+
+        /// <summary>A PunRPC on the others' PhotonView of that view id, as this player's game would call it.</summary>
+        public void Rpc(int viewId, string methodName, params object[] parameters) { server.Rpc(this, viewId, methodName, parameters); }
 
         void IPhotonClient.Connected() { Messages.Add("Connected"); }
 

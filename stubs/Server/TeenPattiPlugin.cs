@@ -44,6 +44,9 @@ namespace GameServer
         readonly Random random = new Random(1);
         int gen;                        // a timer runs only if nothing moved the table on since it was set
 
+        /// <summary>For tests: the hands every deal gives, seat by seat in seat order; null deals shuffled cards.</summary>
+        public Card[][] Hands;
+
         public static void Register(PhotonServer server)
         {
             server.Plugins["LatestTeenPatti"] = () => new TeenPattiPlugin();

@@ -51,7 +51,7 @@ namespace GameServer
             {
                 dealer = (dealer + 1) % SeatCount;
             } while (seats[dealer] == null);
-            Card[][] hands = kind == "joker" ? CardGenerator.ShuffleJoker(players.Count) : CardGenerator.Shuffle(players.Count);
+            Card[][] hands = Hands ?? (kind == "joker" ? CardGenerator.ShuffleJoker(players.Count) : CardGenerator.Shuffle(players.Count));
             hukum = random.Next(2, 15);
             for (int i = 0; i < players.Count; i++)
             {
