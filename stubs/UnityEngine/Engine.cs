@@ -29,7 +29,7 @@ namespace StandIn
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static string pendingScene;
 
-        /// <summary>Runs each frame before the scripts' Update (the network stand-ins pump here).</summary>
+        /// <summary>Runs each frame after new scripts' Start, before Update (the network stand-ins pump here, as PUN does in an Update).</summary>
         public static event Action OnFrame;
 
         /// <summary>Where Debug.Log lines go.</summary>
@@ -62,17 +62,17 @@ namespace StandIn
             return behaviours.Where(b => b.isActiveAndEnabled && !b.destroyed).OfType<T>().ToList();
         }
 
-        /// <summary>One frame: network pump, Start, FixedUpdate, Update, timers, coroutines, end of frame.</summary>
+        /// <summary>One frame: Start, network pump, FixedUpdate, Update, timers, coroutines, end of frame.</summary>
         public static void Step()
         {
             Time.Advance(FrameStep);
-            OnFrame?.Invoke();
             foreach (MonoBehaviour b in Live())
                 if (!b.started && b.awoken && b.isActiveAndEnabled)
                 {
                     b.started = true;
                     Send(b, "Start");
                 }
+            OnFrame?.Invoke();
             foreach (MonoBehaviour b in Live()) if (b.started && b.isActiveAndEnabled) Send(b, "FixedUpdate");
             foreach (MonoBehaviour b in Live()) if (b.started && b.isActiveAndEnabled) Send(b, "Update");
             foreach (var t in timers.Where(t => t.Key <= Time.time).ToList())
