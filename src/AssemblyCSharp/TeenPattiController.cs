@@ -838,8 +838,7 @@ namespace AssemblyCSharp
             }
             else if (chaalType == model.ChaalType.SIDE_SHOW)
             {
-                int MyGlobalPosition = PlayerContainer.GetMePlayer().GlobalPosition;
-                PlayerController  PlayerController = PlayerContainer.Get(MyGlobalPosition);
+                PlayerController  PlayerController = PlayerContainer.Get(Game.SideShowFrom);
                 if(PlayerController.PlayerType != PlayerType.PLAYER1)
                 {
 

@@ -155,7 +155,7 @@ namespace GameServer
                     }
                     break;
                 case PhotonEventCodes.SIDE_SHOW_CANCEL:
-                    // Also comes without a 57 when the elected client's own seat is packed.
+                    // Also comes without a 57 when the asking seat packed meanwhile.
                     if (phase == Phase.SideShow || humanTurn)
                     {
                         Later(ActionPause, NextTurn, true);
