@@ -44,6 +44,9 @@ namespace GameServer
         readonly Random random = new Random(1);
         int gen;                        // a timer runs only if nothing moved the table on since it was set
 
+        /// <summary>For tests: the hands every deal gives, seat by seat in seat order; null deals shuffled cards.</summary>
+        public Card[][] Hands;
+
         public static void Register(PhotonServer server)
         {
             server.Plugins["LatestTeenPatti"] = () => new TeenPattiPlugin();
@@ -152,7 +155,7 @@ namespace GameServer
                     }
                     break;
                 case PhotonEventCodes.SIDE_SHOW_CANCEL:
-                    // Also comes without a 57 when the elected client's own seat is packed.
+                    // Also comes without a 57 when the asking seat packed meanwhile.
                     if (phase == Phase.SideShow || humanTurn)
                     {
                         Later(ActionPause, NextTurn, true);
