@@ -79,16 +79,17 @@ public static class Game
         else act(target);
     }
 
-    /// <summary>A public method of an active script, as a button wired in the scene would call it.</summary>
+    /// <summary>A public method of a script, as a button wired in the scene would call it.</summary>
     static void Call(string target, string args)
     {
         int dot = target.LastIndexOf('.');
         string script = target.Substring(0, dot), method = target.Substring(dot + 1);
-        MonoBehaviour owner = Engine.FindAll<MonoBehaviour>().FirstOrDefault(b => b.GetType().Name == script);
+        // A button wired in the scene reaches its script even while the script's object is hidden.
+        MonoBehaviour owner = Engine.FindAll<MonoBehaviour>(true).OrderBy(b => !b.isActiveAndEnabled).FirstOrDefault(b => b.GetType().Name == script);
         MethodInfo m = owner?.GetType().GetMethods().FirstOrDefault(x => x.Name == method);
         if (m == null)
         {
-            Engine.Output.WriteLine("no active " + script + "." + method);
+            Engine.Output.WriteLine("no " + script + "." + method);
             return;
         }
         ParameterInfo[] ps = m.GetParameters();

@@ -132,19 +132,12 @@ public static class Scenes
         Panels(s, popups, "MenuPopup:MenuPopupInstance", "ChatPopup:ChatPopupInstance", "InformationPopup:InformationPopupInstance",
             "SettingPopup:SettingPopupInstance", "AboutPopup:AboutUsPopup", "SupportPopup:SupportUsPopup", "BuyPopup:BuyPopupScript",
             "MessagePopupObject:MessagePopup", "BotNotAvailabelPopup:BotNotAvailablePopupScript");
-        // The settings switches show an icon sprite that the popup swaps; the store lists the plans in cells it copies.
-        foreach (string name in new[] { "btnSound", "btnVibrate" })
-        {
-            Button icon = s.AddChild<Button>(popups.SettingPopupInstance, name);
-            icon.image.sprite = Resources.Load<Sprite>("notification2");
-            typeof(SettingsPopup).GetField(name).SetValue(popups.SettingPopupInstance, icon);
-        }
+        popups.SettingPopupInstance.btnSound = Switch(s, popups.SettingPopupInstance, "btnSound");
+        popups.SettingPopupInstance.btnVibrate = Switch(s, popups.SettingPopupInstance, "btnVibrate");
         s.Share(s.Add<IAPPurchaser>());
         GameObject prefabs = s.Root("Prefabs");
         prefabs.SetActive(false);
-        GameObject cell = SceneBuilder.Child(prefabs.transform, "VipBuyItemScript");
-        cell.AddComponent<VipBuyItemScript>();
-        s.AddChild<BuyListScript>(popups.BuyPopupScript, "BuyListScript").CellPrefab = cell;
+        Lists(prefabs, (popups.BuyPopupScript, typeof(BuyListScript), typeof(VipBuyItemScript)));
     }
 
     /// <summary>Objects the scene starts with hidden, made now so that they are not filled as shown ones.</summary>

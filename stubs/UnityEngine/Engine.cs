@@ -56,10 +56,10 @@ namespace StandIn
             return go.components.OfType<T>().FirstOrDefault(c => !c.destroyed);
         }
 
-        /// <summary>Active components of type T in the running scenes.</summary>
-        public static List<T> FindAll<T>()
+        /// <summary>Active components of type T in the running scenes; with includeInactive, the inactive ones too.</summary>
+        public static List<T> FindAll<T>(bool includeInactive = false)
         {
-            return behaviours.Where(b => b.isActiveAndEnabled && !b.destroyed).OfType<T>().ToList();
+            return behaviours.Where(b => !b.destroyed && (includeInactive || b.isActiveAndEnabled)).OfType<T>().ToList();
         }
 
         /// <summary>One frame: Start, network pump, FixedUpdate, Update, timers, coroutines, end of frame.</summary>
