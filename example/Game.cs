@@ -109,7 +109,7 @@ public static class Game
         return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
-    /// <summary>Every active object, indented under its parent, with its text and whether it is a button.</summary>
+    /// <summary>Every active object, indented under its parent, with its text, its picture, and whether it is a button.</summary>
     public static string Show()
     {
         var sb = new StringBuilder("-- " + Engine.ActiveScene + " --\n");
@@ -121,6 +121,7 @@ public static class Game
     {
         sb.Append(' ', depth * 2).Append(go.name);
         if (Engine.Peek<Text>(go) is Text t && t.text.Length > 0) sb.Append(": \"").Append(t.text.Replace("\n", "\\n")).Append('"');
+        if (Engine.Peek<Image>(go) is Image picture && picture.sprite != null && picture.sprite.name.Length > 0) sb.Append(" <").Append(picture.sprite.name).Append('>');
         if (Engine.Peek<InputField>(go) is InputField f) sb.Append(" [input \"").Append(f.text).Append("\"]");
         if (Engine.Peek<Slider>(go) is Slider s) sb.Append(" [slider ").Append(s.value.ToString(CultureInfo.InvariantCulture)).Append(']');
         if (Engine.Peek<Button>(go) is Button b) sb.Append(b.interactable ? " [button]" : " [button, off]");

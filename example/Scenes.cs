@@ -128,7 +128,7 @@ public static class Scenes
         var popups = s.Add<PopupHandler>();
         game.TableController.ChatButton = s.AddChild<Button>(game.TableController, "ChatButton");
         game.TableController.ChatButton.onClick.AddListener(popups.ShowChatPopup);
-        Hide(s, game.TableController, "WithdrawPopup", "InfoPopup");
+        Hide(s, game.TableController, "WithdrawPopup", "InfoPopup", "Overlay");
         Panels(s, popups, "MenuPopup:MenuPopupInstance", "ChatPopup:ChatPopupInstance", "InformationPopup:InformationPopupInstance",
             "SettingPopup:SettingPopupInstance", "AboutPopup:AboutUsPopup", "SupportPopup:SupportUsPopup", "BuyPopup:BuyPopupScript",
             "MessagePopupObject:MessagePopup", "BotNotAvailabelPopup:BotNotAvailablePopupScript");
