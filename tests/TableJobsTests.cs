@@ -389,33 +389,23 @@ public class TableJobsTests
     [Fact]
     public void TheMenuSwitchesTableExitsToTheLobbyAndOpensTheStoreAndTheSettings()
     {
-        // Each menu choice closes the popups' root, which only a scene button (not the start's call) opens again: one start each.
         Sit();
         UntilState<SetDealerCardsState>();
+        Play.Do("call PopupHandler.ShowMenuPopup false", "click StoreButton", "wait 1");
+        Assert.Equal(3, Engine.Objects.Count(g => g.name == "VipBuyItemScript(Clone)" && g.activeInHierarchy));
+        Assert.Equal("Rs. 0.99", Play.Text("AmountText"));
+
+        Play.Do("call PopupHandler.ShowMenuPopup false", "click SettingsButton", "wait 1");
+        Assert.Equal("Player ID = 1001", Play.Text("PlayerId"));
+
         string room = Game.Server.Rooms.Single().Name;
         Play.Do("call PopupHandler.ShowMenuPopup false", "click SwitchTableButton");
         UntilState<SetDealerCardsState>();
         Assert.NotEqual(room, Game.Server.Rooms.Single().Name);
 
-        Play.Boot();
-        Sit();
-        UntilState<SetDealerCardsState>();
         Play.Do("call PopupHandler.ShowMenuPopup true");
         Assert.False(Play.Script<MenuPopup>().SwitchTableButton.interactable);
-        Play.Do("click StoreButton", "wait 1");
-        Assert.Equal(3, Engine.Objects.Count(g => g.name == "VipBuyItemScript(Clone)" && g.activeInHierarchy));
-        Assert.Equal("Rs. 0.99", Play.Text("AmountText"));
-
-        Play.Boot();
-        Sit();
-        UntilState<SetDealerCardsState>();
-        Play.Do("call PopupHandler.ShowMenuPopup false", "click SettingsButton", "wait 1");
-        Assert.Equal("Player ID = 1001", Play.Text("PlayerId"));
-
-        Play.Boot();
-        Sit();
-        UntilState<SetDealerCardsState>();
-        Play.Do("call PopupHandler.ShowMenuPopup false", "click ExitLobbyButton", "wait 5");
+        Play.Do("click ExitLobbyButton", "wait 5");
         Assert.Equal("choose_scene", Engine.ActiveScene);
         Assert.Empty(Game.Server.Rooms);
     }
