@@ -8,16 +8,10 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The lobby's jobs (J6 to J23), run from the start.</summary>
-public class LobbyJobsTests : IDisposable
+public class LobbyJobsTests
 {
     public LobbyJobsTests() { Play.Boot(); }
 
-    public void Dispose()
-    {
-        Environment.SetEnvironmentVariable("FB_USER_ID", null);
-        Environment.SetEnvironmentVariable("FB_USER_NAME", null);
-        Facebook.Unity.FB.LogOut();
-    }
 
     /// <summary>A guest in the lobby once its first user data came; the server's account of that guest.</summary>
     static StoredUser Lobby()

@@ -4,17 +4,10 @@ using StandIn;
 using Xunit;
 
 /// <summary>The login scene's jobs (J1 to J5), run from the start.</summary>
-public class LoginJobsTests : IDisposable
+public class LoginJobsTests
 {
     public LoginJobsTests() { Play.Boot(); }
 
-    public void Dispose()
-    {
-        Environment.SetEnvironmentVariable("FB_USER_ID", null);
-        Environment.SetEnvironmentVariable("FB_USER_NAME", null);
-        Environment.SetEnvironmentVariable("FB_USER_EMAIL", null);
-        Facebook.Unity.FB.LogOut();
-    }
 
     [Fact]
     public void GuestLogInOpensTheLobbyWithTheNewGuestsNameAndChips()

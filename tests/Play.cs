@@ -12,9 +12,11 @@ public static class Play
 {
     static StringWriter output;
 
-    /// <summary>A fresh start: new server, empty saved settings, the login scene.</summary>
+    /// <summary>A fresh start on a fresh device: new server, empty saved settings, no Facebook user, the login scene.</summary>
     public static void Boot()
     {
+        foreach (string setting in new[] { "FB_USER_ID", "FB_USER_NAME", "FB_USER_EMAIL" }) System.Environment.SetEnvironmentVariable(setting, null);
+        Facebook.Unity.FB.LogOut();
         Engine.Output = output = new StringWriter();
         Game.Boot();
     }
