@@ -1585,6 +1585,10 @@ public class ChooseGameSceneScript : BaseScene
                 PlayerConfig.SaveLimitTime(DateTime.Now.ToString());
             }
         }
+        if (!isBonusGet)
+        {
+            BonusData();
+        }
     }
 
     public void GetVideoBonus(object sender, object args)

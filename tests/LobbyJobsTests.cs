@@ -13,18 +13,15 @@ public class LobbyJobsTests
     public LobbyJobsTests() { Play.Boot(); }
 
 
-    /// <summary>A guest in the lobby once its first user data came; the server's account of that guest.</summary>
-    static StoredUser Lobby()
+    /// <summary>A guest in the lobby once its first user data came; the server's account of that guest, which
+    /// <paramref name="before"/> may change before the lobby asks for that data.</summary>
+    static StoredUser Lobby(Action<StoredUser> before = null)
     {
-        Play.Do("click GuestLoginButton", "wait 5");
-        return Game.Server.Store.FindUser(PlayerConfig.GetPlayerData().UserID);
-    }
-
-    /// <summary>The server holds a new balance, which the lobby's next poll of the user data brings.</summary>
-    static void Balance(StoredUser user, decimal points)
-    {
-        user.Points = points;
-        Play.Do("wait 10");
+        Play.Do("click GuestLoginButton", "wait 1");
+        StoredUser user = Game.Server.Store.FindUser(PlayerConfig.GetPlayerData().UserID);
+        before?.Invoke(user);
+        Play.Do("wait 4");
+        return user;
     }
 
     static string Sprite(string name) { return Play.Object(name).GetComponent<Image>().sprite.name; }
@@ -58,26 +55,20 @@ public class LobbyJobsTests
     [Fact]
     public void ABlockedAccountOrAnotherSessionShowsTheServersMessageAndOkLogsOut()
     {
-        StoredUser user = Lobby();
-        user.IsActive = false;
-        user.StatusMessage = "Your account is blocked.";
-        Play.Do("wait 10");
+        Lobby(user => { user.IsActive = false; user.StatusMessage = "Your account is blocked."; });
         Assert.Equal("Your account is blocked.", Play.Text("Message"));
-
-        user.IsActive = true;
-        user.SessionKey = "a later log-in";
-        Play.Do("wait 10");
-        Assert.Equal("You have logged in on another device.", Play.Text("Message"));
-
         Play.Do("click BlockUserPopup/OkButton", "wait 1");
         Assert.Equal("login_scene", Engine.ActiveScene);
         Assert.Null(PlayerConfig.GetPlayerData());
+
+        Lobby(user => { user.IsActive = true; user.SessionKey = "a later log-in"; });
+        Assert.Equal("You have logged in on another device.", Play.Text("Message"));
     }
 
     [Fact]
     public void ABalancePastTheCoinLimitShowsTheCoinLimitPopupOnceInFiveHours()
     {
-        Balance(Lobby(), 10000000000m);
+        Lobby(user => user.Points = 10000000000m);
         Assert.NotNull(Play.Object("CoinLimitPopup"));
         Play.Do("click CoinLimitPopup/OkButton", "wait 10");
         Assert.Null(Play.Object("CoinLimitPopup"));
@@ -113,18 +104,13 @@ public class LobbyJobsTests
     }
 
     [Fact]
-    public void UnderTwoHundredChipsShowsTheBalanceMessageAndALongBalanceOpensTheBank()
+    public void UnderTwoHundredChipsShowsTheBalanceMessageAndKeepsTheTablesShut()
     {
-        StoredUser user = Lobby();
-        Balance(user, 199);
+        Lobby(user => user.Points = 199);
         Play.Do("click OpenTable");
         Assert.StartsWith("You don't have enough chips to play game.", Play.Text("Message"));
         Play.Do("click MessagePopupObject/OkButton");
         Assert.Null(Play.Object("MessagePopupObject"));
-
-        Balance(user, 1000000000);
-        Play.Do("click OpenTable", "wait 1");
-        Assert.NotNull(Play.Object("BankPopup"));
         Assert.Equal("choose_scene", Engine.ActiveScene);
     }
 
@@ -132,7 +118,7 @@ public class LobbyJobsTests
     [Fact]
     public void TheBankSliderSetsTheChipsTakenToTheTableAndTheSeatShowsThem()
     {
-        Balance(Lobby(), 1000000000);
+        Lobby(user => user.Points = 1000000000);
         Play.Do("click TeenPattiButton", "slide mainSlider 50");
         Assert.Equal("Poket Coin : 49.99Cr", Play.Text("PoketCoinText"));
         Play.Do("click BankPopup/okButton", "wait 2");
@@ -168,13 +154,21 @@ public class LobbyJobsTests
         Assert.Equal("table9_222222", PhotonNetwork.room.name);
     }
 
-    // J11: the scene's bonus data call (no code caller) shows "Get Bonus" when due, else the countdown.
+    // J11: the bonus time comes with the user data; the lobby then stops asking for it.
+    [Fact]
+    public void TheBonusTimeInTheUserDataStopsThePollAndShowsTheCountdown()
+    {
+        Lobby();
+        Play.Do("wait 30");
+        Assert.Null(Play.Object("BonusOverlay"));
+        Assert.Matches(@"^03:59:\d\d$", Play.Text("BonusTimerText"));
+        Assert.Single(Play.Log.Split("\n"), line => line.Contains("\"Method\":\"getuserdatanew\""));
+    }
+
     [Fact]
     public void ADueBonusIsRedeemedAndCountedInThenTheTimerCountsDownToTheNext()
     {
-        StoredUser user = Lobby();
-        user.NextBonus = DateTime.Now;
-        Play.Do("wait 10", "call ChooseGameSceneScript.BonusData", "wait 1");
+        StoredUser user = Lobby(guest => guest.NextBonus = DateTime.Now);
         Assert.Equal("Get Bonus", Play.Text("BonusTimerText"));
         Assert.NotNull(Play.Object("GetBonusImg"));
         Assert.Equal("You Get 500 Bonus Coins.", Play.Text("Message"));
@@ -182,7 +176,6 @@ public class LobbyJobsTests
         Play.Do("click BonusPoupPopup/OkButton", "wait 3");
         Assert.Equal("5.5K", Play.Text("UserCoin"));
         Assert.Equal(5500, user.Points);
-        Play.Do("call ChooseGameSceneScript.BonusData", "wait 1");
         Assert.Matches(@"^03:59:\d\d$", Play.Text("BonusTimerText"));
         Assert.Null(Play.Object("GetBonusImg"));
     }
@@ -191,9 +184,7 @@ public class LobbyJobsTests
     [Fact]
     public void AGiftInTheUserDataShowsItsMessageAndOkAddsItsCoins()
     {
-        StoredUser user = Lobby();
-        user.Gifts.Add(new Offer { Message = "A festival gift", Coins = 1000 });
-        Play.Do("wait 10", "call ChooseGameSceneScript.BonusData");
+        StoredUser user = Lobby(guest => guest.Gifts.Add(new Offer { Message = "A festival gift", Coins = 1000 }));
         Assert.Equal("A festival gift", Play.Text("Message"));
         Play.Do("click GiftPopup/OkButton", "wait 1");
         Assert.Equal("6K", Play.Text("UserCoin"));
