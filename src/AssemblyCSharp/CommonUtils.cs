@@ -49,15 +49,17 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// Puts a profile picture on the image. Pictures cannot be downloaded here, so the picture is
-		/// the blank asset named by the URL; an empty URL leaves the image as it is. The owner is the
-		/// script that runs the coroutine.
+		/// Downloads a picture and puts it on the image once the download is done; an empty URL or a
+		/// failed download leaves the image as it is. The owner is the script that runs the coroutine.
 		/// </summary>
 		public static IEnumerator SetImageFromURL(MonoBehaviour owner, string url, Image target)
 		{
-			if (!string.IsNullOrEmpty(url))
-				target.sprite = Resources.Load<Sprite>(url);
-			yield break;
+			if (string.IsNullOrEmpty(url))
+				yield break;
+			WWW www = new WWW(url);
+			yield return www;
+			if (string.IsNullOrEmpty(www.error))
+				target.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
 		}
 	}
 }

@@ -5,12 +5,12 @@ using UnityEngine;
 namespace AssemblyCSharp
 {
 	/// <summary>
-	/// Debug lines go to the log; errors also go to a log file in the temporary folder, which the
+	/// Debug lines go to the log; errors also go to a log file in the app's persistent data folder, which the
 	/// lobby empties each time it starts.
 	/// </summary>
 	public static class VLog
 	{
-		static readonly string LogFile = Path.Combine(Path.GetTempPath(), "VLog.txt");
+		static readonly string LogFile = Path.Combine(Application.persistentDataPath, "VLog.txt");
 
 		public static void d(params string[] parts)
 		{

@@ -1,5 +1,6 @@
 // Stand-in for Unity (not rebuilt): the static services the scripts call (log, clock, device, saved
-// settings, resources, JSON) and the plain assets and components that only keep their state.
+// settings, resources, JSON) and the plain assets and components that only keep their state. There is no
+// network: a web request (WWW) is done at once and its texture is a blank placeholder named by the address.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -65,6 +66,10 @@ namespace UnityEngine
         public static string identifier { get { return "local.teenpatti"; } }
         public static bool isEditor { get { return false; } }
 
+        /// <summary>A folder of the run's own, made on first use.</summary>
+        public static string persistentDataPath { get { return dataPath.Value; } }
+        static readonly Lazy<string> dataPath = new Lazy<string>(() => System.IO.Directory.CreateTempSubdirectory("persistentDataPath-").FullName);
+
         public static void OpenURL(string url) { Engine.Output.WriteLine("Application.OpenURL: " + url); }
 
         public static void RegisterLogCallback(LogCallback handler)
@@ -129,7 +134,20 @@ namespace UnityEngine
         public static Object Load(string path) { return Load<Texture2D>(path); }
     }
 
-    public class Texture : Object { }
+    /// <summary>A blank placeholder, one pixel square.</summary>
+    public class Texture : Object
+    {
+        public int width { get { return 1; } }
+        public int height { get { return 1; } }
+    }
+
+    /// <summary>A web request with no network: done at once, with a blank texture named by its address.</summary>
+    public sealed class WWW
+    {
+        public WWW(string url) { texture = Resources.Load<Texture2D>(url); }
+        public Texture2D texture { get; private set; }
+        public string error { get { return null; } }
+    }
 
     public sealed class Texture2D : Texture { }
 
