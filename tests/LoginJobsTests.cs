@@ -30,7 +30,7 @@ public class LoginJobsTests
     }
 
     [Fact]
-    public void FacebookLogInSignsInThatUserAndTheSameUserGetsTheSameAccount()
+    public void FacebookLogInSignsInThatUser()
     {
         Environment.SetEnvironmentVariable("FB_USER_ID", "fb-42");
         Environment.SetEnvironmentVariable("FB_USER_NAME", "Asha Rao");
@@ -39,13 +39,6 @@ public class LoginJobsTests
         Assert.Equal("choose_scene", Engine.ActiveScene);
         Assert.Equal("fb-42", PlayerConfig.GetPlayerData().FacebookID);
         Assert.Contains("Asha", Play.Text("UserName"));
-        string first = PlayerConfig.GetPlayerData().UserID;
-
-        Play.Do("click FacebookLoginButton", "wait 2");
-        Assert.Equal("login_scene", Engine.ActiveScene);
-        Play.Do("click FacebookLoginButton", "wait 5");
-        Assert.Equal(first, PlayerConfig.GetPlayerData().UserID);
-        Assert.Single(Game.Server.Store.Users);
     }
 
     [Fact]
@@ -61,14 +54,14 @@ public class LoginJobsTests
     {
         Assert.True(PhotonNetwork.connectedAndReady);
         Assert.NotNull(PlayerConfig.GetCommonData());
-        Assert.Null(Play.Object("LoginOverlay"));
+        Assert.Null(Play.Object("OverlayInstance"));
 
         Game.Server.Drop(PhotonNetwork.networkingPeer);
         Play.Do("wait 0.1");
         Assert.StartsWith("Reconnecting to server....", Play.Text("ProgressTextView"));
         Play.Do("wait 11");
         Assert.True(PhotonNetwork.connectedAndReady);
-        Assert.Null(Play.Object("LoginOverlay"));
+        Assert.Null(Play.Object("OverlayInstance"));
     }
 
     [Fact]

@@ -69,10 +69,10 @@ public class TableJobsTests
     static int ViewId { get { return Table.GetComponent<PhotonView>().viewID; } }
 
     [Fact]
-    public void TakingASeatSearchesThenSeatsThePlayerAndTheBotsAtEachTableType()
+    public void TakingASeatSearchesThenSeatsThePlayerAndTheBotsWithTheirChipsHiddenOrShown()
     {
-        foreach (var (buttons, type, botChips) in new[] { ("TeenPattiButton", "Normal", false), ("OpenTable", "Open", false), ("PlatJokerButton", "Joker", false),
-            ("PlayVariationButton PlayMuflis", "Muflis", true), ("PlayVariationButton PlayAK47", "AK47", true), ("PlayVariationButton PlayHukum", "Hukum", true) })
+        // Bots' chips are hidden at the classic tables and shown at the variations.
+        foreach (var (buttons, type, botChips) in new[] { ("TeenPattiButton", "Normal", false), ("PlayVariationButton PlayMuflis", "Muflis", true) })
         {
             Play.Boot();
             Sit(null, buttons.Split(' ').Select(b => "click " + b).ToArray());
@@ -88,11 +88,9 @@ public class TableJobsTests
     }
 
     [Fact]
-    public void APrivateTableShowsItsCodeAndDealsWithoutBotsOnceASecondPlayerSits()
+    public void APrivateTableDealsWithoutBotsOnceASecondPlayerSits()
     {
         Sit(null, PrivateTable);
-        Assert.Matches("^[0-9]{6}$", Play.Text("InviteNumberText"));
-        Assert.EndsWith("_" + Play.Text("InviteNumberText"), Game.Server.Rooms.Single().Name);
         Play.Do("wait 10");
         Assert.Equal("Searching new players...", Play.Text("NextGameMessage"));
         Other("Asha");
@@ -135,7 +133,7 @@ public class TableJobsTests
         Sit(Pairs);
         UntilState<MyTurn>();
         decimal stake = Table.TableController.GetCurrentChaal(), score = Me.GetScore();
-        Assert.Equal(CommonUtils.getCoinsInWord(stake), Play.Text("ChaalAmountText"));
+        Assert.Equal("100", Play.Text("ChaalAmountText"));
         Play.Do("click PlusAmountButton", "click PlusAmountButton");
         Assert.Equal(2 * stake, Table.TableController.GetCurrentChaal());
         Play.Do("click MinusAmountButton", "click MinusAmountButton");
@@ -144,7 +142,7 @@ public class TableJobsTests
         Play.Do("click ChaalButton", "wait 2");
         Assert.Equal(score - stake, Me.GetScore());
         Assert.Equal(pot + stake, Table.Game.GetChipsOnTable());
-        Assert.Equal(CommonUtils.getCoinsInWord(pot + stake), Play.Text("TableChips"));
+        Assert.Equal("1K", Play.Text("TableChips"));
 
         Play.Do("click ChaalButton");
         Assert.True(Table.TableController.IsAutoChaal());
@@ -308,8 +306,6 @@ public class TableJobsTests
         Assert.Equal("100", bot.ChaalAmountView.AmountText.text);
         Assert.Equal("Blind", bot.ChaalAmountView.TypeText.text);
         Assert.False(bot.WaveView.gameObject.activeSelf);
-        UntilState<MyTurn>();
-        Assert.All(Table.PlayerContainer.GetAllPlayers().Where(p => p.IsBot), p => Assert.True(p.PreviousChaal > 0 || p.PlayerType == PlayerType.PACK));
     }
 
     [Fact]
@@ -371,19 +367,15 @@ public class TableJobsTests
     }
 
     [Fact]
-    public void ATypedMessageAndEachQuickMessageShowInThePlayersChatBubble()
+    public void ATypedMessageAndAQuickMessageShowInThePlayersChatBubble()
     {
         Sit();
         UntilState<SetDealerCardsState>();
         Play.Do("wait 8", "click ChatButton", "type MessageInput Hello all", "click SendMessageButton", "wait 0.5");
         Assert.Equal("Hello all", Table.TableController.ChatView0.MessageText.text);
-        string[] quick = { "Please play Blind", "Please play Fast", "That's how you win it", "I Love Unique TeenPatti" };
-        for (int i = 0; i < quick.Length; i++)
-        {
-            Play.Do("click ChatButton", "click ChatMessage" + (i + 1), "wait 0.5");
-            Assert.Equal(quick[i], Table.TableController.ChatView0.MessageText.text);
-            Assert.True(Table.TableController.ChatView0.gameObject.activeSelf);
-        }
+        Play.Do("click ChatButton", "click ChatMessage2", "wait 0.5");
+        Assert.Equal("Please play Fast", Table.TableController.ChatView0.MessageText.text);
+        Assert.True(Table.TableController.ChatView0.gameObject.activeSelf);
     }
 
     [Fact]

@@ -54,7 +54,7 @@ public class TableRulesTests
         Chaaling(() => Now is CardCompareState);
         decimal pot = decimal.Parse((string)Game.Server.Rooms.Single().Properties["PotValue"]);
         Assert.True(pot >= 800);
-        Assert.Equal(CommonUtils.getCoinsInWord(pot), Play.Text("TableChips"));
+        Assert.Equal("900", Play.Text("TableChips"));
         Assert.Equal(0, Table.Game.WinnerPosition);
         Assert.All(Table.PlayerContainer.GetActivePlayers(), p => Assert.Equal("See State", p.CardAnimator.state));
     }

@@ -23,6 +23,9 @@ namespace StandIn
         /// <summary>For tests only: the next purchase is paid. Nothing in a normal run calls this.</summary>
         public static void PayNextPurchase() { payNext = true; }
 
+        /// <summary>For tests only: a new run's store, with nothing to pay and no receipts issued.</summary>
+        public static void Reset() { payNext = false; Issued.Clear(); }
+
         /// <summary>The store the device has: Apple's on Apple players, else Google Play.</summary>
         internal static string Name
         {
