@@ -1,10 +1,12 @@
 // The start's commands: what a player's taps and the device do, on the simulated clock.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using AssemblyCSharp;
 using GameServer;
 using StandIn;
 using UnityEngine;
@@ -17,12 +19,16 @@ public static class Game
     /// <summary>The in-process server the game reaches (Photon's cloud, the room plugin and the web server).</summary>
     public static PhotonServer Server { get; private set; }
 
+    /// <summary>Other players' devices at the player's table, the last joined first to raise events and leave.</summary>
+    static readonly List<(string Name, HeadlessClient Device)> others = new List<(string, HeadlessClient)>();
+
     /// <summary>Sets the server stand-in up, registers the scenes and loads the first one.</summary>
     public static void Boot()
     {
         Engine.Reset();
         PlayerPrefs.DeleteAll();
         Server = new PhotonServer();
+        others.Clear();
         Server.Store.ReceiptValidator = IssuedByTheStore;
         PhotonNetwork.PhotonServerSettings.Server = Server;
         Scenes.Register();
@@ -40,6 +46,17 @@ public static class Game
     /// <summary>Carries out one command line; false when it was quit.</summary>
     public static bool Do(string line)
     {
+        try { return Command(line); }
+        catch (Exception e) when (e is FormatException || e is OverflowException || e is ArgumentException || e is IndexOutOfRangeException || e is InvalidCastException)
+        {
+            // A missing or mistyped argument: the command is not carried out.
+            Engine.Output.WriteLine("bad arguments: " + line.Trim() + " (" + e.Message + ")");
+            return true;
+        }
+    }
+
+    static bool Command(string line)
+    {
         string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0 || words[0].StartsWith("#")) return true;
         string rest = line.Trim().Length > words[0].Length ? line.Trim().Substring(words[0].Length).Trim() : "";
@@ -54,11 +71,42 @@ public static class Game
             case "pause": Engine.Pause(true); break;
             case "resume": Engine.Pause(false); break;
             case "push": OneSignal.DeliverPush(rest); break;
+            case "drop": Drop(); break;
+            case "other": Other(rest); break;
             case "quit": return false;
             default: Engine.Output.WriteLine("unknown command: " + words[0]); return true;
         }
         Engine.Step();
         return true;
+    }
+
+    /// <summary>The device loses its connection, as a network failure would; the game's own code reconnects.</summary>
+    static void Drop()
+    {
+        if (PhotonNetwork.connected) Server.Drop(PhotonNetwork.networkingPeer);
+        else Engine.Output.WriteLine("not connected");
+    }
+
+    /// <summary>Another player's device: "NAME" joins the player's table, "event CODE JSON" raises an event as its game would, "leave" leaves.</summary>
+    static void Other(string what)
+    {
+        string[] words = what.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        HeadlessClient last = others.LastOrDefault().Device;
+        if ((words[0] == "event" || words[0] == "leave") && last == null) Engine.Output.WriteLine("no other player");
+        else if (words[0] == "event") last.RaiseEvent(byte.Parse(words[1], CultureInfo.InvariantCulture), words.Length > 2 ? words[2] : null);
+        else if (words[0] == "leave")
+        {
+            last.LeaveRoom();
+            others.RemoveAt(others.Count - 1);
+        }
+        else if (PhotonNetwork.room == null) Engine.Output.WriteLine("not at a table");
+        else
+        {
+            var other = new HeadlessClient(Server);
+            other.SetProfile(JsonUtility.ToJson(new PlayerDataModel { UserID = "other" + (others.Count + 1), UserName = what, Score = "5000", Hammer = "0", Difference = "0" }));
+            other.JoinRoom(PhotonNetwork.room.name);
+            others.Add((what, other));
+        }
     }
 
     static void Click(string name)
@@ -70,11 +118,13 @@ public static class Game
         });
     }
 
-    /// <summary>The active object of that name (or ending in that path) holding a T.</summary>
+    /// <summary>The active object of that name (or ending in that path) holding a T; NAME#N the N-th of them, in the order show lists them.</summary>
     static void Find<T>(string name, Action<T> act) where T : Component
     {
-        T target = Engine.Objects.Where(g => g.activeInHierarchy && (g.name == name || Path(g).EndsWith("/" + name)))
-            .Select(Engine.Peek<T>).FirstOrDefault(c => c != null);
+        int hash = name.LastIndexOf('#'), n = 1;
+        string wanted = hash > 0 && int.TryParse(name.Substring(hash + 1), out n) ? name.Substring(0, hash) : name;
+        T target = Listed().Select(x => x.Go).Where(g => g.name == wanted || Path(g).EndsWith("/" + wanted))
+            .Select(Engine.Peek<T>).Where(c => c != null).Skip(Math.Max(n, 1) - 1).FirstOrDefault();
         if (target == null) Engine.Output.WriteLine("no active " + typeof(T).Name + " named " + name);
         else act(target);
     }
@@ -113,8 +163,23 @@ public static class Game
     public static string Show()
     {
         var sb = new StringBuilder("-- " + Engine.ActiveScene + " --\n");
-        foreach (GameObject root in Engine.Objects.Where(g => g.transform.parent == null && g.activeSelf)) Show(root, 0, sb);
+        foreach (var (go, depth) in Listed()) Show(go, depth, sb);
+        foreach (var (name, device) in others) sb.Append("other ").Append(name).Append("'s device got events: ").AppendJoin(" ", device.Events.TakeLast(10).Select(e => e.Code)).Append('\n');
         return sb.ToString();
+    }
+
+    /// <summary>Every active object with its depth, each under its parent, in the order of the scene.</summary>
+    static IEnumerable<(GameObject Go, int Depth)> Listed()
+    {
+        return Engine.Objects.Where(g => g.transform.parent == null && g.activeSelf).SelectMany(root => Listed(root, 0));
+    }
+
+    static IEnumerable<(GameObject Go, int Depth)> Listed(GameObject go, int depth)
+    {
+        yield return (go, depth);
+        for (int i = 0; i < go.transform.childCount; i++)
+            if (go.transform.GetChild(i).gameObject.activeSelf)
+                foreach (var child in Listed(go.transform.GetChild(i).gameObject, depth + 1)) yield return child;
     }
 
     static void Show(GameObject go, int depth, StringBuilder sb)
@@ -126,8 +191,6 @@ public static class Game
         if (Engine.Peek<Slider>(go) is Slider s) sb.Append(" [slider ").Append(s.value.ToString(CultureInfo.InvariantCulture)).Append(']');
         if (Engine.Peek<Button>(go) is Button b) sb.Append(b.interactable ? " [button]" : " [button, off]");
         sb.Append('\n');
-        for (int i = 0; i < go.transform.childCount; i++)
-            if (go.transform.GetChild(i).gameObject.activeSelf) Show(go.transform.GetChild(i).gameObject, depth + 1, sb);
     }
 
     static string Path(GameObject go)
