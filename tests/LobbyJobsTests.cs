@@ -426,4 +426,41 @@ public class LobbyJobsTests
         Play.Do("click RangePopup/btnClose");
         Assert.Null(Play.Object("RangePopup"));
     }
+
+    // J16: NAME#N taps the N-th cell of a list.
+    [Fact]
+    public void TheThirdAvatarTappedFromTheStartIsSentAndBecomesTheLobbyPicture()
+    {
+        StoredUser user = Lobby();
+        Play.Do("click ImagePanel");
+        Assert.Equal(new[] { true, false, false, false }, Engine.FindAll<AvtarImageScript>().Select(c => c.HightLight.activeSelf));
+        Play.Do("click AvtarImageScript(Clone)#3", "wait 1");
+        Assert.Equal("avatars/3.png", user.ProfilePicUrl);
+        Assert.Equal("avatars/3.png", Sprite("UserImage"));
+        Assert.Null(Play.Object("AvtarPopup"));
+    }
+
+    // J17: each cell reads its own item.
+    [Fact]
+    public void TheSecondInboxItemTappedPaysThatItemAndTheFirstStays()
+    {
+        StoredUser user = Lobby();
+        Game.Server.Store.AddInboxItem(user, "Welcome back", 200, 0);
+        Game.Server.Store.AddInboxItem(user, "Asha joined with your referral code", 300, 0);
+        Play.Do("click InboxButton", "wait 1", "click NotificationListItemScript(Clone)#2", "wait 1");
+        Assert.Equal("You Get 300 Bonus Coins.", Play.Text("Message"));
+        Assert.Equal("Welcome back", user.Inbox.Single().Message);
+    }
+
+    // J3: the lobby's reconnect popup shows while the device is disconnected and goes once it is connected again.
+    [Fact]
+    public void ADroppedConnectionShowsTheReconnectPopupUntilTheLobbyIsConnectedAgain()
+    {
+        Lobby();
+        Play.Do("drop", "wait 0.02");
+        Assert.NotNull(Play.Object("ReConnectPopup"));
+        Play.Do("wait 0.1");
+        Assert.Null(Play.Object("ReConnectPopup"));
+        Assert.True(PhotonNetwork.connectedAndReady);
+    }
 }

@@ -90,4 +90,14 @@ public class LoginJobsTests
         Assert.Equal("login_scene", Engine.ActiveScene);
         Assert.Null(PlayerConfig.GetPlayerData());
     }
+
+    [Fact]
+    public void ADroppedConnectionShowsReconnectingThenTheSceneIsConnectedAgain()
+    {
+        Play.Do("drop", "wait 0.1");
+        Assert.StartsWith("Reconnecting to server....", Play.Text("ProgressTextView"));
+        Play.Do("wait 11");
+        Assert.True(PhotonNetwork.connectedAndReady);
+        Assert.Null(Play.Text("ProgressTextView"));
+    }
 }

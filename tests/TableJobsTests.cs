@@ -450,4 +450,43 @@ public class TableJobsTests
         Assert.Equal("", Play.Script<TableController>().InputFieldAmount.text);
         Assert.Equal(("1", "600", "9876543210"), (Game.Server.Store.Withdrawals[0].UserId, Game.Server.Store.Withdrawals[0].Coins, Game.Server.Store.Withdrawals[0].MobileNo));
     }
+
+    // J34 from the start: another device joins mid-hand, sits out, plays the next hand and leaves.
+    [Fact]
+    public void AnotherDeviceJoiningMidHandSitsOutPlaysTheNextHandAndItsSeatGoesWhenItLeaves()
+    {
+        Sit();
+        UntilState<SetDealerCardsState>();
+        Play.Do("other Asha", "wait 0.5");
+        PlayerController asha = Table.PlayerContainer.GetUsingID(2);
+        Assert.Equal("Asha", asha.PlayerName.text);
+        Assert.True(asha.GetComponent<DisabledState>().DisabledView.activeSelf);
+        Assert.DoesNotContain(asha, Table.PlayerContainer.GetActivePlayers());
+        UntilState<NextGameWaitState>();
+        UntilState<SetDealerCardsState>();
+        Assert.Contains(asha, Table.PlayerContainer.GetActivePlayers());
+        Play.Do("other leave", "wait 1");
+        Assert.False(asha.gameObject.activeSelf);
+        Assert.Null(Table.PlayerContainer.GetUsingID(2));
+    }
+
+    // J35 from the start: with another human seated, a pause keeps the table and the resume brings the seat back.
+    [Fact]
+    public void WithAnotherPlayerSeatedAPauseSends62AndTheResumeBringsThePlayersSeatBack()
+    {
+        Sit();
+        Play.Do("wait 1", "other Asha");
+        UntilState<TurnBaseState>();
+        Play.Do("pause", "wait 5");
+        Assert.Contains("eventCode62 {\"PlayerStatus\":true}", Play.Log);
+        Assert.Equal(2, Game.Server.Rooms.Single().ActorNumbers.Count);
+        Play.Do("resume", "wait 0.5");
+        Assert.Contains("eventCode62 {\"PlayerStatus\":false}", Play.Log);
+        Assert.Contains("19", Game.Show().Split('\n').Single(l => l.StartsWith("other Asha")).Split(' '));
+        Assert.Contains("eventCode21", Play.Log);
+        Assert.Contains("eventCode23", Play.Log);
+        Assert.Equal("TeenPattiGamePlay", Engine.ActiveScene);
+        Assert.True(Me.gameObject.activeSelf);
+        Assert.Contains(Me, Table.PlayerContainer.GetAllPlayers());
+    }
 }
