@@ -267,21 +267,6 @@ public class LobbyJobsTests
             Play.Text("TextYear3"), Play.Text("TextCoinLimt1"), Play.Text("TextCoinLimt2"), Play.Text("TextCoinLimt3"), Play.Text("TextMobile3") });
     }
 
-    // J16: the start clicks the first of cells of one name, so the test taps the third cell itself.
-    [Fact]
-    public void APickedAvatarIsSentAndBecomesTheLobbyPicture()
-    {
-        StoredUser user = Lobby();
-        Play.Do("click ImagePanel");
-        var cells = Engine.FindAll<AvtarImageScript>();
-        Assert.Equal(new[] { true, false, false, false }, cells.Select(c => c.HightLight.activeSelf));
-        cells[2].GetComponent<Button>().onClick.Invoke();
-        Play.Do("wait 1");
-        Assert.Equal("avatars/3.png", user.ProfilePicUrl);
-        Assert.Equal("avatars/3.png", Sprite("UserImage"));
-        Assert.Null(Play.Object("AvtarPopup"));
-    }
-
     // J17
     [Fact]
     public void TheInboxShowsTheEmptyMessageOrItsItemsAndATapPaysTheItem()

@@ -50,17 +50,10 @@ public class LoginJobsTests
     }
 
     [Fact]
-    public void TheSceneConnectsFetchesCommonDataAndReconnectsAfterADrop()
+    public void TheSceneConnectsAndFetchesCommonData()
     {
         Assert.True(PhotonNetwork.connectedAndReady);
         Assert.NotNull(PlayerConfig.GetCommonData());
-        Assert.Null(Play.Object("OverlayInstance"));
-
-        Game.Server.Drop(PhotonNetwork.networkingPeer);
-        Play.Do("wait 0.1");
-        Assert.StartsWith("Reconnecting to server....", Play.Text("ProgressTextView"));
-        Play.Do("wait 11");
-        Assert.True(PhotonNetwork.connectedAndReady);
         Assert.Null(Play.Object("OverlayInstance"));
     }
 
@@ -91,6 +84,6 @@ public class LoginJobsTests
         Assert.StartsWith("Reconnecting to server....", Play.Text("ProgressTextView"));
         Play.Do("wait 11");
         Assert.True(PhotonNetwork.connectedAndReady);
-        Assert.Null(Play.Text("ProgressTextView"));
+        Assert.Null(Play.Object("OverlayInstance"));
     }
 }

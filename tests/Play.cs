@@ -37,7 +37,7 @@ public static class Play
         }
     }
 
-    static readonly Regex Misses = new Regex(@"^(no active .*|no \w+\.\w+|unknown command: .*|.* is not interactable)\r?$", RegexOptions.Multiline);
+    static readonly Regex Misses = new Regex(@"^(no active .*|no \w+\.\w+|unknown command: .*|.* is not interactable|bad arguments: .*|not connected|no other player|not at a table)\r?$", RegexOptions.Multiline);
 
     /// <summary>What the game printed since the start.</summary>
     public static string Log { get { return output.ToString(); } }

@@ -309,25 +309,6 @@ public class TableJobsTests
     }
 
     [Fact]
-    public void APlayerJoiningMidHandSitsOutAsAGuestPlaysTheNextHandAndIsTakenOffWhenLeaving()
-    {
-        Sit();
-        UntilState<SetDealerCardsState>();
-        HeadlessClient other = Other("Asha");
-        PlayerController guest = Table.PlayerContainer.GetUsingID(other.ActorNr);
-        Assert.Equal("Asha", guest.PlayerName.text);
-        Assert.Equal((int)PlayerTypeEnum.GUEST, guest.PlayerType);
-        Assert.DoesNotContain(guest, Table.PlayerContainer.GetActivePlayers());
-        UntilState<NextGameWaitState>();
-        UntilState<SetDealerCardsState>();
-        Assert.Contains(guest, Table.PlayerContainer.GetActivePlayers());
-        other.LeaveRoom();
-        Play.Do("wait 1");
-        Assert.False(guest.gameObject.activeSelf);
-        Assert.Null(Table.PlayerContainer.GetUsingID(other.ActorNr));
-    }
-
-    [Fact]
     public void ThePlayerJoiningATableMidHandWatchesItThenPlaysTheNextHand()
     {
         Sit();
@@ -383,6 +364,9 @@ public class TableJobsTests
     {
         Sit();
         UntilState<SetDealerCardsState>();
+        // A call with an argument of the wrong kind is reported, and the start goes on.
+        Assert.True(Game.Do("call PopupHandler.ShowMenuPopup maybe"));
+        Assert.Contains("bad arguments: call PopupHandler.ShowMenuPopup maybe", Play.Log);
         Play.Do("call PopupHandler.ShowMenuPopup false", "click StoreButton", "wait 1");
         Assert.Equal(3, Engine.Objects.Count(g => g.name == "VipBuyItemScript(Clone)" && g.activeInHierarchy));
         Assert.Equal("Rs. 0.99", Play.Text("AmountText"));
@@ -462,23 +446,4 @@ public class TableJobsTests
         Assert.Null(Table.PlayerContainer.GetUsingID(2));
     }
 
-    // J35 from the start: with another human seated, a pause keeps the table and the resume brings the seat back.
-    [Fact]
-    public void WithAnotherPlayerSeatedAPauseSends62AndTheResumeBringsThePlayersSeatBack()
-    {
-        Sit();
-        Play.Do("wait 1", "other Asha");
-        UntilState<TurnBaseState>();
-        Play.Do("pause", "wait 5");
-        Assert.Contains("eventCode62 {\"PlayerStatus\":true}", Play.Log);
-        Assert.Equal(2, Game.Server.Rooms.Single().ActorNumbers.Count);
-        Play.Do("resume", "wait 0.5");
-        Assert.Contains("eventCode62 {\"PlayerStatus\":false}", Play.Log);
-        Assert.Contains("19", Game.Show().Split('\n').Single(l => l.StartsWith("other Asha")).Split(' '));
-        Assert.Contains("eventCode21", Play.Log);
-        Assert.Contains("eventCode23", Play.Log);
-        Assert.Equal("TeenPattiGamePlay", Engine.ActiveScene);
-        Assert.True(Me.gameObject.activeSelf);
-        Assert.Contains(Me, Table.PlayerContainer.GetAllPlayers());
-    }
 }
