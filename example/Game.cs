@@ -8,7 +8,6 @@ using System.Text;
 using GameServer;
 using StandIn;
 using UnityEngine;
-using UnityEngine.Purchasing.Security;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
@@ -23,18 +22,10 @@ public static class Game
         Engine.Reset();
         PlayerPrefs.DeleteAll();
         Server = new PhotonServer();
-        Server.Store.ReceiptValidator = IssuedByTheStore;
         PhotonNetwork.PhotonServerSettings.Server = Server;
         Scenes.Register();
         Engine.LoadScene("login_scene");
         Engine.Run(1f);
-    }
-
-    /// <summary>The game's server credits a purchase only for a receipt the app store stand-in issued for that plan.</summary>
-    static bool IssuedByTheStore(string receipt, string storeKey)
-    {
-        try { return new CrossPlatformValidator(null, null, null).Validate(receipt).Any(r => r.productID == storeKey); }
-        catch (IAPSecurityException) { return false; }
     }
 
     /// <summary>Carries out one command line; false when it was quit.</summary>

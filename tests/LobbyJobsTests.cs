@@ -426,4 +426,60 @@ public class LobbyJobsTests
         Play.Do("click RangePopup/btnClose");
         Assert.Null(Play.Object("RangePopup"));
     }
+
+    /// <summary>Boots again with the server's settings set as the start reads them (at boot), then restores them.</summary>
+    static void BootWith(params (string name, string value)[] settings)
+    {
+        foreach (var (name, value) in settings) Environment.SetEnvironmentVariable(name, value);
+        Game.Boot();
+        foreach (var (name, _) in settings) Environment.SetEnvironmentVariable(name, null);
+    }
+
+    // J11: the server's dates run on the game's clock, so the lobby's countdown and the server agree when the bonus is due.
+    [Fact]
+    public void WhenTheCountdownEndsTheBonusButtonRedeemsTheBonus()
+    {
+        Play.Do("click GuestLoginButton", "wait 1");
+        Game.Server.Store.Users[0].NextBonus = Game.Server.Store.Now.AddMinutes(1);
+        Play.Do("wait 4", "call ChooseGameSceneScript.BonusData", "wait 60");
+        Assert.Equal("Get Bonus", Play.Text("BonusTimerText"));
+        Play.Do("click BonusButton", "wait 1");
+        Assert.Equal("You Get 500 Bonus Coins.", Play.Text("Message"));
+        Play.Do("click BonusPoupPopup/OkButton", "wait 1");
+        Assert.Equal("5.5K", Play.Text("UserCoin"));
+    }
+
+    // J7 from the server's version setting
+    [Fact]
+    public void WithANewerVersionSetTheUpdatePopupOpensTheStore()
+    {
+        BootWith(("SERVER_VERSION", "1.1"));
+        Play.Do("click GuestLoginButton", "wait 5");
+        Assert.NotNull(Play.Object("UpdatePopup"));
+        Play.Do("click UpdatePopup/OkButton");
+        Assert.Contains("Application.OpenURL: https://play.google.com/store/apps/details?id=com.example.cardgame", Play.Log);
+    }
+
+    // J9 from the server's table coin setting: a Facebook user's 10000 chips have more than four digits.
+    [Fact]
+    public void WithASmallerTableCoinAFacebookUsersChipsOpenTheBankAndThePocketGoesToTheTable()
+    {
+        BootWith(("SERVER_TABLE_COIN", "4"));
+        Environment.SetEnvironmentVariable("FB_USER_ID", "fb-7");
+        Play.Do("click FacebookLoginButton", "wait 5", "click TeenPattiButton", "slide mainSlider 50");
+        Assert.Equal("Poket Coin : 4.99K", Play.Text("PoketCoinText"));
+        Play.Do("click BankPopup/okButton", "wait 2");
+        Assert.Equal("5K", Play.Script<MyPlayerController>().PlayerScore.text);
+    }
+
+    // J12 from the server's gift setting: each new account is offered the gift.
+    [Fact]
+    public void WithAGiftSetANewAccountsLobbyShowsItAndOkAddsItsCoins()
+    {
+        BootWith(("SERVER_GIFT_MESSAGE", "A welcome gift"), ("SERVER_GIFT_COINS", "1000"));
+        Play.Do("click GuestLoginButton", "wait 5", "call ChooseGameSceneScript.BonusData");
+        Assert.Equal("A welcome gift", Play.Text("Message"));
+        Play.Do("click GiftPopup/OkButton", "wait 1");
+        Assert.Equal("6K", Play.Text("UserCoin"));
+    }
 }

@@ -1,24 +1,36 @@
 // Stands in for the game's web server data (not rebuilt): the accounts with their balances, sessions, referral
 // codes, inbox items, gifts and bonus times, the private tables, the plans on sale and the server's settings,
-// kept in memory for the run. The web RPCs (WebRpcs) read and change it; the room plugin reads the players'
-// accounts and writes their balances back here.
+// kept in memory for the run, and the server's clock. The web RPCs (WebRpcs) read and change it; the room plugin
+// reads the players' accounts and writes their balances back here. Settings read at boot (environment variables):
+// SERVER_VERSION, SERVER_TABLE_COIN, SERVER_GIFT_MESSAGE and SERVER_GIFT_COINS.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace GameServer
 {
     public sealed class Store
     {
+        readonly DateTime bootDate = DateTime.Now;
+        readonly float bootTime = UnityEngine.Time.time;
+
+        /// <summary>The server's clock: the time at boot plus the game time passed since, so it keeps pace with the game's timers.</summary>
+        public DateTime Now { get { return bootDate.AddSeconds(UnityEngine.Time.time - bootTime); } }
+
         /// <summary>The app version the lobby compares with its own; a higher one shows the update popup.</summary>
-        public string CurrentVersion = "1.0";
+        public string CurrentVersion = Setting("SERVER_VERSION") ?? "1.0";
+
+        /// <summary>The digits of the chips a player may take to a table; a longer balance opens the bank popup.</summary>
+        public int TableCoin = int.Parse(Setting("SERVER_TABLE_COIN") ?? "9", CultureInfo.InvariantCulture);
+
+        /// <summary>The gift offered to each new account, or null for none.</summary>
+        public Offer NewAccountGift = Setting("SERVER_GIFT_COINS") == null ? null
+            : new Offer { Message = Setting("SERVER_GIFT_MESSAGE") ?? "", Coins = decimal.Parse(Setting("SERVER_GIFT_COINS"), CultureInfo.InvariantCulture) };
 
         /// <summary>Whether the tables are open; while they are closed the lobby shows ClosedMessage.</summary>
         public bool GameOpen = true;
         public string ClosedMessage = "Tables are closed now. Please come back later.";
-
-        /// <summary>Says whether the app store issued this receipt for the plan's store key; it accepts none until the start or a test sets it.</summary>
-        public Func<string, string, bool> ReceiptValidator = (receipt, storeKey) => false;
 
         public readonly List<StoredUser> Users = new List<StoredUser>();
 
@@ -48,6 +60,12 @@ namespace GameServer
         internal int LastOfferId;
 
         public StoredUser FindUser(string userId) { return Users.FirstOrDefault(u => u.UserID == userId); }
+
+        static string Setting(string name)
+        {
+            string value = Environment.GetEnvironmentVariable(name);
+            return string.IsNullOrEmpty(value) ? null : value;
+        }
 
         /// <summary>Adds an inbox item that pays its coins and hammers when the user reads it.</summary>
         public Offer AddInboxItem(StoredUser user, string message, decimal coins, int hammer)

@@ -7,13 +7,14 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Newtonsoft.Json;
+using UnityEngine.Purchasing.Security;
 
 namespace GameServer
 {
     static class WebRpcs
     {
         const decimal SignUpPoints = 5000, FacebookPoint = 10000, BonusCoins = 500, VideoBonusCoins = 100, InviteeCoins = 500, InvitorCoins = 1000;
-        const int SignUpHammer = 30, BonusHammer = 1, InviteeHammer = 5, MaxCoinLength = 12, TableCoin = 9;
+        const int SignUpHammer = 30, BonusHammer = 1, InviteeHammer = 5, MaxCoinLength = 12;
         const string AdminShare = "5";
         static readonly TimeSpan BonusInterval = TimeSpan.FromHours(4);
         static readonly string[] Avatars = { "avatars/1.png", "avatars/2.png", "avatars/3.png", "avatars/4.png" };
@@ -53,7 +54,7 @@ namespace GameServer
                     bool exists = store.PrivateTables.TryGetValue(Get("TableNo"), out string table);
                     return T(new { Method = name, Exists = exists ? "true" : "false", TableName = table ?? "" });
                 case "withdrawalrequest":
-                    store.Withdrawals.Add(new Withdrawal { UserId = Get("UserId"), Coins = Get("Coins"), MobileNo = Get("MobileNo"), Time = DateTime.Now });
+                    store.Withdrawals.Add(new Withdrawal { UserId = Get("UserId"), Coins = Get("Coins"), MobileNo = Get("MobileNo"), Time = store.Now });
                     return Bare(new { Method = name, Coins = Get("Coins"), UserId = Get("UserId"), Msg = "Withdraw request received" });
                 // The client sends no user with it, so there is no gift to show.
                 case "getstageplan": return T(Gift(name, null, null));
@@ -65,7 +66,7 @@ namespace GameServer
             {
                 case "getuserdatanew":
                     // The balance before the gift: the lobby adds the gift's coins when the player takes it.
-                    object score = Score(name, user, Get("SessionKey"));
+                    object score = Score(name, store, user, Get("SessionKey"));
                     Offer gift = TakeGift(user);
                     return Bare(new
                     {
@@ -73,11 +74,11 @@ namespace GameServer
                         PlayTime = new[] { new { GameTime = store.GameOpen ? 1 : 0, Msg = store.GameOpen ? "" : store.ClosedMessage } },
                         Score = new[] { score },
                         redeemoffer = gift == null ? new object[0] : new[] { Gift(name, user, gift) },
-                        bonustime = new[] { BonusTime(name, user) },
+                        bonustime = new[] { BonusTime(name, store, user) },
                         invitedate = new[] { Invite(name, user) },
                         AvatarImage = Avatars.Select(a => new { Image = a }),
                     });
-                case "getscorewithsessionkeyappversion": return T(Score(name, user, Get("SessionKey")));
+                case "getscorewithsessionkeyappversion": return T(Score(name, store, user, Get("SessionKey")));
                 case "UpdatePoints":
                     user.Points = decimal.Parse(Get("Points"), CultureInfo.InvariantCulture);
                     return T(Balance(name, user));
@@ -87,7 +88,7 @@ namespace GameServer
                 case "planpurchase":
                     Plan plan = store.Plans.FirstOrDefault(p => p.PlanId == Get("PlanId"));
                     string receipt = Get("Receipt");
-                    if (plan != null && receipt != "" && store.ReceiptValidator(receipt, plan.StoreKey) && store.UsedReceipts.Add(receipt)) Credit(user, plan.TotalCoins, plan.TotalHammer);
+                    if (plan != null && receipt != "" && IssuedByTheStore(receipt, plan.StoreKey) && store.UsedReceipts.Add(receipt)) Credit(user, plan.TotalCoins, plan.TotalHammer);
                     return T(Balance(name, user));
                 case "createtable":
                     string code;
@@ -107,9 +108,9 @@ namespace GameServer
                     Credit(user, item.Coins, item.Hammer);
                     return T(Reward(name, "Read", item.Coins, item.Hammer, user));
                 case "invitedata": return T(Invite(name, user));
-                case "getbonustime": return T(BonusTime(name, user));
+                case "getbonustime": return T(BonusTime(name, store, user));
                 case "redeembonus":
-                    DateTime now = DateTime.Now;
+                    DateTime now = store.Now;
                     // Not due yet: a reply with no RPC name, which the client ignores.
                     if (now < user.NextBonus) return T(new { Status = "Not due", UpComingRedeemOn = Date(user.NextBonus) });
                     user.NextBonus = now + BonusInterval;
@@ -154,8 +155,9 @@ namespace GameServer
                     FacebookId = get("FacebookId"),
                     Points = guest ? SignUpPoints : FacebookPoint,
                     Hammer = SignUpHammer,
-                    NextBonus = DateTime.Now + BonusInterval,
+                    NextBonus = store.Now + BonusInterval,
                 };
+                if (store.NewAccountGift != null) user.Gifts.Add(store.NewAccountGift);
                 store.Users.Add(user);
             }
             user.DeviceToken = get("DeviceToken");
@@ -175,7 +177,7 @@ namespace GameServer
                 user.PlayerId,
                 Points = Text(user.Points),
                 Hammer = user.Hammer.ToString(),
-                TableCoin = TableCoin.ToString(),
+                TableCoin = store.TableCoin.ToString(),
                 CoinLength = MaxCoinLength.ToString(),
                 RefferalUrl = "teenpatti://invite/" + user.ReferralCode,
             });
@@ -204,6 +206,13 @@ namespace GameServer
             return gift;
         }
 
+        /// <summary>A purchase is credited only for a receipt that the app store (its stand-in) issued for that plan.</summary>
+        static bool IssuedByTheStore(string receipt, string storeKey)
+        {
+            try { return new CrossPlatformValidator(null, null, null).Validate(receipt).Any(r => r.productID == storeKey); }
+            catch (IAPSecurityException) { return false; }
+        }
+
         static void Credit(StoredUser user, decimal coins, int hammer)
         {
             user.Points += coins;
@@ -215,7 +224,7 @@ namespace GameServer
             return new { Method = name, FacebookPoint = Text(FacebookPoint), store.CurrentVersion, MaxCoinLength = MaxCoinLength.ToString() };
         }
 
-        static object Score(string name, StoredUser user, string sessionKey)
+        static object Score(string name, Store store, StoredUser user, string sessionKey)
         {
             bool session = sessionKey == user.SessionKey;
             return new
@@ -225,7 +234,7 @@ namespace GameServer
                 Hammer = user.Hammer.ToString(),
                 Name = user.UserName,
                 user.PlayerId,
-                TableCoin = TableCoin.ToString(),
+                TableCoin = store.TableCoin.ToString(),
                 CoinLength = MaxCoinLength.ToString(),
                 IsActive = user.IsActive ? "true" : "false",
                 user.StatusMessage,
@@ -259,7 +268,7 @@ namespace GameServer
             };
         }
 
-        static object BonusTime(string name, StoredUser user) { return new { Method = name, CurrentDate = Date(DateTime.Now), UpComingRedeemOn = Date(user.NextBonus) }; }
+        static object BonusTime(string name, Store store, StoredUser user) { return new { Method = name, CurrentDate = Date(store.Now), UpComingRedeemOn = Date(user.NextBonus) }; }
 
         static object Invite(string name, StoredUser user)
         {

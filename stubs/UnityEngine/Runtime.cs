@@ -33,6 +33,8 @@ namespace UnityEngine
 
     public static class Time
     {
+        static double elapsed;   // summed in double: a float sum of 0.02 s steps is 1% behind after four hours
+
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float fixedDeltaTime { get { return Engine.FrameStep; } }
@@ -42,13 +44,15 @@ namespace UnityEngine
         internal static void Advance(float step)
         {
             deltaTime = step * timeScale;
-            time += deltaTime;
+            elapsed += deltaTime;
+            time = (float)elapsed;
             frameCount++;
         }
 
         internal static void Reset()
         {
             time = deltaTime = 0f;
+            elapsed = 0;
             timeScale = 1f;
         }
     }
