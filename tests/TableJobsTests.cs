@@ -450,4 +450,41 @@ public class TableJobsTests
         Assert.Equal("", Play.Script<TableController>().InputFieldAmount.text);
         Assert.Equal(("1", "600", "9876543210"), (Game.Server.Store.Withdrawals[0].UserId, Game.Server.Store.Withdrawals[0].Coins, Game.Server.Store.Withdrawals[0].MobileNo));
     }
+
+    // J34: a player left with fewer chips than the boot is not dealt the next hand but sent back to the lobby (20).
+    [Fact]
+    public void APlayerLeftWithFewerChipsThanTheBootIsSentBackToTheLobbyWhenTheNextHandStarts()
+    {
+        Sit(Pairs, "wait 1");
+        Game.Server.Store.Users[0].Points = 1500;
+        Play.Do("wait 10", "click OpenTable");
+        UntilState<MyTurn>();
+        Play.Do("click PackButton");
+        Until(() => Engine.ActiveScene == "choose_scene");
+        Play.Do("wait 3");
+        Assert.Equal("500", Play.Text("UserCoin"));
+        Assert.Equal(500, Game.Server.Store.Users[0].Points);
+    }
+
+    // A newcomer who cannot pay the boot gets the table first, since the client takes no event before one, then goes back.
+    [Fact]
+    public void ANewcomerWhoCannotPayTheBootIsSentBackToTheLobbyAtTheFirstHand()
+    {
+        Play.Do("click GuestLoginButton", "wait 1");
+        Game.Server.Store.Users[0].Points = 500;
+        Play.Do("wait 10", "click OpenTable", "wait 1");
+        Assert.Equal("TeenPattiGamePlay", Engine.ActiveScene);
+        Until(() => Engine.ActiveScene == "choose_scene");
+        Assert.Equal(500, Game.Server.Store.Users[0].Points);
+    }
+
+    // J39: a bot that comes mid-hand sits down at the next deal, seated from event 9 with the others.
+    [Fact]
+    public void ABotComingMidHandIsSeatedAtTheNextDeal()
+    {
+        Sit(Pairs);
+        Until(() => Now is SetDealerCardsState && Table.PlayerContainer.GetActivePlayers().Count == 5, 600);
+        Assert.Equal(4, Table.PlayerContainer.GetActivePlayers().Count(p => p.IsBot && p.PlayerName.text == "Bot"));
+        Assert.DoesNotContain("Photon Id not found", Play.Log);
+    }
 }

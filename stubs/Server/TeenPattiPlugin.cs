@@ -225,10 +225,20 @@ namespace GameServer
             return bot;
         }
 
-        void RemoveSeat(Seat seat)
+        /// <summary>Frees the seat; the clients hear it left (17), or with kick that it was removed (20, which sends that player to the lobby).</summary>
+        void RemoveSeat(Seat seat, bool kick = false)
         {
+            if (kick && !seat.Shown)
+            {
+                // A client takes events only after its first table (9 or 18), so a player who had none gets it first.
+                room.SendEvent(PhotonEventCodes.GUEST_PLAYER_START_NEW, Json(Record()), seat.ActorNr);
+            }
             seats[seat.Position] = null;
-            if (seat.Shown)
+            if (kick)
+            {
+                room.SendEvent(PhotonEventCodes.PLAYER_KICK, Json(new[] { PlayerData(seat) }), seat.Shown ? new int[0] : new[] { seat.ActorNr });
+            }
+            else if (seat.Shown)
             {
                 SendAll(PhotonEventCodes.PLAYER_LEAVE, PlayerData(seat));
             }

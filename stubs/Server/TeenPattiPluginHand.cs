@@ -25,7 +25,8 @@ namespace GameServer
         int turn = -1;
         int sideTo = -1;                    // the seat asked for a side show or hit by a hammer
         int turns;
-        int botJoinTurn;                    // the turn at which a bot takes a free seat, or -1
+        int botJoinTurn;                    // the turn at which a bot asks for a free seat, or -1
+        bool botComing;                     // a bot asked mid-hand; it sits down at the next hand
         float turnStart;
         decimal pot;
         int hukum;
@@ -34,10 +35,25 @@ namespace GameServer
 
         void StartHand()
         {
-            foreach (Seat broke in Seated().Where(s => s.IsBot && s.Chips < boot).ToList())
+            foreach (Seat human in Seated().Where(s => !s.IsBot))
             {
-                RemoveSeat(broke);
+                ReadBalance(human);
             }
+            // A seat that cannot pay the boot is not dealt in: a bot leaves, a human is sent back to the lobby (20).
+            foreach (Seat broke in Seated().Where(s => s.Chips < boot).ToList())
+            {
+                RemoveSeat(broke, !broke.IsBot);
+            }
+            if (!Seated().Any(s => !s.IsBot))
+            {
+                phase = Phase.Idle;
+                return;
+            }
+            if (botComing && Seated().Count() < BotTableLimit)
+            {
+                AddBot();
+            }
+            botComing = false;
             while (kind != "private" && Seated().Count() < TableSize && AddBot() != null)
             {
             }
@@ -56,10 +72,6 @@ namespace GameServer
             for (int i = 0; i < players.Count; i++)
             {
                 Seat seat = players[i];
-                if (!seat.IsBot)
-                {
-                    ReadBalance(seat);
-                }
                 seat.InHand = true;
                 seat.Packed = false;
                 seat.Seen = false;
@@ -91,11 +103,8 @@ namespace GameServer
             turnStart = UnityEngine.Time.time;
             if (++turns == botJoinTurn)
             {
-                Seat bot = AddBot();
-                if (bot != null)
-                {
-                    SendAll(PhotonEventCodes.GUEST_PLAYER_START, PlayerData(bot));
-                }
+                // The clients seat bots from the deal (9), so the bot waits for the next hand.
+                botComing = true;
             }
             SendAll(PhotonEventCodes.TURN_EVENT, TurnData(0f));
             Seat seat = seats[position];
@@ -133,8 +142,10 @@ namespace GameServer
             return position;
         }
 
+        /// <summary>A seat bets at most what it has left.</summary>
         void Bet(Seat seat, decimal amount, string status)
         {
+            amount = System.Math.Min(amount, seat.Chips - seat.Bet);
             seat.Bet += amount;
             pot += amount;
             lastValue = Text(amount);
