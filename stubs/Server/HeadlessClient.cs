@@ -1,4 +1,4 @@
-// Stands in for another player's device (not rebuilt): a Photon client with no scene, for tests that need a
+// Stands in for another player's device (not rebuilt): a Photon client with no scene, for the start's `other` and tests that need a
 // second human at the table. It connects to the in-process server, joins a named room with its "profile"
 // player property, raises events and PunRPCs, and records what the server sends it.
 using System.Collections.Generic;
