@@ -413,6 +413,7 @@ public class ChooseGameSceneScript : BaseScene
         {
             if (PhotonNetwork.connectedAndReady)
             {
+                isBonusGet = false;
                 StartCoroutine(GetBonus());
             }
             CheckForConnection();
@@ -1014,6 +1015,7 @@ public class ChooseGameSceneScript : BaseScene
     {
         LoginOverlay.HideProgress();
         ReConnectPopup.Hide();
+        isBonusGet = false;
         StartCoroutine(GetBonus());
     }
 
@@ -1033,6 +1035,7 @@ public class ChooseGameSceneScript : BaseScene
         LoginOverlay.HideProgress();
         if (PhotonNetwork.connectedAndReady)
         {
+            isBonusGet = false;
             StartCoroutine(GetBonus());
         }
         SetUserProfileData();
@@ -1593,7 +1596,12 @@ public class ChooseGameSceneScript : BaseScene
 
     public void GetVideoBonus(object sender, object args)
     {
-
+        BonusData BonusDatas = (BonusData)args;
+        CommonBonusPojo CommonBonusPojos = new CommonBonusPojo();
+        CommonBonusPojos.BonusCoins = BonusDatas.BonusCoins;
+        CommonBonusPojos.TotalCoins = BonusDatas.TotalCoins;
+        CommonBonusPojos.TotalHammer = BonusDatas.TotalHammer;
+        StartCoroutine(AnimateTextSet(CommonBonusPojos));
     }
 
     public void LoadNextAfterSelect(object sender, object args)

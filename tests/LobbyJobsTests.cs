@@ -280,16 +280,20 @@ public class LobbyJobsTests
         Assert.False(SoundManager.instance.AudioChipCollection.isPlaying);
     }
 
-    // J18 (Facebook sign-in from settings) and J23 (a Facebook user's button signs out)
+    // J18 (Facebook sign-in from settings, which fetches the new account's user data) and J23 (a Facebook user's button signs out)
     [Fact]
     public void AGuestSignsInWithFacebookFromSettingsAndThenSignsOut()
     {
-        Lobby();
+        BootWith(("SERVER_GIFT_COINS", "1000"));
+        Lobby(guest => { guest.NextBonus = Game.Server.Store.Now.AddHours(1); guest.Gifts.Clear(); });
+        Assert.Null(Play.Object("GiftPopup"));
         Environment.SetEnvironmentVariable("FB_USER_ID", "fb-7");
         Environment.SetEnvironmentVariable("FB_USER_NAME", "Meera Iyer");
-        Play.Do("click SettingButton", "click btnFacebookSignIn", "wait 3");
+        Play.Do("click SettingButton", "click btnFacebookSignIn", "wait 5");
         Assert.Equal("fb-7", PlayerConfig.GetPlayerData().FacebookID);
         Assert.Contains("Meera", Play.Text("UserName"));
+        Assert.NotNull(Play.Object("GiftPopup"));
+        Assert.StartsWith("03:59:", Play.Text("BonusTimerText"));
 
         Play.Do("click FacebookLoginButton", "wait 1");
         Assert.Equal("login_scene", Engine.ActiveScene);
@@ -342,6 +346,7 @@ public class LobbyJobsTests
         Assert.Equal("Play", Play.Text("TimerText"));
         Play.Do("click video", "wait 1");
         Assert.Equal(5100, user.Points);
+        Assert.Equal("5.1K", Play.Text("UserCoin"));
         Assert.Matches(@"^00:59:\d\d$", Play.Text("TimerText"));
         Play.Do("click video", "wait 1");
         Assert.Equal(5100, user.Points);
@@ -393,16 +398,23 @@ public class LobbyJobsTests
         Assert.Equal("Welcome back", user.Inbox.Single().Message);
     }
 
-    // J3: the lobby's reconnect popup shows while the device is disconnected and goes once it is connected again.
+    // J3: the lobby's reconnect popup shows while the device is disconnected and goes once it is connected again;
+    // then the lobby fetches the user data again, as it does on resume (J6).
     [Fact]
     public void ADroppedConnectionShowsTheReconnectPopupUntilTheLobbyIsConnectedAgain()
     {
-        Lobby();
+        StoredUser user = Lobby();
         Play.Do("drop", "wait 0.02");
         Assert.NotNull(Play.Object("ReConnectPopup"));
+        user.Points = 7000;
         Play.Do("wait 0.1");
         Assert.Null(Play.Object("ReConnectPopup"));
         Assert.True(PhotonNetwork.connectedAndReady);
+        Play.Do("wait 3");
+        Assert.Equal("7K", Play.Text("UserCoin"));
+        user.Points = 8000;
+        Play.Do("pause", "resume", "wait 3");
+        Assert.Equal("8K", Play.Text("UserCoin"));
     }
 
     /// <summary>Boots again with the server's settings set as the start reads them (at boot), then restores them.</summary>

@@ -693,6 +693,7 @@ namespace AssemblyCSharp
 
                 responseString = responseString.Substring(1, lenght - 2);
                 var data = JsonUtility.FromJson<JsonUtils.BonusData>(responseString);
+                NotificationExtensions.PostNotification(this, "VideoBonus", data);
             }
             else if (responseString.Contains("withdrawalrequest"))
             {
