@@ -459,7 +459,15 @@ public class LobbyJobsTests
         Play.Do("click FacebookLoginButton", "wait 5", "click TeenPattiButton", "slide mainSlider 50");
         Assert.Equal("Poket Coin : 4.99K", Play.Text("PoketCoinText"));
         Play.Do("click BankPopup/okButton", "wait 2");
-        Assert.Equal("5K", Play.Script<MyPlayerController>().PlayerScore.text);
+        Assert.Equal("5K", TableJobsTests.Me.PlayerScore.text);
+
+        // The bank part stays off the table hand after hand and is part of the balance the lobby shows.
+        TableJobsTests.UntilState<MyTurn>();
+        Play.Do("click PackButton");
+        TableJobsTests.UntilState<SetDealerCardsState>();
+        Assert.Equal("4.9K", TableJobsTests.Me.PlayerScore.text);
+        Play.Do("call PopupHandler.ShowMenuPopup false", "click ExitLobbyButton", "wait 5");
+        Assert.Equal("9.8K", Play.Text("UserCoin"));    // 5000 kept off, 4800 left after the second hand's boot
     }
 
     // J12 from the server's gift setting: each new account is offered the gift.

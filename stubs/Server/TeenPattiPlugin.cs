@@ -14,7 +14,7 @@ namespace GameServer
     {
         const int SeatCount = 7;
         const int TableSize = 4;        // seats filled with bots before a hand
-        const int BotTableLimit = 5;    // a bot takes a free seat mid-hand only while fewer are seated
+        const int BotTableLimit = 5;    // a bot asked mid-hand sits down at the next hand only while fewer are seated
         const float StartDelay = 2f;    // from the first join to the first hand
         const int BotBoots = 20;        // a bot sits down with this many boots
 
@@ -25,7 +25,8 @@ namespace GameServer
             public int ActorNr;
             public string UserId = "";
             public bool IsBot;
-            public decimal Chips;       // balance before this hand
+            public decimal Chips;       // chips on the table before this hand
+            public decimal Bank;        // a human's chips kept off the table: the profile's Difference
             public int Hammers;
             public decimal Bet;         // put into the pot this hand, boot included
             public int HammersSpent;

@@ -47,6 +47,7 @@ namespace GameServer
             if (!Seated().Any(s => !s.IsBot))
             {
                 phase = Phase.Idle;
+                botComing = false;
                 return;
             }
             if (botComing && Seated().Count() < BotTableLimit)

@@ -59,20 +59,23 @@ namespace GameServer
             }
         }
 
-        /// <summary>A human's chips and hammers from the store, or from the profile when the store does not know the user.</summary>
+        /// <summary>A human's balance and hammers from the store, or from the profile when the store does not know the user;
+        /// the seat plays the balance less the part the profile keeps off the table (its Difference, set in the bank popup).</summary>
         void ReadBalance(Seat seat)
         {
             PlayerDataModel profile = Profile(seat.ActorNr);
             seat.UserId = profile?.UserID ?? "";
             StoredUser user = room.Store.FindUser(seat.UserId);
-            seat.Chips = user != null ? user.Points : Amount(profile?.Score);
+            seat.Bank = string.IsNullOrEmpty(profile?.Difference) ? 0 : Amount(profile.Difference);
+            seat.Chips = (user != null ? user.Points : Amount(profile?.Score)) - seat.Bank;
             seat.Hammers = user != null ? user.Hammer : Convert.ToInt32(profile?.Hammer);
         }
 
-        /// <summary>Into the store, and into the profile while the player is in the room (the player's client saves its own).</summary>
+        /// <summary>Table chips and bank part into the store, and into the profile while the player is in the room (the
+        /// player's client saves its own), where the bank part stays the Difference.</summary>
         void SaveBalance(Seat seat)
         {
-            decimal chips = seat.Chips - seat.Bet;
+            decimal chips = seat.Chips - seat.Bet + seat.Bank;
             int hammers = seat.Hammers - seat.HammersSpent;
             StoredUser user = room.Store.FindUser(seat.UserId);
             if (user != null)
@@ -85,7 +88,7 @@ namespace GameServer
             {
                 profile.Score = Text(chips);
                 profile.Hammer = hammers.ToString();
-                profile.Difference = "0";
+                profile.Difference = Text(seat.Bank);
                 room.SetPlayerProperties(seat.ActorNr, new Hashtable { { "profile", JsonConvert.SerializeObject(profile) } });
             }
         }

@@ -70,9 +70,14 @@ namespace UnityEngine
         public static string identifier { get { return "local.teenpatti"; } }
         public static bool isEditor { get { return false; } }
 
-        /// <summary>A folder of the run's own, made on first use.</summary>
+        /// <summary>A folder of the run's own, made on first use and removed when the run ends.</summary>
         public static string persistentDataPath { get { return dataPath.Value; } }
-        static readonly Lazy<string> dataPath = new Lazy<string>(() => System.IO.Directory.CreateTempSubdirectory("persistentDataPath-").FullName);
+        static readonly Lazy<string> dataPath = new Lazy<string>(() =>
+        {
+            string path = System.IO.Directory.CreateTempSubdirectory("persistentDataPath-").FullName;
+            AppDomain.CurrentDomain.ProcessExit += (sender, args) => System.IO.Directory.Delete(path, true);
+            return path;
+        });
 
         public static void OpenURL(string url) { Engine.Output.WriteLine("Application.OpenURL: " + url); }
 
