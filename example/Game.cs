@@ -20,6 +20,7 @@ public static class Game
 
     /// <summary>Other players' devices at the player's table, the last joined first to raise events and leave.</summary>
     static readonly List<(string Name, HeadlessClient Device)> others = new List<(string, HeadlessClient)>();
+    static string othersRoom;
 
     /// <summary>Sets the server stand-in up, registers the scenes and loads the first one.</summary>
     public static void Boot()
@@ -43,6 +44,11 @@ public static class Game
             // A missing or mistyped argument: the command is not carried out.
             Engine.Output.WriteLine("bad arguments: " + line.Trim() + " (" + e.Message + ")");
             return true;
+        }
+        finally
+        {
+            // Once the player has left that table, its other devices are no longer the player's.
+            if (PhotonNetwork.room?.name != othersRoom) others.Clear();
         }
     }
 
@@ -78,13 +84,15 @@ public static class Game
         else Engine.Output.WriteLine("not connected");
     }
 
-    /// <summary>Another player's device: "NAME" joins the player's table, "event CODE JSON" raises an event as its game would, "leave" leaves.</summary>
+    /// <summary>Another player's device: "NAME" joins the player's table, "event CODE JSON" raises an event and "rpc METHOD ARGS"
+    /// sends a PunRPC to the table as its game would, "leave" leaves.</summary>
     static void Other(string what)
     {
         string[] words = what.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
         HeadlessClient last = others.LastOrDefault().Device;
-        if ((words[0] == "event" || words[0] == "leave") && last == null) Engine.Output.WriteLine("no other player");
+        if ((words[0] == "event" || words[0] == "rpc" || words[0] == "leave") && last == null) Engine.Output.WriteLine("no other player");
         else if (words[0] == "event") last.RaiseEvent(byte.Parse(words[1], CultureInfo.InvariantCulture), words.Length > 2 ? words[2] : null);
+        else if (words[0] == "rpc") Rpc(last, words[1], words.Length > 2 ? words[2] : "");
         else if (words[0] == "leave")
         {
             last.LeaveRoom();
@@ -97,7 +105,17 @@ public static class Game
             other.SetProfile(JsonUtility.ToJson(new PlayerDataModel { UserID = "other" + (others.Count + 1), UserName = what, Score = "5000", Hammer = "0", Difference = "0" }));
             other.JoinRoom(PhotonNetwork.room.name);
             others.Add((what, other));
+            othersRoom = PhotonNetwork.room.name;
         }
+    }
+
+    /// <summary>A PunRPC of the table's game script, sent to its PhotonView with the arguments converted as `call` converts them.</summary>
+    static void Rpc(HeadlessClient device, string method, string args)
+    {
+        TeenPattiController table = Engine.FindAll<TeenPattiController>().FirstOrDefault();
+        MethodInfo m = table?.GetType().GetMethods().FirstOrDefault(x => x.Name == method);
+        if (m == null) Engine.Output.WriteLine("no TeenPattiController." + method);
+        else device.Rpc(table.GetComponent<PhotonView>().viewID, method, Arguments(m, args));
     }
 
     static void Click(string name)
@@ -133,14 +151,20 @@ public static class Game
             Engine.Output.WriteLine("no " + script + "." + method);
             return;
         }
-        ParameterInfo[] ps = m.GetParameters();
-        string[] parts = ps.Length <= 1 ? new[] { args } : args.Split(new[] { ' ' }, ps.Length);
-        object[] values = ps.Select((p, i) => Convert(i < parts.Length ? parts[i] : "", p.ParameterType)).ToArray();
+        object[] values = Arguments(m, args);
         Engine.Guard(() =>
         {
-            object result = m.Invoke(owner, ps.Length == 0 ? null : values);
+            object result = m.Invoke(owner, values.Length == 0 ? null : values);
             if (result is IEnumerator routine) owner.StartCoroutine(routine);
         });
+    }
+
+    /// <summary>The method's arguments from the rest of the line, split at spaces, the last one taking what is left.</summary>
+    static object[] Arguments(MethodInfo m, string args)
+    {
+        ParameterInfo[] ps = m.GetParameters();
+        string[] parts = ps.Length <= 1 ? new[] { args } : args.Split(new[] { ' ' }, ps.Length);
+        return ps.Select((p, i) => Convert(i < parts.Length ? parts[i] : "", p.ParameterType)).ToArray();
     }
 
     static object Convert(string text, Type type)

@@ -128,7 +128,12 @@ public static class Scenes
         var popups = s.Add<PopupHandler>();
         game.TableController.ChatButton = s.AddChild<Button>(game.TableController, "ChatButton");
         game.TableController.ChatButton.onClick.AddListener(popups.ShowChatPopup);
-        Hide(s, game.TableController, "WithdrawPopup", "InfoPopup", "Overlay");
+        Hide(s, game.TableController, "WithdrawPopup", "InfoPopup", "Overlay", "SideShowToView");
+        // The answers to a side show asked of the player sit in its panel.
+        Transform sideShow = game.TableController.SideShowToView.transform;
+        game.TableController.SideAccept = s.AddChild<Button>(sideShow, "SideAccept");
+        game.TableController.SideShowReject = s.AddChild<Button>(sideShow, "SideShowReject");
+        game.TableController.SideShowToProgress = s.AddChild<Image>(sideShow, "SideShowToProgress");
         Panels(s, popups, "MenuPopup:MenuPopupInstance", "ChatPopup:ChatPopupInstance", "InformationPopup:InformationPopupInstance",
             "SettingPopup:SettingPopupInstance", "AboutPopup:AboutUsPopup", "SupportPopup:SupportUsPopup", "BuyPopup:BuyPopupScript",
             "MessagePopupObject:MessagePopup", "BotNotAvailabelPopup:BotNotAvailablePopupScript");

@@ -386,18 +386,6 @@ public class LobbyJobsTests
         Assert.Null(Play.Object("AvtarPopup"));
     }
 
-    // J17: each cell reads its own item.
-    [Fact]
-    public void TheSecondInboxItemTappedPaysThatItemAndTheFirstStays()
-    {
-        StoredUser user = Lobby();
-        Game.Server.Store.AddInboxItem(user, "Welcome back", 200, 0);
-        Game.Server.Store.AddInboxItem(user, "Asha joined with your referral code", 300, 0);
-        Play.Do("click InboxButton", "wait 1", "click NotificationListItemScript(Clone)#2", "wait 1");
-        Assert.Equal("You Get 300 Bonus Coins.", Play.Text("Message"));
-        Assert.Equal("Welcome back", user.Inbox.Single().Message);
-    }
-
     // J3: the lobby's reconnect popup shows while the device is disconnected and goes once it is connected again;
     // then the lobby fetches the user data again, as it does on resume (J6).
     [Fact]

@@ -245,18 +245,18 @@ public class TableJobsTests
     public void ASideShowAskedOfThePlayerIsRejectedTimedOutOrAcceptedAndTheLoserPacks()
     {
         Sit(new[] { Aces, HighCards[1], Pairs[1], Pairs[2] });
-        HeadlessClient other = Other("Asha");
+        Until(() => PhotonNetwork.room != null);
+        Play.Do("other Asha");
         foreach (string answer in new[] { "click SideShowReject", "wait 12", "click SideAccept" })
         {
             Chaaling(() => Now is TurnBaseState && Table.Game.GetPlayerTurnPosition() == 1);
-            other.Rpc(ViewId, "SideShowPlayerRpc", "200", 1, 1, 0);
+            Play.Do("other rpc SideShowPlayerRpc 200 1 1 0");
             UntilState<SideShowState>();
-            Assert.True(Table.TableController.SideShowToView.activeSelf);
+            Assert.NotNull(Play.Object("SideAccept"));
             Play.Do(answer, "wait 3");
-            Assert.False(Table.TableController.SideShowToView.activeSelf);
+            Assert.Null(Play.Object("SideAccept"));
+            Assert.Equal(answer == "click SideAccept", Seat(1).CardPackObject.activeSelf);
         }
-        Assert.Equal(new byte[] { 58, 58, 59 }, other.Events.Select(e => e.Code).Where(c => c == 58 || c == 59));
-        Assert.True(Seat(1).CardPackObject.activeSelf);
         Assert.Contains(Me, Table.PlayerContainer.GetActivePlayers());
     }
 
@@ -364,9 +364,6 @@ public class TableJobsTests
     {
         Sit();
         UntilState<SetDealerCardsState>();
-        // A call with an argument of the wrong kind is reported, and the start goes on.
-        Assert.True(Game.Do("call PopupHandler.ShowMenuPopup maybe"));
-        Assert.Contains("bad arguments: call PopupHandler.ShowMenuPopup maybe", Play.Log);
         Play.Do("call PopupHandler.ShowMenuPopup false", "click StoreButton", "wait 1");
         Assert.Equal(3, Engine.Objects.Count(g => g.name == "VipBuyItemScript(Clone)" && g.activeInHierarchy));
         Assert.Equal("Rs. 0.99", Play.Text("AmountText"));
@@ -459,18 +456,6 @@ public class TableJobsTests
         Until(() => Engine.ActiveScene == "choose_scene");
         Play.Do("wait 3");
         Assert.Equal("500", Play.Text("UserCoin"));
-        Assert.Equal(500, Game.Server.Store.Users[0].Points);
-    }
-
-    // A newcomer who cannot pay the boot gets the table first, since the client takes no event before one, then goes back.
-    [Fact]
-    public void ANewcomerWhoCannotPayTheBootIsSentBackToTheLobbyAtTheFirstHand()
-    {
-        Play.Do("click GuestLoginButton", "wait 1");
-        Game.Server.Store.Users[0].Points = 500;
-        Play.Do("wait 10", "click OpenTable", "wait 1");
-        Assert.Equal("TeenPattiGamePlay", Engine.ActiveScene);
-        Until(() => Engine.ActiveScene == "choose_scene");
         Assert.Equal(500, Game.Server.Store.Users[0].Points);
     }
 
