@@ -117,7 +117,7 @@ public class LobbyJobsTests
     }
 
     [Fact]
-    public void APrivateTableIsJoinedByItsCodeAndAWrongCodeIsRefused()
+    public void APrivateTableIsJoinedByItsCodeAndAWrongCodeOrAClosedTableIsRefused()
     {
         Lobby();
         // A friend's device made the table and waits in its room.
@@ -125,7 +125,13 @@ public class LobbyJobsTests
         new HeadlessClient(Game.Server).JoinRoom("table9_222222");
         Play.Do("click PrivateTableButton", "type EnterCodeText 111111", "click PrivateTablePopup/EnterButton", "wait 1");
         Assert.Equal("Entered code is not valid", Play.Text("MessageText"));
+        // A table that takes no one now refuses the join.
+        Game.Server.Rooms.Single().IsOpen = false;
         Play.Do("type EnterCodeText 222222", "click PrivateTablePopup/EnterButton", "wait 3");
+        Assert.Equal("Room joined failed. Please try again.", Play.Text("Message"));
+        Assert.Null(Play.Object("PrivateTablePopup"));
+        Game.Server.Rooms.Single().IsOpen = true;
+        Play.Do("click MessagePopupObject/OkButton", "click PrivateTableButton", "type EnterCodeText 222222", "click PrivateTablePopup/EnterButton", "wait 3");
         Assert.Equal("TeenPattiGamePlay", Engine.ActiveScene);
         Assert.Equal("table9_222222", PhotonNetwork.room.name);
     }

@@ -242,6 +242,29 @@ public class TableJobsTests
     }
 
     [Fact]
+    public void TheSideShowOfferedGoesWhenTheSeatBeforeLeavesAndTheNewOneBeforeIsBlind()
+    {
+        Sit(null, PrivateTable);
+        HeadlessClient[] others = { Other("Asha"), Other("Ravi"), Other("Kiran") };
+        Until(() => Now is TurnBaseState);
+        foreach (HeadlessClient other in others)
+        {
+            int turn = Table.Game.GetPlayerTurnPosition();
+            other.Rpc(ViewId, "PlayChaal", "500", 0);
+            Until(() => Table.Game.GetPlayerTurnPosition() != turn);
+        }
+        UntilState<MyTurn>();
+        Play.Do("click SeeCardButton", "wait 1");
+        others[2].Rpc(ViewId, "PlayerCardSee", 3);
+        Play.Do("wait 0.5");
+        Assert.Equal("Side Show", Play.Text("ShowButtonText"));
+        others[2].LeaveRoom();
+        Play.Do("wait 0.5");
+        Assert.Equal(3, Table.PlayerContainer.GetActivePlayers().Count);
+        Assert.Null(Play.Object("ShowButton"));
+    }
+
+    [Fact]
     public void ASideShowAskedOfThePlayerIsRejectedTimedOutOrAcceptedAndTheLoserPacks()
     {
         Sit(new[] { Aces, HighCards[1], Pairs[1], Pairs[2] });
@@ -367,6 +390,10 @@ public class TableJobsTests
         Play.Do("call PopupHandler.ShowMenuPopup false", "click StoreButton", "wait 1");
         Assert.Equal(3, Engine.Objects.Count(g => g.name == "VipBuyItemScript(Clone)" && g.activeInHierarchy));
         Assert.Equal("Rs. 0.99", Play.Text("AmountText"));
+        // The store's answer still shows after the store was closed.
+        Play.Do("call PopupHandler.hideBuyPopup");
+        Play.Script<IAPPurchaser>().PostNotification(PopupHandler.IapErrorMessage);
+        Assert.Equal("Please download original APK from Play Store", Play.Text("Message"));
 
         Play.Do("call PopupHandler.ShowMenuPopup false", "click SettingsButton", "wait 1");
         Assert.Equal("Player ID = 1001", Play.Text("PlayerId"));
@@ -415,6 +442,10 @@ public class TableJobsTests
         Play.Do("click Withdraw", "type InputFieldAmount 9000", "type InputFieldPaytmNo 9876543210", "click Ok");
         Assert.Equal("Withdrawn Amount must be less than Available Amount", Play.Text("MsgText"));
         Play.Do("click InfoPopupExit", "type InputFieldAmount 300", "click Ok");
+        Assert.Equal("Minimum Withdrawl Amount is 500 Chips", Play.Text("MsgText"));
+        Play.Do("click InfoPopupExit", "type InputFieldAmount " + PlayerConfig.GetPlayerData().Score, "click Ok");
+        Assert.Equal("Withdrawn Amount must be less than Available Amount", Play.Text("MsgText"));
+        Play.Do("click InfoPopupExit", "type InputFieldAmount abc", "click Ok");
         Assert.Equal("Minimum Withdrawl Amount is 500 Chips", Play.Text("MsgText"));
         Play.Do("click InfoPopupExit", "type InputFieldAmount 600", "click Ok", "wait 1");
         Assert.False(Table.TableController.WithdrawPopup.activeSelf);

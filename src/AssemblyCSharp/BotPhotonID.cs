@@ -2,7 +2,7 @@ namespace AssemblyCSharp
 {
 	public class BotPhotonID
 	{
-		public const int BOT_PHOTON_ID_1 = 0;
+		public const int BOT_PHOTON_ID_1 = -8881;
 		public const int BOT_PHOTON_ID_2 = -8882;
 		public const int BOT_PHOTON_ID_3 = -8883;
 

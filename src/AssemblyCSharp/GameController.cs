@@ -187,6 +187,9 @@ namespace AssemblyCSharp
 				public void JoinGame (GameType Type)
 				{
 						this.Type = Type;
+						// A table joined by type is no named private room, so a room made when the
+						// random join fails gets a fresh name.
+						this.RoomName = string.Empty;
 						JoinGame (false);
 				}
     
@@ -386,9 +389,7 @@ namespace AssemblyCSharp
 						}
 						Debug.Log ("Platform" + Application.platform);
 						Dictionary<string, string> RequestHash = new Dictionary<string, string> ();
-						// Sends the raw platform enum name, not the Android or IPhone label
-						// computed above.
-						RequestHash.Add ("DeviceType", Application.platform.ToString ());
+						RequestHash.Add ("DeviceType", P_name);
 						PhotonInstance.WebRPC ("defaultuserdata", RequestHash);
 				}
 

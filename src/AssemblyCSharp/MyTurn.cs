@@ -274,6 +274,9 @@ namespace AssemblyCSharp
 				this.TableController.ShowHammerView ();
 				this.TableController.SetHammersValue (playerController.Hammers);
 			} else {
+				// The new previous player may not be eligible, so the side show offered before goes.
+				this.ForcedSideShow = false;
+				this.TableController.HideShowButton ();
 				this.TableController.HideHammerView ();
 			}
 
@@ -610,9 +613,12 @@ namespace AssemblyCSharp
 		}
 
 		/// <summary>
-		/// When the turn timer animation ends, the player is packed.
+		/// When the turn timer animation ends, the player is packed, unless an action was already sent.
 		/// </summary>
 		void WaveAnimEnd(object sender, object args) {
+			if (!AllowButtonClick){
+				return;
+			}
 			AllowButtonClick = false;
 			Controller.SendPackEvent();
 		}

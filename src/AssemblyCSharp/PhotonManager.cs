@@ -280,8 +280,8 @@ namespace AssemblyCSharp
 
             if (PhotonCallbacks != null)
             {
-                // Reads PhotonNetwork.room even though the join just failed; when no room is
-                // joined it is null and this throws before the listener is told.
+                // No room is joined after a failed join; GetTurn then answers 0, so the listener
+                // is still told.
                 var turn = PhotonNetwork.room.GetTurn();
 
                 PhotonCallbacks.RoomJoinFailed();

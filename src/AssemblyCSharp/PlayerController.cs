@@ -624,10 +624,10 @@ namespace AssemblyCSharp
 
             // The letters pop in from R back to W, 0.2 s apart.
             StartCoroutine(ScaleWinner(0.2f, TextR));
-            StartCoroutine(ScaleWinner(0.4f, TextI));
+            StartCoroutine(ScaleWinner(0.4f, TextE));
             StartCoroutine(ScaleWinner(0.6f, TextN1));
-            StartCoroutine(ScaleWinner(0.8f, TextE));
-            StartCoroutine(ScaleWinner(1.0f, TextN2));
+            StartCoroutine(ScaleWinner(0.8f, TextN2));
+            StartCoroutine(ScaleWinner(1.0f, TextI));
             StartCoroutine(ScaleWinner(1.2f, TextW));
 
         }

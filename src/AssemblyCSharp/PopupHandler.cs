@@ -56,10 +56,10 @@ namespace AssemblyCSharp
 
 		public BotNotAvailablePopupScript BotNotAvailablePopupScript;
 
-		private void OnEnable()
+		private void Awake()
 		{
-			// Every subscription here must have a matching removal in OnDisable, or a disabled
-			// handler keeps receiving notifications.
+			// The handlers stay subscribed while the root is closed, so a notification can open it
+			// again; every subscription here has a matching removal in OnDestroy.
 			this.AddObserver(CloseOverlay, PopupHandler.CLOSE_OVERLAY);
 			// Both close notifications only deactivate this root object; child popups stay active
 			// and reappear the next time the root is shown.
@@ -71,7 +71,7 @@ namespace AssemblyCSharp
 			this.AddObserver(ShowMessagePopupIap, "IapErrorMessage");
 		}
 
-		private void OnDisable()
+		private void OnDestroy()
 		{
 			this.RemoveObserver(CloseOverlay, PopupHandler.CLOSE_OVERLAY);
 			this.RemoveObserver(CloseOverlay, "HideMainOverlay");

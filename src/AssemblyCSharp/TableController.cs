@@ -160,27 +160,29 @@ namespace AssemblyCSharp
 
             WithdrawAmount = InputFieldAmount.text.ToString();
             PaytmNo = InputFieldPaytmNo.text.ToString();
+            // An empty or non-numeric amount counts as 0, so it gets the minimum's message.
+            double Amount;
+            double.TryParse(WithdrawAmount, out Amount);
 
-            if (Convert.ToDouble(total) < Convert.ToDouble(WithdrawAmount))
+            if (Convert.ToDouble(total) <= Amount)
             {
                 InfoPopup.SetActive(true);
                 MsgText.text = "Withdrawn Amount must be less than Available Amount";
 
                 return;
             }
-            // This check runs after the balance check. An amount above the balance therefore shows
-            // the balance message even when it is also under 500.
-            if (Convert.ToDouble(WithdrawAmount) < 500)
+            // This check runs after the balance check. An amount at or above the balance therefore
+            // shows the balance message even when it is also under 500.
+            if (Amount < 500)
             {
                 InfoPopup.SetActive(true);
                 MsgText.text = "Minimum Withdrawl Amount is 500 Chips";
                 return;
             }
             
-                // The request is sent only when the balance is strictly greater than the amount.
-                // If the amount equals the balance, it passes both checks above, but nothing is
-                // sent and the popup stays open with no message.
-                if (Convert.ToDouble(total) > Convert.ToDouble(WithdrawAmount))
+                // The request is sent only when the balance is strictly greater than the amount,
+                // which the checks above leave.
+                if (Convert.ToDouble(total) > Amount)
             {
                 WithdrawPopup.SetActive(false);
                 Dictionary<string, string> Events = new Dictionary<string, string>();

@@ -964,7 +964,7 @@ namespace AssemblyCSharp
                 //_________Game Completed___________
 
                 State RoomRulesState = CurrentState;
-                if (!(RoomRulesState is HiddenState) || !(RoomRulesState is NextGameWaitState))
+                if (!(RoomRulesState is HiddenState) && !(RoomRulesState is NextGameWaitState))
                 {
                     if (!InBackground)
                     {
@@ -1455,7 +1455,7 @@ namespace AssemblyCSharp
         public void RoomPropertiesChanged(ExitGames.Client.Photon.Hashtable Properties)
         {
             State CurrentState = base.CurrentState;
-            if (!(CurrentState is HiddenState) || !(CurrentState is NextGameWaitState))
+            if (!(CurrentState is HiddenState) && !(CurrentState is NextGameWaitState))
             {
                 if (Properties.ContainsKey("PotValue"))
                 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace AssemblyCSharp
@@ -74,14 +75,15 @@ namespace AssemblyCSharp
 
 		/// <summary>
 		/// JsonUtility does not write decimal fields, so the decimal values are copied into the
-		/// *Str fields first. Call this, not ToJson directly, or the strings sent are stale.
+		/// *Str fields first, in the invariant culture so that every device reads them alike. Call
+		/// this, not ToJson directly, or the strings sent are stale.
 		/// </summary>
 		public String Serialize()
 		{
-			MaxChaalStr = MaxChaal.ToString();
-			MaxPotStr = MaxPot.ToString();
-			ChipsOnTableStr = ChipsOnTable.ToString();
-			PreviousStackStr = PreviousStack.ToString();
+			MaxChaalStr = MaxChaal.ToString(CultureInfo.InvariantCulture);
+			MaxPotStr = MaxPot.ToString(CultureInfo.InvariantCulture);
+			ChipsOnTableStr = ChipsOnTable.ToString(CultureInfo.InvariantCulture);
+			PreviousStackStr = PreviousStack.ToString(CultureInfo.InvariantCulture);
 			return JsonUtility.ToJson (this);
 		}
 
@@ -93,12 +95,12 @@ namespace AssemblyCSharp
 		{
 			TeenPattiGame tpGame = JsonUtility.FromJson<TeenPattiGame> (Json);
 			MaxBlind = tpGame.MaxBlind;
-			MaxChaal = Convert.ToDecimal (tpGame.MaxChaalStr);
+			MaxChaal = Convert.ToDecimal (tpGame.MaxChaalStr, CultureInfo.InvariantCulture);
 			BootAmount = tpGame.BootAmount;
-			MaxPot = Convert.ToDecimal (tpGame.MaxPotStr);
-			ChipsOnTable = Convert.ToDecimal (tpGame.ChipsOnTableStr);
+			MaxPot = Convert.ToDecimal (tpGame.MaxPotStr, CultureInfo.InvariantCulture);
+			ChipsOnTable = Convert.ToDecimal (tpGame.ChipsOnTableStr, CultureInfo.InvariantCulture);
 			PlayerTurnPosition = tpGame.PlayerTurnPosition;
-			PreviousStack = Convert.ToDecimal (tpGame.PreviousStackStr);
+			PreviousStack = Convert.ToDecimal (tpGame.PreviousStackStr, CultureInfo.InvariantCulture);
 			PreviousChaalType = tpGame.PreviousChaalType;
 			CurrentTurnLevel = tpGame.CurrentTurnLevel;
 			PackedPlayerPosition = tpGame.PackedPlayerPosition;
