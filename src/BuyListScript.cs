@@ -75,7 +75,7 @@ public class BuyListScript : MonoBehaviour
             ContentHeight = 450 * rowCount +  50;
         }
 
-        if (itemCount % rowCount > 0)
+        if (itemCount >= columCount && itemCount % columCount > 0)
         {
             rowCount += 1;
             ContentHeight = 450 * rowCount +  50;

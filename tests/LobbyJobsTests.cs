@@ -222,6 +222,15 @@ public class LobbyJobsTests
         Assert.Equal(55000, user.Points);
     }
 
+    [Fact]
+    public void AFourthPlanStartsASecondRowOfTheThreeColumnPlanList()
+    {
+        Lobby();
+        Game.Server.Store.Plans = Game.Server.Store.Plans.Append(new Plan { PlanId = "4", StoreKey = "chips_5000000", TotalCoins = 5000000, PlanPrice = "19.99", Extra = "80" }).ToArray();
+        Play.Do("click BuyCoin", "wait 1");
+        Assert.Equal(450 * 2 + 50, Play.Script<BuyListScript>().Content.GetComponent<RectTransform>().sizeDelta.y);
+    }
+
     // J15
     [Fact]
     public void TheVipClubShowsTheThreePlansFromThePlanList()

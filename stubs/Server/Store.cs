@@ -47,7 +47,7 @@ namespace GameServer
         };
 
         /// <summary>The coin plans on sale.</summary>
-        public readonly Plan[] Plans =
+        public Plan[] Plans =
         {
             new Plan { PlanId = "1", StoreKey = "chips_50000", TotalCoins = 50000, TotalHammer = 10, PlanPrice = "0.99", Extra = "0" },
             new Plan { PlanId = "2", StoreKey = "chips_300000", TotalCoins = 300000, TotalHammer = 50, PlanPrice = "4.99", Extra = "20" },
