@@ -81,7 +81,7 @@ public class AvtarListScript : MonoBehaviour
 
         // A partial last row counts as a row. For example, 7 items give 7/3 = 2 rows plus 1, so 3
         // rows and a height of 150*3*3+50 = 1400.
-        if (itemCount % columCount > 0)
+        if (itemCount >= columCount && itemCount % columCount > 0)
         {
             rowCount++;
             ContentHeight = (150 * 3 * rowCount) + 50;
