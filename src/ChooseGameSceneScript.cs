@@ -227,7 +227,7 @@ public class ChooseGameSceneScript : BaseScene
     /// This default is overridden by any value set in the Inspector.
     /// </summary>
     public int CoinLimt = 12;
-    Coroutine ReconnectCoroutine;
+    Coroutine ReconnectCoroutine, BonusCountdown;
 
     #endregion
 
@@ -1172,11 +1172,15 @@ public class ChooseGameSceneScript : BaseScene
         // accepts.
         DateTime Now = DateTime.Parse(BonusDatas.CurrentDate);
         DateTime end = DateTime.Parse(BonusDatas.UpComingRedeemOn);
+        if (BonusCountdown != null)
+        {
+            StopCoroutine(BonusCountdown);
+        }
         if (Now < end)
         {
             isBonus = false;
             GetBonusImg.gameObject.SetActive(false);
-            StartCoroutine(TimeDemo(Now, end));
+            BonusCountdown = StartCoroutine(TimeDemo(Now, end));
         }
         else
         {
@@ -1228,8 +1232,8 @@ public class ChooseGameSceneScript : BaseScene
     /// <summary>
     /// Counts down locally. Now advances by each frame's deltaTime rather than being re-read from
     /// the server, so the countdown drifts with frame time. Only the hours, minutes and seconds
-    /// fields are shown, so a span of 25 hours shows as 01:00:00. The loop never ends, and once Now
-    /// passes end it keeps writing "Get Bonus" every frame.
+    /// fields are shown, so a span of 25 hours shows as 01:00:00. The loop runs until new bonus data
+    /// replaces it, and once Now passes end it keeps writing "Get Bonus" every frame.
     /// </summary>
     public IEnumerator TimeDemo(DateTime Now, DateTime end)
     {
@@ -1522,11 +1526,15 @@ public class ChooseGameSceneScript : BaseScene
         BonusData BonusDatas = CommonUserDatas.bonustime[0];
         DateTime Now = DateTime.Parse(BonusDatas.CurrentDate);
         DateTime end = DateTime.Parse(BonusDatas.UpComingRedeemOn);
+        if (BonusCountdown != null)
+        {
+            StopCoroutine(BonusCountdown);
+        }
         if (Now < end)
         {
             isBonus = false;
             GetBonusImg.gameObject.SetActive(false);
-            StartCoroutine(TimeDemo(Now, end));
+            BonusCountdown = StartCoroutine(TimeDemo(Now, end));
             isGift = true;
             ShowGetGiftPopup();
         }

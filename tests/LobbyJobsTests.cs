@@ -434,6 +434,13 @@ public class LobbyJobsTests
         Assert.Equal("You Get 500 Bonus Coins.", Play.Text("Message"));
         Play.Do("click BonusPoupPopup/OkButton", "wait 1");
         Assert.Equal("5.5K", Play.Text("UserCoin"));
+
+        // The countdown to the next bonus replaces the ended one, so the bonus is no longer asked for.
+        Play.Do("wait 5");
+        int from = Play.Log.Length;
+        Play.Do("wait 10");
+        Assert.DoesNotContain("Not due", Play.Log.Substring(from));
+        Assert.StartsWith("03:59:", Play.Text("BonusTimerText"));
     }
 
     // J7 from the server's version setting
