@@ -227,7 +227,7 @@ public class ChooseGameSceneScript : BaseScene
     /// This default is overridden by any value set in the Inspector.
     /// </summary>
     public int CoinLimt = 12;
-    Coroutine ReconnectCoroutine, BonusCountdown;
+    Coroutine ReconnectCoroutine, BonusCountdown, RedeemCoroutine;
 
     #endregion
 
@@ -1310,7 +1310,11 @@ public class ChooseGameSceneScript : BaseScene
     {
         if (isBonus)
         {
-            StartCoroutine(RedeemBonusCoroutines());
+            if (RedeemCoroutine != null)
+            {
+                StopCoroutine(RedeemCoroutine);
+            }
+            RedeemCoroutine = StartCoroutine(RedeemBonusCoroutines());
         }
     }
 
