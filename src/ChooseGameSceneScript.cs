@@ -269,7 +269,7 @@ public class ChooseGameSceneScript : BaseScene
     /// <summary>
     /// Checks are made in order: above balance, then below the 500 minimum, then strictly below
     /// balance. An amount exactly equal to the score matches none of these, so no request is sent
-    /// and the popup stays open.
+    /// and the popup stays open. An amount that is empty or not a number counts as 0.
     /// </summary>
     public void CloseWithdrawPopup()
     {
@@ -278,18 +278,19 @@ public class ChooseGameSceneScript : BaseScene
         string OwnerId = playerdatamodel.UserID;
         WithdrawAmount = InputFieldAmount.text.ToString();
         PaytmNo = InputFieldPaytmNo.text.ToString();
+        double.TryParse(WithdrawAmount, out double Amount);
 
-        if (Convert.ToDouble(Score) < Convert.ToDouble(WithdrawAmount))
+        if (Convert.ToDouble(Score) < Amount)
         {
             InfoPopup.SetActive(true);
             MsgText.text = "Withdrawn Amount must be less than Available Amount";
         }
-        else if (Convert.ToDouble(WithdrawAmount) < 500)
+        else if (Amount < 500)
         {
             InfoPopup.SetActive(true);
             MsgText.text = "Minimum Withdrawl Amount is 500 Chips";
         }
-        else if (Convert.ToDouble(Score) > Convert.ToDouble(WithdrawAmount))
+        else if (Convert.ToDouble(Score) > Amount)
         {
             WithdrawPopup.SetActive(false);
             Dictionary<string, string> message = new Dictionary<string, string>();
