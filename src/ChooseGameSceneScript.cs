@@ -900,7 +900,7 @@ public class ChooseGameSceneScript : BaseScene
     /// <summary>
     /// A notification whose additional data has "logout" equal to "true" posts ExitToSeen.
     /// ShowMessagePopupIap handles that by clearing player data and returning to login. A payload
-    /// without the "logout" key makes the indexer throw.
+    /// without additional data or without the "logout" key is ignored.
     /// </summary>
     static void HandleNotificationReceived(OSNotification notification)
     {
@@ -908,7 +908,10 @@ public class ChooseGameSceneScript : BaseScene
         string message = payload.body;
 
         Dictionary<string, object> AdditionalDatas = payload.additionalData;
-        object Logout = AdditionalDatas["logout"];
+        if (AdditionalDatas == null || !AdditionalDatas.TryGetValue("logout", out object Logout) || Logout == null)
+        {
+            return;
+        }
         Debug.Log("Notification Data  " + Logout.ToString() + "    message " + message);
         string LogoutVal = Logout.ToString();
         if (!string.IsNullOrEmpty(LogoutVal) && LogoutVal.Equals("true"))
