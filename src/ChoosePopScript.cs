@@ -67,7 +67,7 @@ public class ChoosePopScript : MonoBehaviour
     {
     }
 
-    void OnEnable()
+    void Awake()
     {
         this.AddObserver(HideMainOverlays, HideMainOverlay);
         this.AddObserver(ShowAboutPopup, ShowAboutUsPopup);
@@ -76,7 +76,7 @@ public class ChoosePopScript : MonoBehaviour
         this.AddObserver(ShowMessagePopupIap, IapErrorMessage);
     }
 
-    void OnDisable()
+    void OnDestroy()
     {
         this.RemoveObserver(HideMainOverlays, HideMainOverlay);
         this.RemoveObserver(ShowAboutPopup, ShowAboutUsPopup);

@@ -166,6 +166,10 @@ public class LobbyJobsTests
             new[] { Play.Text("OfferCoinText"), Play.Text("OfferHammerText"), Play.Text("InviteCoinText"), Play.Text("ReffralCodeText") });
         Play.Do("click ShareRefferalCodeButton");
         Assert.Contains("NativeShare: teenpatti://invite/TP1001", Play.Log);
+
+        // The popups' root was hidden with the invite popup; it still opens a popup asked for by notification.
+        Play.Do("call InvitePopup.ShowEnterCodePopup");
+        Assert.NotNull(Play.Object("EnterCodePopup"));
     }
 
     [Fact]
