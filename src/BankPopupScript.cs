@@ -36,10 +36,11 @@ public class BankPopupScript : MonoBehaviour
         mainSlider.value = 25;
         string finalcoin = "999999999999999999999999999999999999999";
         // TableCoin gives the number of digits. For example, 3 gives 999. It must be between 0 and
-        // 39 or Substring throws. A value over 28 digits also overflows decimal.
+        // 39 or Substring throws. A value over 28 digits also overflows decimal. The pay is kept
+        // within the bank score.
         string total = finalcoin.Substring(0,int.Parse(PlayerData.TableCoin));
 
-        FinalCoin = Convert.ToDecimal(total);
+        FinalCoin = Math.Min(Convert.ToDecimal(total), Convert.ToDecimal(PlayerData.Score));
 
         // The pocket text is worked out again at once, because changing the value in code may not
         // raise onValueChanged when the value is the same.

@@ -479,6 +479,16 @@ public class LobbyJobsTests
         Assert.Equal("9.8K", Play.Text("UserCoin"));    // 5000 kept off, 4800 left after the second hand's boot
     }
 
+    // J9: a balance with a fraction has more characters than the table coin's digits but is below the table's maximum.
+    [Fact]
+    public void TheBankPopupTakesNoMoreToTheTableThanTheBalance()
+    {
+        BootWith(("SERVER_TABLE_COIN", "4"));
+        Lobby(user => user.Points = 5000.5m);
+        Play.Do("click TeenPattiButton", "slide mainSlider 100", "click BankPopup/okButton", "wait 2");
+        Assert.Equal("5K", TableJobsTests.Me.PlayerScore.text);
+    }
+
     // J12 from the server's gift setting: each new account is offered the gift.
     [Fact]
     public void WithAGiftSetANewAccountsLobbyShowsItAndOkAddsItsCoins()
