@@ -62,8 +62,9 @@ public class ChalView : MonoBehaviour
 
 	public void stopChipCollectAnimation()
 	{
-		// The guard makes later scheduled calls do nothing once the reset has run.
+		// The guard makes later scheduled calls do nothing once the first has run.
 		if (isChipCollect) {
+			isChipCollect = false;
 			EventManager.TriggerEvent("chipCollectFinish");
 			startChalViewHideAnimation ();
 		}
