@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class HammerIndex : MonoBehaviour
 {
 	/// <summary>
-	/// This is the order of the item itself, yet Reset applies it to the parent.
+	/// This is the parent's order, which Reset gives back to the parent.
 	/// </summary>
 	private int SiblingIndex;
 
@@ -14,7 +14,7 @@ public class HammerIndex : MonoBehaviour
 	void Start ()
     {
 		// The index is cached once at startup, so Reset returns to the order at that moment.
-		SiblingIndex = gameObject.GetComponent<RectTransform> ().GetSiblingIndex();
+		SiblingIndex = gameObject.transform.parent.gameObject.GetComponent<RectTransform> ().GetSiblingIndex();
 	}
 
     public void SetPositionOnTop()

@@ -6,7 +6,7 @@ public class ShowViewIndex : MonoBehaviour
 
 	private void Start()
 	{
-		SiblingIndex = base.gameObject.GetComponent<RectTransform>().GetSiblingIndex();
+		SiblingIndex = base.gameObject.transform.parent.gameObject.GetComponent<RectTransform>().GetSiblingIndex();
 	}
 
 	/// <summary>
@@ -18,8 +18,7 @@ public class ShowViewIndex : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Restores the parent using this object's own index saved in Start; this only matches the
-	/// parent's original index if both had the same index.
+	/// Restores the parent to its own index saved in Start.
 	/// </summary>
 	public void Reset()
 	{

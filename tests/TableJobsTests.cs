@@ -468,4 +468,29 @@ public class TableJobsTests
         Assert.Equal(4, Table.PlayerContainer.GetActivePlayers().Count(p => p.IsBot && p.PlayerName.text == "Bot"));
         Assert.DoesNotContain("Photon Id not found", Play.Log);
     }
+
+    // The hammer and show views (no scene of the start holds them) raise their group over its siblings and put it back in its place.
+    [Fact]
+    public void TheHammerAndShowViewsPutTheGroupTheyRaisedBackInItsPlace()
+    {
+        Transform views = new GameObject("Views").transform, group = new GameObject("Group").transform;
+        group.SetParent(views, false);
+        new GameObject("Other").transform.SetParent(views, false);
+        new GameObject("Icon").transform.SetParent(group, false);
+        GameObject hammer = new GameObject("Hammer"), show = new GameObject("Show");
+        hammer.transform.SetParent(group, false);
+        show.transform.SetParent(group, false);
+        HammerIndex h = hammer.AddComponent<HammerIndex>();
+        ShowViewIndex v = show.AddComponent<ShowViewIndex>();
+        Play.Do("wait 0.02");
+        void RaiseAndReset(Action raise, Action reset)
+        {
+            raise();
+            Assert.Equal(1, group.GetSiblingIndex());
+            reset();
+            Assert.Equal(0, group.GetSiblingIndex());
+        }
+        RaiseAndReset(h.SetPositionOnTop, h.Reset);
+        RaiseAndReset(v.SetPositionOnTop, v.Reset);
+    }
 }
