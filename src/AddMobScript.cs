@@ -108,6 +108,7 @@ public class AddMobScript : BaseScene
                     // The time of play is saved when the ad starts, not when the reward is given.
                     // Closing the ad early still starts the one-hour wait.
                     AssemblyCSharp.PlayerConfig.SaveVideoAddTime(DateTime.Now.ToString());
+                    CheckAddTime();
 
                 }
                 else
