@@ -51,6 +51,7 @@ using UnityEngine;
 					GameObject obj = list [i];
 					Destroy (obj);
 				}
+				list.Clear ();
 			}
 
 			JsonUtils.InboxData[] finaldata = (JsonUtils.InboxData[])args;

@@ -47,6 +47,7 @@ public class VipListScript : MonoBehaviour {
 				GameObject obj = list [i];
 				GameObject.Destroy (obj);
 			}
+			list.Clear ();
 		}
 		// args must be a GetBuyPlan array; any other type throws here.
 		var newsToShow = (JsonData.JsonUtils.GetBuyPlan[] )args;
