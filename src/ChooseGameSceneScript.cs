@@ -227,7 +227,7 @@ public class ChooseGameSceneScript : BaseScene
     /// This default is overridden by any value set in the Inspector.
     /// </summary>
     public int CoinLimt = 12;
-    Coroutine ReconnectCoroutine;
+    Coroutine ReconnectCoroutine, BonusCountdown, RedeemCoroutine;
 
     #endregion
 
@@ -269,7 +269,7 @@ public class ChooseGameSceneScript : BaseScene
     /// <summary>
     /// Checks are made in order: above balance, then below the 500 minimum, then strictly below
     /// balance. An amount exactly equal to the score matches none of these, so no request is sent
-    /// and the popup stays open.
+    /// and the popup stays open. An amount that is empty or not a number counts as 0.
     /// </summary>
     public void CloseWithdrawPopup()
     {
@@ -278,18 +278,19 @@ public class ChooseGameSceneScript : BaseScene
         string OwnerId = playerdatamodel.UserID;
         WithdrawAmount = InputFieldAmount.text.ToString();
         PaytmNo = InputFieldPaytmNo.text.ToString();
+        double.TryParse(WithdrawAmount, out double Amount);
 
-        if (Convert.ToDouble(Score) < Convert.ToDouble(WithdrawAmount))
+        if (Convert.ToDouble(Score) < Amount)
         {
             InfoPopup.SetActive(true);
             MsgText.text = "Withdrawn Amount must be less than Available Amount";
         }
-        else if (Convert.ToDouble(WithdrawAmount) < 500)
+        else if (Amount < 500)
         {
             InfoPopup.SetActive(true);
             MsgText.text = "Minimum Withdrawl Amount is 500 Chips";
         }
-        else if (Convert.ToDouble(Score) > Convert.ToDouble(WithdrawAmount))
+        else if (Convert.ToDouble(Score) > Amount)
         {
             WithdrawPopup.SetActive(false);
             Dictionary<string, string> message = new Dictionary<string, string>();
@@ -899,7 +900,7 @@ public class ChooseGameSceneScript : BaseScene
     /// <summary>
     /// A notification whose additional data has "logout" equal to "true" posts ExitToSeen.
     /// ShowMessagePopupIap handles that by clearing player data and returning to login. A payload
-    /// without the "logout" key makes the indexer throw.
+    /// without additional data or without the "logout" key is ignored.
     /// </summary>
     static void HandleNotificationReceived(OSNotification notification)
     {
@@ -907,7 +908,10 @@ public class ChooseGameSceneScript : BaseScene
         string message = payload.body;
 
         Dictionary<string, object> AdditionalDatas = payload.additionalData;
-        object Logout = AdditionalDatas["logout"];
+        if (AdditionalDatas == null || !AdditionalDatas.TryGetValue("logout", out object Logout) || Logout == null)
+        {
+            return;
+        }
         Debug.Log("Notification Data  " + Logout.ToString() + "    message " + message);
         string LogoutVal = Logout.ToString();
         if (!string.IsNullOrEmpty(LogoutVal) && LogoutVal.Equals("true"))
@@ -1172,11 +1176,15 @@ public class ChooseGameSceneScript : BaseScene
         // accepts.
         DateTime Now = DateTime.Parse(BonusDatas.CurrentDate);
         DateTime end = DateTime.Parse(BonusDatas.UpComingRedeemOn);
+        if (BonusCountdown != null)
+        {
+            StopCoroutine(BonusCountdown);
+        }
         if (Now < end)
         {
             isBonus = false;
             GetBonusImg.gameObject.SetActive(false);
-            StartCoroutine(TimeDemo(Now, end));
+            BonusCountdown = StartCoroutine(TimeDemo(Now, end));
         }
         else
         {
@@ -1228,8 +1236,8 @@ public class ChooseGameSceneScript : BaseScene
     /// <summary>
     /// Counts down locally. Now advances by each frame's deltaTime rather than being re-read from
     /// the server, so the countdown drifts with frame time. Only the hours, minutes and seconds
-    /// fields are shown, so a span of 25 hours shows as 01:00:00. The loop never ends, and once Now
-    /// passes end it keeps writing "Get Bonus" every frame.
+    /// fields are shown, so a span of 25 hours shows as 01:00:00. The loop runs until new bonus data
+    /// replaces it, and once Now passes end it keeps writing "Get Bonus" every frame.
     /// </summary>
     public IEnumerator TimeDemo(DateTime Now, DateTime end)
     {
@@ -1306,7 +1314,11 @@ public class ChooseGameSceneScript : BaseScene
     {
         if (isBonus)
         {
-            StartCoroutine(RedeemBonusCoroutines());
+            if (RedeemCoroutine != null)
+            {
+                StopCoroutine(RedeemCoroutine);
+            }
+            RedeemCoroutine = StartCoroutine(RedeemBonusCoroutines());
         }
     }
 
@@ -1522,11 +1534,15 @@ public class ChooseGameSceneScript : BaseScene
         BonusData BonusDatas = CommonUserDatas.bonustime[0];
         DateTime Now = DateTime.Parse(BonusDatas.CurrentDate);
         DateTime end = DateTime.Parse(BonusDatas.UpComingRedeemOn);
+        if (BonusCountdown != null)
+        {
+            StopCoroutine(BonusCountdown);
+        }
         if (Now < end)
         {
             isBonus = false;
             GetBonusImg.gameObject.SetActive(false);
-            StartCoroutine(TimeDemo(Now, end));
+            BonusCountdown = StartCoroutine(TimeDemo(Now, end));
             isGift = true;
             ShowGetGiftPopup();
         }

@@ -172,6 +172,10 @@ public class LobbyJobsTests
             new[] { Play.Text("OfferCoinText"), Play.Text("OfferHammerText"), Play.Text("InviteCoinText"), Play.Text("ReffralCodeText") });
         Play.Do("click ShareRefferalCodeButton");
         Assert.Contains("NativeShare: teenpatti://invite/TP1001", Play.Log);
+
+        // The popups' root was hidden with the invite popup; it still opens a popup asked for by notification.
+        Play.Do("call InvitePopup.ShowEnterCodePopup");
+        Assert.NotNull(Play.Object("EnterCodePopup"));
     }
 
     [Fact]
@@ -226,6 +230,15 @@ public class LobbyJobsTests
         Engine.LoadScene("choose_scene");
         Play.Do("wait 3");
         Assert.Equal(55000, user.Points);
+    }
+
+    [Fact]
+    public void AFourthPlanStartsASecondRowOfTheThreeColumnPlanList()
+    {
+        Lobby();
+        Game.Server.Store.Plans = Game.Server.Store.Plans.Append(new Plan { PlanId = "4", StoreKey = "chips_5000000", TotalCoins = 5000000, PlanPrice = "19.99", Extra = "80" }).ToArray();
+        Play.Do("click BuyCoin", "wait 1");
+        Assert.Equal(450 * 2 + 50, Play.Script<BuyListScript>().Content.GetComponent<RectTransform>().sizeDelta.y);
     }
 
     // J15
@@ -333,6 +346,7 @@ public class LobbyJobsTests
         }
 
         Assert.Equal("Withdrawn Amount must be less than Available Amount", Withdraw("5001"));
+        Assert.Equal("Minimum Withdrawl Amount is 500 Chips", Withdraw(""));
         Assert.Equal("Minimum Withdrawl Amount is 500 Chips", Withdraw("499"));
         Withdraw("5000");
         Assert.NotNull(Play.Object("WithdrawPopup"));
@@ -431,6 +445,13 @@ public class LobbyJobsTests
         Assert.Equal("You Get 500 Bonus Coins.", Play.Text("Message"));
         Play.Do("click BonusPoupPopup/OkButton", "wait 1");
         Assert.Equal("5.5K", Play.Text("UserCoin"));
+
+        // The countdown to the next bonus replaces the ended one, so the bonus is no longer asked for.
+        Play.Do("wait 5");
+        int from = Play.Log.Length;
+        Play.Do("wait 10");
+        Assert.DoesNotContain("Not due", Play.Log.Substring(from));
+        Assert.StartsWith("03:59:", Play.Text("BonusTimerText"));
     }
 
     // J7 from the server's version setting
@@ -462,6 +483,16 @@ public class LobbyJobsTests
         Assert.Equal("4.9K", TableJobsTests.Me.PlayerScore.text);
         Play.Do("call PopupHandler.ShowMenuPopup false", "click ExitLobbyButton", "wait 5");
         Assert.Equal("9.8K", Play.Text("UserCoin"));    // 5000 kept off, 4800 left after the second hand's boot
+    }
+
+    // J9: a balance with a fraction has more characters than the table coin's digits but is below the table's maximum.
+    [Fact]
+    public void TheBankPopupTakesNoMoreToTheTableThanTheBalance()
+    {
+        BootWith(("SERVER_TABLE_COIN", "4"));
+        Lobby(user => user.Points = 5000.5m);
+        Play.Do("click TeenPattiButton", "slide mainSlider 100", "click BankPopup/okButton", "wait 2");
+        Assert.Equal("5K", TableJobsTests.Me.PlayerScore.text);
     }
 
     // J12 from the server's gift setting: each new account is offered the gift.
