@@ -267,9 +267,8 @@ public class ChooseGameSceneScript : BaseScene
     }
 
     /// <summary>
-    /// Checks are made in order: above balance, then below the 500 minimum, then strictly below
-    /// balance. An amount exactly equal to the score matches none of these, so no request is sent
-    /// and the popup stays open. An amount that is empty or not a number counts as 0.
+    /// Checks are made in order: at or above balance, then below the 500 minimum, then strictly
+    /// below balance. An amount that is empty or not a number counts as 0.
     /// </summary>
     public void CloseWithdrawPopup()
     {
@@ -280,7 +279,7 @@ public class ChooseGameSceneScript : BaseScene
         PaytmNo = InputFieldPaytmNo.text.ToString();
         double.TryParse(WithdrawAmount, out double Amount);
 
-        if (Convert.ToDouble(Score) < Amount)
+        if (Convert.ToDouble(Score) <= Amount)
         {
             InfoPopup.SetActive(true);
             MsgText.text = "Withdrawn Amount must be less than Available Amount";

@@ -348,7 +348,7 @@ public class LobbyJobsTests
         Assert.Equal("Withdrawn Amount must be less than Available Amount", Withdraw("5001"));
         Assert.Equal("Minimum Withdrawl Amount is 500 Chips", Withdraw(""));
         Assert.Equal("Minimum Withdrawl Amount is 500 Chips", Withdraw("499"));
-        Withdraw("5000");
+        Assert.Equal("Withdrawn Amount must be less than Available Amount", Withdraw("5000"));
         Assert.NotNull(Play.Object("WithdrawPopup"));
         Assert.Empty(Game.Server.Store.Withdrawals);
 

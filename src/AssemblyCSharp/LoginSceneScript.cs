@@ -128,8 +128,11 @@ namespace AssemblyCSharp
 			OSNotificationPayload payload = notification.payload;
 			string message = payload.body;
 			Dictionary<string,object> abc = payload.additionalData;
-			// Throws KeyNotFoundException if the payload has no "logout" key.
-			object timer = abc["logout"];
+			// A payload without additional data or without the "logout" key is ignored.
+			if (abc == null || !abc.TryGetValue("logout", out object timer) || timer == null)
+			{
+				return;
+			}
 
 			Debug.Log ("Notification Data  "+timer.ToString () +"    message "+message);
 

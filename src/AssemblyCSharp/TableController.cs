@@ -161,8 +161,7 @@ namespace AssemblyCSharp
             WithdrawAmount = InputFieldAmount.text.ToString();
             PaytmNo = InputFieldPaytmNo.text.ToString();
             // An empty or non-numeric amount counts as 0, so it gets the minimum's message.
-            double Amount;
-            double.TryParse(WithdrawAmount, out Amount);
+            double.TryParse(WithdrawAmount, out double Amount);
 
             if (Convert.ToDouble(total) <= Amount)
             {
