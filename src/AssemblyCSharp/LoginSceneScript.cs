@@ -127,19 +127,19 @@ namespace AssemblyCSharp
 		{
 			OSNotificationPayload payload = notification.payload;
 			string message = payload.body;
-			Dictionary<string,object> abc = payload.additionalData;
+			Dictionary<string,object> additionalData = payload.additionalData;
 			// A payload without additional data or without the "logout" key is ignored.
-			if (abc == null || !abc.TryGetValue("logout", out object timer) || timer == null)
+			if (additionalData == null || !additionalData.TryGetValue("logout", out object logout) || logout == null)
 			{
 				return;
 			}
 
-			Debug.Log ("Notification Data  "+timer.ToString () +"    message "+message);
+			Debug.Log ("Notification Data  "+logout.ToString () +"    message "+message);
 
-			string _milliseconds=timer.ToString ();
-			if(!String.IsNullOrEmpty(_milliseconds) && _milliseconds.Equals("true"))
+			string logoutValue=logout.ToString ();
+			if(!String.IsNullOrEmpty(logoutValue) && logoutValue.Equals("true"))
 			{
-				_milliseconds.PostNotification ("ExitToSeen");
+				logoutValue.PostNotification ("ExitToSeen");
 			}
 
 			MonoBehaviour.print("GameControllerExample:HandleNotificationReceived: " + message);
