@@ -127,16 +127,16 @@ namespace AssemblyCSharp
 
             var me = PlayerConfig.GetPlayerData();
             var myPoint = Convert.ToDecimal(me.Score);
-            int cat = 1;
+            int c0Value = 1;
 
             // Builds the SQL lobby filter, giving "C0 = 1"; it must stay in step with the C0 value
             // set in CreateAndJoinGame.
-            string sqlLobbyFilter = "C0 = " + cat;
+            string sqlLobbyFilter = "C0 = " + c0Value;
 
             Debug.Log("JoinRandomGame request for room  :: " + DateTime.Now);
             // Expects a room of seven players and fills the fullest matching room first; the
             // filter only applies in the SQL lobby given here.
-            var result = PhotonNetwork.JoinRandomRoom(null, (byte)7, MatchmakingMode.FillRoom, expectedLobby, sqlLobbyFilter, null);
+            var result = PhotonNetwork.JoinRandomRoom(null, 7, MatchmakingMode.FillRoom, expectedLobby, sqlLobbyFilter, null);
             return result;
 
 
@@ -261,9 +261,9 @@ namespace AssemblyCSharp
         public override void OnPhotonCustomRoomPropertiesChanged(ExitGames.Client.Photon.Hashtable propertiesThatChanged)
         {
             
-            foreach (string v in PhotonNetwork.room.customProperties.Keys)
+            foreach (string key in PhotonNetwork.room.customProperties.Keys)
             {
-                var value = PhotonNetwork.room.customProperties[v];
+                var value = PhotonNetwork.room.customProperties[key];
             }
 
             
