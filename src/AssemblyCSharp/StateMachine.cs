@@ -30,7 +30,7 @@ namespace AssemblyCSharp
         }
         public virtual void ChangeState<T>() where T : State
         {
-            CurrentState = (State)GetState<T>();
+            CurrentState = GetState<T>();
             Debug.Log("StateMachine CurrentState"+CurrentState);
         }
         protected virtual void Transition(State value)
