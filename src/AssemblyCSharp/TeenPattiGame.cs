@@ -144,19 +144,19 @@ namespace AssemblyCSharp
 		/// </summary>
 		public bool MaxBlindLimitCrossed()
 		{
-			Dictionary<int, int> result = new Dictionary<int, int>();
+			Dictionary<int, int> turnCounts = new Dictionary<int, int>();
 			for (int i = 0; i < PlayersTurns.Count; i++) 
 			{
-				if (result.ContainsKey (PlayersTurns [i])) {
-					result [PlayersTurns [i]] = result [PlayersTurns [i]] + 1;
+				if (turnCounts.ContainsKey (PlayersTurns [i])) {
+					turnCounts [PlayersTurns [i]] = turnCounts [PlayersTurns [i]] + 1;
 				} else {
-					result.Add (PlayersTurns [i], 1);
+					turnCounts.Add (PlayersTurns [i], 1);
 				}
 			}
 
-			foreach (int key in result.Keys) 
+			foreach (int key in turnCounts.Keys) 
 			{
-				int value = result [key];
+				int value = turnCounts [key];
 				if (value > MaxBlind) {
 					return true;
 				}
