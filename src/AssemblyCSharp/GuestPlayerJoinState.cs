@@ -107,7 +107,7 @@ namespace AssemblyCSharp
 			this.TableController.ShowNextGameGuestMessage ();
 			this.TableController.ShowFooterview ();
 			this.TableController.ShowChatButton ();
-			this.TableController.ShowGameLimitView ( (decimal)Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot );
+			this.TableController.ShowGameLimitView ( Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot );
         }
 
          /// <summary>
@@ -182,13 +182,13 @@ namespace AssemblyCSharp
                     // A local player who is a guest or has packed gets the limits view instead of
                     // betting controls.
                     if ( UserData [ i ].ActorNr == MyId ) {
-                        this.TableController.ShowGameLimitView ( ( decimal )Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot );
+                        this.TableController.ShowGameLimitView ( Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot );
                     }
                 }
                 else if ( UserData [ i ].ActorDetail.PlayerState.Equals ( "Pack" ) ) {
                     this.PlayerContainer.AddPackPlayer ( UserData [ i ].Position, UserData [ i ].ActorNr );
                     if ( UserData [ i ].ActorNr == MyId ) {
-                        this.TableController.ShowGameLimitView ( ( decimal )Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot );
+                        this.TableController.ShowGameLimitView ( Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot );
                     }
                 }
                 // This runs once per record entry; the result is the same each time.

@@ -134,7 +134,7 @@ namespace AssemblyCSharp
                     this.TableController.HidePackButton();
                     this.TableController.HideChaalAmountView();
                     this.TableController.HideChaalButton();
-                    this.TableController.ShowGameLimitView((decimal)Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot);
+                    this.TableController.ShowGameLimitView(Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot);
 
                     
                 } else {

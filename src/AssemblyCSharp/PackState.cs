@@ -51,7 +51,7 @@ namespace AssemblyCSharp
 						TableController.HidePackButton ();
 						TableController.HideChaalAmountView();
 						TableController.HideChaalButton();
-						TableController.ShowGameLimitView ((decimal)Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot);
+						TableController.ShowGameLimitView (Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot);
 					} else {
 						Player.HideSeeCardsobject ();
 						Player.ShowPackObject ();
