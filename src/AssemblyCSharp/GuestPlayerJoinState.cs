@@ -32,9 +32,9 @@ namespace AssemblyCSharp
             
             // The seat offset must be set before any seat is looked up, because positions in the
             // record are global and Get maps them to local seats.
-            foreach(model.UserData UserData1 in gameRecord.UserData) {
-                if(Myid==UserData1.ActorNr) {
-                    this.PlayerContainer.SetOffset( UserData1.Position );
+            foreach(model.UserData User in gameRecord.UserData) {
+                if(Myid==User.ActorNr) {
+                    this.PlayerContainer.SetOffset( User.Position );
                     break;
                 }
             }
@@ -143,9 +143,9 @@ namespace AssemblyCSharp
 
             // The offset must be set before the seats are filled, as in SyncGame.
             int Myid = PhotonNetwork.player.ID;
-            foreach(model.UserData UserData1 in gameRecord.UserData) {
-                if ( Myid == UserData1.ActorNr ) {
-                    this.PlayerContainer.SetOffset ( UserData1.Position );
+            foreach(model.UserData User in gameRecord.UserData) {
+                if ( Myid == User.ActorNr ) {
+                    this.PlayerContainer.SetOffset ( User.Position );
                     break;
                 }
             }
