@@ -58,7 +58,7 @@ namespace AssemblyCSharp
 
 			foreach (PlayerController playerController in this.AvailablePlayers)
 			{
-				playerController.PlayerType = 0;
+				playerController.PlayerType = (int)PlayerTypeEnum.BLANK;
 				playerController.IsBot = false;
 				playerController.GetComponent<DisabledState>().ActiveState();
 				playerController.ResetCardImages();
@@ -74,7 +74,7 @@ namespace AssemblyCSharp
 					playerController.Hide();
 				}
 				playerController.HideHammer();
-				playerController.ChaalType = 0;
+				playerController.ChaalType = (int)model.ChaalType.BLIND;
 				// -1 marks no previous bet, which SetChaalAmount skips when it applies the minimum
 				// for blind after seen.
 				playerController.PreviousChaal = new Decimal(-1);
@@ -116,8 +116,8 @@ namespace AssemblyCSharp
 			if (player != null) {
 				Debug.Log ("PhotonId Id found");
 				this.PlayerContainer.AddGuestPlayer (PlayerPos, PhotonID);
-				PlayerController playerController = (PlayerController)this.PlayerContainer.Get (PlayerPos);
-				playerController.PlayerType = 0;
+				PlayerController playerController = this.PlayerContainer.Get (PlayerPos);
+				playerController.PlayerType = (int)PlayerTypeEnum.BLANK;
 				playerController.GlobalPosition = PlayerPos;
 				playerController.PhotonID = PhotonID;
 				ExitGames.Client.Photon.Hashtable custom = player.customProperties;

@@ -34,7 +34,7 @@ namespace AssemblyCSharp
 				PlayerController Player = this.PlayerContainer.Get (PackPlayerPosition);
 				// PlayerType 1 marks a packed player. ShowEvent relies on this value to reject a
 				// side-show.
-				Player.PlayerType = 1;
+				Player.PlayerType = PlayerType.PACK;
 				Player.ResetCardImages ();
 				Player.GetComponent<DisabledState> ().DeActiveState ();
 				this.PlayerContainer.PackPlayer (PackPlayerPosition);
