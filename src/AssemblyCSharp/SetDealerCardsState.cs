@@ -53,12 +53,12 @@ namespace AssemblyCSharp
 				DealerController.SetDealer(true);
 			}
 			
-			foreach(var temp in gameCards)
+			foreach(var seatCards in gameCards)
 			{
 				// Each seat in gameCards must be present in PlayerContainer; Get is called twice
 				// with no null check.
-				this.PlayerContainer.Get(temp.Possition).SetCards(temp.Cards);
-				this.PlayerContainer.Get(temp.Possition).SetFinalCards(temp.FinalCards);
+				this.PlayerContainer.Get(seatCards.Possition).SetCards(seatCards.Cards);
+				this.PlayerContainer.Get(seatCards.Possition).SetFinalCards(seatCards.FinalCards);
 			}
 
 			// The hukum card is read from the first entry, so gameCards must not be empty for a
