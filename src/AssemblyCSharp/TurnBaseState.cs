@@ -76,7 +76,7 @@ namespace AssemblyCSharp
             base.PlayerLeft(GlobalPosition);
         }
 
-        IEnumerator WaitForSomething()
+        IEnumerator WaitForOtherTurnTime()
         {
             yield return new WaitForSeconds(10f);
             this.PostNotification(OTHER_TURN_TIME_COMPLETE);
