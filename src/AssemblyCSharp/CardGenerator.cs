@@ -114,11 +114,11 @@ public class CardGenerator {
             {                       
                 // A repeated index is simply drawn again, so the loop runs until three new cards
                 // have been found.
-                int I = NextDeckIndex(Deck.Length);
-                if(!Already.Contains(I))
+                int DeckIndex = NextDeckIndex(Deck.Length);
+                if(!Already.Contains(DeckIndex))
                 {  
-                    Cards[NumberOfCardsToProvided] = Deck[I];
-                    Already.Add(I);                       
+                    Cards[NumberOfCardsToProvided] = Deck[DeckIndex];
+                    Already.Add(DeckIndex);                       
                     NumberOfCardsToProvided++;
                 }
             }
@@ -144,11 +144,11 @@ public class CardGenerator {
             // Only two cards are drawn here; slot 2 is filled with the joker card below.
             while (NumberOfCardsToProvided != 2)
             {                       
-                int I = NextDeckIndex(Deck.Length);
-                if(!Already.Contains(I))
+                int DeckIndex = NextDeckIndex(Deck.Length);
+                if(!Already.Contains(DeckIndex))
                 {  
-                    Cards[NumberOfCardsToProvided] = Deck[I];
-                    Already.Add(I);                       
+                    Cards[NumberOfCardsToProvided] = Deck[DeckIndex];
+                    Already.Add(DeckIndex);                       
                     NumberOfCardsToProvided++;
                 }
             }
@@ -393,24 +393,24 @@ public class CardGenerator {
    {
 
          double max = getMaxValue (Winer1);
-         List<CardWinner> A1=new List<CardWinner>();
+         List<CardWinner> HighCardTies=new List<CardWinner>();
         for (int i = 0; i < Winer1.Count; i++) {
             if (Winer1[i].HighCardNumber == max) {
-                A1.Add(Winer1[i]);
+                HighCardTies.Add(Winer1[i]);
             }
         }
-        if (A1.Count > 1) {
-            // This takes the top total from all of Winer1 rather than A1, unlike the other types.
-            // For three of a kind equal high cards already mean equal totals.
+        if (HighCardTies.Count > 1) {
+            // This takes the top total from all of Winer1 rather than HighCardTies, unlike the other
+            // types. For three of a kind equal high cards already mean equal totals.
             double max1 = getMaxTotalValue (Winer1);
-            for (int i = 0; i < A1.Count; i++) {
-                if (A1[i].TotalIndex == max1) {
-                    WinnersList.Add(A1[i]);
+            for (int i = 0; i < HighCardTies.Count; i++) {
+                if (HighCardTies[i].TotalIndex == max1) {
+                    WinnersList.Add(HighCardTies[i]);
 
                 }
             }
         } else {
-            WinnersList.Add(A1[0]);
+            WinnersList.Add(HighCardTies[0]);
 
         }
    }
@@ -423,22 +423,22 @@ public class CardGenerator {
    {
 
          double max = getMaxValue (Winer2);
-         List<CardWinner> A2=new List<CardWinner>();
+         List<CardWinner> HighCardTies=new List<CardWinner>();
         for (int i = 0; i < Winer2.Count; i++) {
             if (Winer2[i].HighCardNumber == max) {
-                A2.Add(Winer2[i]);
+                HighCardTies.Add(Winer2[i]);
             }
         }
-        if (A2.Count > 1) {
-            double max1 = getMaxTotalValue (A2);
-            for (int i = 0; i < A2.Count; i++) {
-                if (A2[i].TotalIndex == max1) {
-                    WinnersList.Add(A2[i]);
+        if (HighCardTies.Count > 1) {
+            double max1 = getMaxTotalValue (HighCardTies);
+            for (int i = 0; i < HighCardTies.Count; i++) {
+                if (HighCardTies[i].TotalIndex == max1) {
+                    WinnersList.Add(HighCardTies[i]);
 
                 }
             }
         } else {
-            WinnersList.Add(A2[0]);
+            WinnersList.Add(HighCardTies[0]);
 
         }
    }
@@ -451,22 +451,22 @@ public class CardGenerator {
    {
 
          double max = getMaxValue (Winer3);
-         List<CardWinner> A3=new List<CardWinner>();
+         List<CardWinner> HighCardTies=new List<CardWinner>();
         for (int i = 0; i < Winer3.Count; i++) {
             if (Winer3[i].HighCardNumber == max) {
-                A3.Add(Winer3[i]);
+                HighCardTies.Add(Winer3[i]);
             }
         }
-        if (A3.Count > 1) {
-            double max1 = getMaxTotalValue (A3);
-            for (int i = 0; i < A3.Count; i++) {
-                if (A3[i].TotalIndex == max1) {
-                    WinnersList.Add(A3[i]);
+        if (HighCardTies.Count > 1) {
+            double max1 = getMaxTotalValue (HighCardTies);
+            for (int i = 0; i < HighCardTies.Count; i++) {
+                if (HighCardTies[i].TotalIndex == max1) {
+                    WinnersList.Add(HighCardTies[i]);
 
                 }
             }
         } else {
-            WinnersList.Add(A3[0]);
+            WinnersList.Add(HighCardTies[0]);
 
         }
    }
@@ -480,37 +480,37 @@ public class CardGenerator {
    {
 
          double max = getMaxValue (Winer4);
-         List<CardWinner> A4=new List<CardWinner>();
+         List<CardWinner> HighCardTies=new List<CardWinner>();
 
         for (int i = 0; i < Winer4.Count; i++) {
             if (Winer4[i].HighCardNumber == max) {
-                A4.Add(Winer4[i]);
+                HighCardTies.Add(Winer4[i]);
             }
 
         }
-        if (A4.Count > 1) {
+        if (HighCardTies.Count > 1) {
             // The hands of one type that tie on the high card are then compared on the middle
             // card.
-            double MaxCard=FindMaxCard(A4);
+            double MaxCard=FindMaxCard(HighCardTies);
 
-            List<CardWinner>  By=new List<CardWinner>();
+            List<CardWinner>  MidCardTies=new List<CardWinner>();
 
-            for(int i=0;i<A4.Count;i++)
+            for(int i=0;i<HighCardTies.Count;i++)
             {
-                if(A4[i].MidCardNumber==MaxCard)
+                if(HighCardTies[i].MidCardNumber==MaxCard)
                 {
-                    By.Add(A4[i]);
+                    MidCardTies.Add(HighCardTies[i]);
                 }
 
             }
 
 
-            if(By.Count>1)
+            if(MidCardTies.Count>1)
             {
-                double max1 = getMaxTotalValue (By);
-                for (int i = 0; i < By.Count; i++) {
-                if (By[i].TotalIndex == max1) {
-                    WinnersList.Add(By[i]);
+                double max1 = getMaxTotalValue (MidCardTies);
+                for (int i = 0; i < MidCardTies.Count; i++) {
+                if (MidCardTies[i].TotalIndex == max1) {
+                    WinnersList.Add(MidCardTies[i]);
 
                 }
 
@@ -519,11 +519,11 @@ public class CardGenerator {
 
             }else
             {
-                 WinnersList.Add(By[0]);
+                 WinnersList.Add(MidCardTies[0]);
             }
             
         } else {
-            WinnersList.Add(A4[0]);
+            WinnersList.Add(HighCardTies[0]);
 
         }
 
@@ -537,22 +537,22 @@ public class CardGenerator {
    {
 
          double max = getMaxValue (Winer5);
-         List<CardWinner> A5=new List<CardWinner>();
+         List<CardWinner> HighCardTies=new List<CardWinner>();
         for (int i = 0; i < Winer5.Count; i++) {
             if (Winer5[i].HighCardNumber == max) {
-                A5.Add(Winer5[i]);
+                HighCardTies.Add(Winer5[i]);
             }
         }
-        if (A5.Count > 1) {
-            double max1 = getMaxTotalValue (A5);
-            for (int i = 0; i < A5.Count; i++) {
-                if (A5[i].TotalIndex == max1) {
-                    WinnersList.Add(A5[i]);
+        if (HighCardTies.Count > 1) {
+            double max1 = getMaxTotalValue (HighCardTies);
+            for (int i = 0; i < HighCardTies.Count; i++) {
+                if (HighCardTies[i].TotalIndex == max1) {
+                    WinnersList.Add(HighCardTies[i]);
 
                 }
             }
         } else {
-            WinnersList.Add(A5[0]);
+            WinnersList.Add(HighCardTies[0]);
 
         }
    }
@@ -568,35 +568,35 @@ public class CardGenerator {
    {
 
          double max = getMaxValue (Winer6);
-         List<CardWinner> A6=new List<CardWinner>();
+         List<CardWinner> HighCardTies=new List<CardWinner>();
         for (int i = 0; i < Winer6.Count; i++) {
             if (Winer6[i].HighCardNumber == max) {
-                A6.Add(Winer6[i]);
+                HighCardTies.Add(Winer6[i]);
 
             }
 
         }
-        if (A6.Count > 1) {
-            double MaxCard=FindMaxCard(A6);
+        if (HighCardTies.Count > 1) {
+            double MaxCard=FindMaxCard(HighCardTies);
 
-          List<CardWinner>  Done=new List<CardWinner>();
+          List<CardWinner>  MidCardTies=new List<CardWinner>();
 
-            for(int i=0;i<A6.Count;i++)
+            for(int i=0;i<HighCardTies.Count;i++)
             {
-                if(A6[i].MidCardNumber==MaxCard)
+                if(HighCardTies[i].MidCardNumber==MaxCard)
                 {
-                    Done.Add(A6[i]);
+                    MidCardTies.Add(HighCardTies[i]);
                 }
 
             }
 
 
-            if(Done.Count>1)
+            if(MidCardTies.Count>1)
             {
-                double max1 = getMaxTotalValue (Done);
-                for (int i = 0; i < Done.Count; i++) {
-                if (Done[i].TotalIndex == max1) {
-                    WinnersList.Add(Done[i]);
+                double max1 = getMaxTotalValue (MidCardTies);
+                for (int i = 0; i < MidCardTies.Count; i++) {
+                if (MidCardTies[i].TotalIndex == max1) {
+                    WinnersList.Add(MidCardTies[i]);
 
                 }
 
@@ -605,13 +605,13 @@ public class CardGenerator {
 
             }else
             {
-                 WinnersList.Add(Done[0]);
+                 WinnersList.Add(MidCardTies[0]);
             }
             
            
 
         } else {
-            WinnersList.Add(A6[0]);
+            WinnersList.Add(HighCardTies[0]);
 
         }
    }
@@ -629,14 +629,14 @@ public class CardGenerator {
     /// Returns the largest HighCardNumber in the list, or 0 if the list is empty. The minimum it
     /// tracks is never returned.
     /// </summary>
-    private static double getMaxValue (List<CardWinner> WinType)
+    private static double getMaxValue (List<CardWinner> Hands)
      {
         double max = 0;
         double Min = 0;
         double Key = 0;
-        for (int i = 0; i < WinType.Count; i++) {
+        for (int i = 0; i < Hands.Count; i++) {
 
-           Key = WinType[i].HighCardNumber;
+           Key = Hands[i].HighCardNumber;
             if (max < Key) {
                 max = Key;
             }
@@ -650,13 +650,13 @@ public class CardGenerator {
     /// <summary>
     /// Returns the largest TotalIndex in the list, or 0 if the list is empty.
     /// </summary>
-    private static double getMaxTotalValue (List<CardWinner> WinType)
+    private static double getMaxTotalValue (List<CardWinner> Hands)
      {
         double max = 0;
         double Min = 0;
         double Key;
-        for (int i = 0; i < WinType.Count; i++) {
-            Key = WinType[i].TotalIndex;
+        for (int i = 0; i < Hands.Count; i++) {
+            Key = Hands[i].TotalIndex;
             if (max < Key) {
                 max = Key;
             }
@@ -693,63 +693,63 @@ public class CardGenerator {
             StaticCardNumber.Add(13);
             StaticCardNumber.Add(14);
             
-        Card SeenCardWinner=new Card();
+        Card JokerCard=new Card();
         if(PlayerCards[0].cardNumber==PlayerCards[1].cardNumber)
         {
       
-               SeenCardWinner.cardNumber=PlayerCards[0].cardNumber;
+               JokerCard.cardNumber=PlayerCards[0].cardNumber;
                // The last type held by neither card wins, so with types 0 and 1 the joker's type
                // is 3.
                for (int i = 0; i < StaticColor.Count; i++)
                {
                    if(PlayerCards[0].cardType!=StaticColor[i] && PlayerCards[1].cardType!=StaticColor[i])
                    {
-                       SeenCardWinner.cardType=StaticColor[i];
+                       JokerCard.cardType=StaticColor[i];
                    }
                }
        
         }
         else if(Math.Abs(PlayerCards[0].cardNumber-PlayerCards[1].cardNumber)==1 && PlayerCards[0].cardType==PlayerCards[1].cardType)
         {
-            SeenCardWinner.cardType=PlayerCards[0].cardType;
+            JokerCard.cardType=PlayerCards[0].cardType;
             // 2 and 3 are completed with an ace to make ace-2-3.
             if(PlayerCards[0].cardNumber==2 && PlayerCards[1].cardNumber==3 || PlayerCards[1].cardNumber==2 && PlayerCards[0].cardNumber==3)
             {
-              SeenCardWinner.cardNumber=14;
+              JokerCard.cardNumber=14;
 
             }else if(PlayerCards[0].cardNumber==14 || PlayerCards[1].cardNumber==14)
             {
                 for (int k = 0; k < PlayerCards.Length; k++)
                 {
                       // With 13 and 14, 12 completes queen-king-ace.
-                      SeenCardWinner.cardNumber=12;
+                      JokerCard.cardNumber=12;
                 }
                 
             }else
             {
                  int MaxNumber=FindGraterBetweenTwoNo(PlayerCards);
                   // For example 7 and 8 give 9.
-                  SeenCardWinner.cardNumber=MaxNumber +1;
+                  JokerCard.cardNumber=MaxNumber +1;
             }
         }
 
          else if(Math.Abs(PlayerCards[0].cardNumber-PlayerCards[1].cardNumber)==2 && PlayerCards[0].cardType==PlayerCards[1].cardType)
         {
-            SeenCardWinner.cardType=PlayerCards[0].cardType;
+            JokerCard.cardType=PlayerCards[0].cardType;
            
             // With 12 and 14 the gap is filled with 13.
             if(PlayerCards[0].cardNumber==14 || PlayerCards[1].cardNumber==14)
             {
                 for (int k = 0; k < PlayerCards.Length; k++)
                 {
-                      SeenCardWinner.cardNumber=13;
+                      JokerCard.cardNumber=13;
                 }
                 
             }else
             {
                  int MaxNumber=FindGraterBetweenTwoNo(PlayerCards);
                   // For example 5 and 7 give 6.
-                  SeenCardWinner.cardNumber=MaxNumber -1;
+                  JokerCard.cardNumber=MaxNumber -1;
             }
 
         }
@@ -762,25 +762,25 @@ public class CardGenerator {
                {
                    if(PlayerCards[0].cardType!=StaticColor[i] && PlayerCards[1].cardType!=StaticColor[i])
                    {
-                         SeenCardWinner.cardType=StaticColor[i];
+                         JokerCard.cardType=StaticColor[i];
 
                    }
                }
                if(PlayerCards[0].cardNumber==2 && PlayerCards[1].cardNumber==3 || PlayerCards[1].cardNumber==2 && PlayerCards[0].cardNumber==3)
                 {
-                  SeenCardWinner.cardNumber=14;
+                  JokerCard.cardNumber=14;
 
                 }else if(PlayerCards[0].cardNumber==14 || PlayerCards[1].cardNumber==14)
                 {
                     for (int k = 0; k < PlayerCards.Length; k++)
                     {
-                          SeenCardWinner.cardNumber=12;
+                          JokerCard.cardNumber=12;
                     }
                     
                 }else
                 {
                         int MaxNumber=FindGraterBetweenTwoNo(PlayerCards);
-                        SeenCardWinner.cardNumber=MaxNumber +1;
+                        JokerCard.cardNumber=MaxNumber +1;
                 }
         }
 
@@ -791,7 +791,7 @@ public class CardGenerator {
                {
                    if(PlayerCards[0].cardType!=StaticColor[i] && PlayerCards[1].cardType!=StaticColor[i])
                    {
-                       SeenCardWinner.cardType=StaticColor[i];
+                       JokerCard.cardType=StaticColor[i];
                    }
                }
               
@@ -799,13 +799,13 @@ public class CardGenerator {
                 {
                     for (int k = 0; k < PlayerCards.Length; k++)
                     {
-                          SeenCardWinner.cardNumber=13;
+                          JokerCard.cardNumber=13;
                     }
                     
                 }else
                 {
                      int MaxNumber=FindGraterBetweenTwoNo(PlayerCards);
-                      SeenCardWinner.cardNumber=MaxNumber -1;
+                      JokerCard.cardNumber=MaxNumber -1;
                 }
 
           }
@@ -815,15 +815,15 @@ public class CardGenerator {
 
         else if(PlayerCards[0].cardType==PlayerCards[1].cardType)
         {
-            SeenCardWinner.cardType=PlayerCards[0].cardType;
+            JokerCard.cardType=PlayerCards[0].cardType;
             // Ace with 2 or 3 is completed as ace-2-3.
             if(PlayerCards[0].cardNumber == 14 && PlayerCards[1].cardNumber == 2 || PlayerCards[1].cardNumber==14 && PlayerCards[0].cardNumber==2)
             {
-                SeenCardWinner.cardNumber=3;
+                JokerCard.cardNumber=3;
 
             }else if(PlayerCards[0].cardNumber==14 && PlayerCards[1].cardNumber==3 || PlayerCards[1].cardNumber==14 && PlayerCards[0].cardNumber==3)
             {
-                SeenCardWinner.cardNumber=2;
+                JokerCard.cardNumber=2;
             }else
             {
                     // The highest number held by neither card is chosen, so the hand becomes one
@@ -832,7 +832,7 @@ public class CardGenerator {
                     {
                         if(PlayerCards[0].cardNumber!=StaticCardNumber[i] && PlayerCards[1].cardNumber!=StaticCardNumber[i])
                         {
-                              SeenCardWinner.cardNumber=StaticCardNumber[i];
+                              JokerCard.cardNumber=StaticCardNumber[i];
                         }
                     }
             }
@@ -841,16 +841,16 @@ public class CardGenerator {
 
                 if(PlayerCards[0].cardNumber == 14 && PlayerCards[1].cardNumber == 2 || PlayerCards[1].cardNumber==14 && PlayerCards[0].cardNumber==2)
                 {
-                    SeenCardWinner.cardNumber=3;
+                    JokerCard.cardNumber=3;
 
                 }else if(PlayerCards[0].cardNumber==14 && PlayerCards[1].cardNumber==3 || PlayerCards[1].cardNumber==14 && PlayerCards[0].cardNumber==3)
                 {
-                    SeenCardWinner.cardNumber=2;
+                    JokerCard.cardNumber=2;
                 }else
                 {
                        // Pairs the higher card, for example 4 and 9 give a joker 9.
                        int HigestOnFirst2=FindGraterBetweenTwoNo(PlayerCards);
-                        SeenCardWinner.cardNumber=HigestOnFirst2;
+                        JokerCard.cardNumber=HigestOnFirst2;
                         
 
                 }
@@ -861,28 +861,28 @@ public class CardGenerator {
                         {
                             if(PlayerCards[0].cardType!=StaticColor[i] && PlayerCards[1].cardType!=StaticColor[i])
                             {
-                                SeenCardWinner.cardType=StaticColor[i];
+                                JokerCard.cardType=StaticColor[i];
                             }
                         }
 
         }
 
-        return SeenCardWinner;
+        return JokerCard;
     }
 
 
     private static int FindGraterBetweenTwoNo(Card[] cards)
     {
-        int count;
+        int Greater;
         if (cards[0].cardNumber > cards[1].cardNumber)
         {
-            count = cards[0].cardNumber;
+            Greater = cards[0].cardNumber;
         }else
         {
-             count = cards[1].cardNumber;
+             Greater = cards[1].cardNumber;
         }
 
-        return  count;
+        return  Greater;
     }
 
     /// <summary>
@@ -890,27 +890,27 @@ public class CardGenerator {
     /// </summary>
     private static int FindMiddleNo(Card[] cards)
     {
-        int count = 0;
+        int Middle = 0;
         if(cards[1].cardNumber>cards[0].cardNumber && cards[0].cardNumber>cards[2].cardNumber
         || cards[2].cardNumber>cards[0].cardNumber && cards[0].cardNumber>cards[1].cardNumber)
         {
-            count=cards[0].cardNumber;
+            Middle=cards[0].cardNumber;
 
         }
         if(cards[0].cardNumber>cards[1].cardNumber && cards[1].cardNumber>cards[2].cardNumber
         || cards[2].cardNumber>cards[1].cardNumber && cards[1].cardNumber>cards[0].cardNumber)
         {
-            count=cards[1].cardNumber;
+            Middle=cards[1].cardNumber;
 
         }
         if(cards[0].cardNumber>cards[2].cardNumber && cards[2].cardNumber>cards[1].cardNumber
         || cards[1].cardNumber>cards[2].cardNumber && cards[2].cardNumber>cards[0].cardNumber)
         {
-            count=cards[2].cardNumber;
+            Middle=cards[2].cardNumber;
 
         }
 
-        return  count;
+        return  Middle;
     }
 
 
