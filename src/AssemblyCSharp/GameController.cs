@@ -78,28 +78,28 @@ namespace AssemblyCSharp
 				/*  ************PLAYER LOGIN CALLS********** */
 				public void GuestLogin ()
 				{
-						string UDi = SystemInfo.deviceUniqueIdentifier;
-						string P_name = string.Empty;
+						string DeviceId = SystemInfo.deviceUniqueIdentifier;
+						string PlatformName = string.Empty;
 						// Platforms other than Android and iPhone send an empty device type.
 						if (Application.platform == RuntimePlatform.Android) {
 								
-								P_name = "Android";
+								PlatformName = "Android";
 						} else if (Application.platform == RuntimePlatform.IPhonePlayer) {
-								P_name = "IPhone";
+								PlatformName = "IPhone";
 						}
 			 
 						// A fresh model is used, so Name, Email, Pic and FacebookId carry whatever
 						// defaults PlayerDataModel gives.
 						PlayerDataModel PlayerData = new PlayerDataModel ();
-						PlayerData.UniqueDeviceIdentifier = UDi;
-						PlayerData.PlatformName = P_name;
+						PlayerData.UniqueDeviceIdentifier = DeviceId;
+						PlayerData.PlatformName = PlatformName;
 						Dictionary<string, string> RequestHash = new Dictionary<string, string> ();
 						RequestHash.Add ("Name", PlayerData.UserName);
 						RequestHash.Add ("IsGuest", PlayerData.IsGuest);
 						RequestHash.Add ("Email", PlayerData.UserEmail);
 						RequestHash.Add ("Pic", PlayerData.ProfilePicUrl);
-						RequestHash.Add ("DeviceId", UDi);
-						RequestHash.Add ("DeviceType", P_name);
+						RequestHash.Add ("DeviceId", DeviceId);
+						RequestHash.Add ("DeviceType", PlatformName);
 			RequestHash.Add ("FacebookId", PlayerData.FacebookID);
 						RequestHash.Add ("DeviceToken", PlayerConfig.GetDeviceToken ());
 			// The reply arrives asynchronously; OnLoginApiSuccess stores the result and tells the
@@ -110,18 +110,18 @@ namespace AssemblyCSharp
 
 		public void FacebookLogin (string FacebookId, string UserName, string Email, string ProfilePic)
 		{
-			string UDi = SystemInfo.deviceUniqueIdentifier;
-			string P_name = string.Empty;
+			string DeviceId = SystemInfo.deviceUniqueIdentifier;
+			string PlatformName = string.Empty;
 			if (Application.platform == RuntimePlatform.Android) {
 				
-				P_name = "Android";
+				PlatformName = "Android";
 			} else if (Application.platform == RuntimePlatform.IPhonePlayer) {
-				P_name = "IPhone";
+				PlatformName = "IPhone";
 			}
 			PlayerDataModel PlayerData = new PlayerDataModel ();
 			// Null inputs become empty strings so no request value is null.
-			PlayerData.UniqueDeviceIdentifier = string.IsNullOrEmpty(UDi)?string.Empty:UDi;
-			PlayerData.PlatformName = string.IsNullOrEmpty(P_name)?string.Empty:P_name;
+			PlayerData.UniqueDeviceIdentifier = string.IsNullOrEmpty(DeviceId)?string.Empty:DeviceId;
+			PlayerData.PlatformName = string.IsNullOrEmpty(PlatformName)?string.Empty:PlatformName;
 			PlayerData.FacebookID = string.IsNullOrEmpty(FacebookId)?string.Empty:FacebookId;
 			PlayerData.UserName = string.IsNullOrEmpty(UserName)?string.Empty:UserName;
 			PlayerData.UserEmail = string.IsNullOrEmpty(Email)?string.Empty:Email;
@@ -134,8 +134,8 @@ namespace AssemblyCSharp
 			RequestHash.Add ("IsGuest", PlayerData.IsGuest);
 			RequestHash.Add ("Email", PlayerData.UserEmail);
 			RequestHash.Add ("Pic", PlayerData.ProfilePicUrl);
-			RequestHash.Add ("DeviceId", UDi);
-			RequestHash.Add ("DeviceType", P_name);
+			RequestHash.Add ("DeviceId", DeviceId);
+			RequestHash.Add ("DeviceType", PlatformName);
 			RequestHash.Add ("FacebookId", PlayerData.FacebookID);
 			RequestHash.Add ("DeviceToken", PlayerConfig.GetDeviceToken ());
 			PhotonInstance.WebRPC ("CreateProfile", RequestHash);
@@ -380,16 +380,16 @@ namespace AssemblyCSharp
 		#region User_and_common_data
 				public void GetCommonData ()
 				{
-						string P_name = string.Empty;
+						string PlatformName = string.Empty;
 						PlayerDataModel PlayerData = PlayerConfig.GetPlayerData ();
 						if (Application.platform == RuntimePlatform.Android) {
-								P_name = "Android";
+								PlatformName = "Android";
 						} else if (Application.platform == RuntimePlatform.IPhonePlayer) {
-								P_name = "IPhone";
+								PlatformName = "IPhone";
 						}
 						Debug.Log ("Platform" + Application.platform);
 						Dictionary<string, string> RequestHash = new Dictionary<string, string> ();
-						RequestHash.Add ("DeviceType", P_name);
+						RequestHash.Add ("DeviceType", PlatformName);
 						PhotonInstance.WebRPC ("defaultuserdata", RequestHash);
 				}
 
@@ -440,7 +440,7 @@ namespace AssemblyCSharp
 						JsonData.JsonUtils.CommonUserDataPojo commonData = PlayerConfig.GetCommonData ();
 						JsonData.JsonUtils.Adminshare[] adminShare = commonData.adminshare;
 						// Throws if adminshare is empty, because only the first entry is read.
-						string RoomProperties = adminShare [0].AdminShare;
+						string AdminShareValue = adminShare [0].AdminShare;
 						string JoinTableName = string.Empty;
 			// An unlisted game type leaves the table name empty.
 			if (Type == GameType.NORMAL_TABLE) 
@@ -475,7 +475,7 @@ namespace AssemblyCSharp
 					{
 												RoomName = this.RoomName;
 										}
-					PhotonInstance.CreateAndJoinGame (JoinTableName, RoomName, BootAmount, RoomProperties, string.Empty, string.Empty, string.Empty);
+					PhotonInstance.CreateAndJoinGame (JoinTableName, RoomName, BootAmount, AdminShareValue, string.Empty, string.Empty, string.Empty);
 					 
 								}
 						} else {
