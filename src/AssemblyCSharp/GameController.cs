@@ -206,11 +206,11 @@ namespace AssemblyCSharp
 #endregion
 #region Buy_plan_Point
 				//Buy Plan 
-				public void GetBuyPlane (string Type, string verson)
+				public void GetBuyPlane (string Platform, string verson)
 				{
 						Dictionary<string, string> RequestHash = new Dictionary<string, string> ();
 						RequestHash.Add ("CurrentVersion", verson);
-						RequestHash.Add ("PlanFor", Type);
+						RequestHash.Add ("PlanFor", Platform);
 						PhotonInstance.WebRPC ("getplanlist", RequestHash);
 				}
 
