@@ -32,9 +32,9 @@ namespace AssemblyCSharp
             
             // The seat offset must be set before any seat is looked up, because positions in the
             // record are global and Get maps them to local seats.
-            foreach(model.UserData UserData1 in gameRecord.UserData) {
-                if(Myid==UserData1.ActorNr) {
-                    this.PlayerContainer.SetOffset( UserData1.Position );
+            foreach(model.UserData User in gameRecord.UserData) {
+                if(Myid==User.ActorNr) {
+                    this.PlayerContainer.SetOffset( User.Position );
                     break;
                 }
             }
@@ -107,7 +107,7 @@ namespace AssemblyCSharp
 			this.TableController.ShowNextGameGuestMessage ();
 			this.TableController.ShowFooterview ();
 			this.TableController.ShowChatButton ();
-			this.TableController.ShowGameLimitView ( (decimal)Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot );
+			this.TableController.ShowGameLimitView ( Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot );
         }
 
          /// <summary>
@@ -143,9 +143,9 @@ namespace AssemblyCSharp
 
             // The offset must be set before the seats are filled, as in SyncGame.
             int Myid = PhotonNetwork.player.ID;
-            foreach(model.UserData UserData1 in gameRecord.UserData) {
-                if ( Myid == UserData1.ActorNr ) {
-                    this.PlayerContainer.SetOffset ( UserData1.Position );
+            foreach(model.UserData User in gameRecord.UserData) {
+                if ( Myid == User.ActorNr ) {
+                    this.PlayerContainer.SetOffset ( User.Position );
                     break;
                 }
             }
@@ -182,13 +182,13 @@ namespace AssemblyCSharp
                     // A local player who is a guest or has packed gets the limits view instead of
                     // betting controls.
                     if ( UserData [ i ].ActorNr == MyId ) {
-                        this.TableController.ShowGameLimitView ( ( decimal )Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot );
+                        this.TableController.ShowGameLimitView ( Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot );
                     }
                 }
                 else if ( UserData [ i ].ActorDetail.PlayerState.Equals ( "Pack" ) ) {
                     this.PlayerContainer.AddPackPlayer ( UserData [ i ].Position, UserData [ i ].ActorNr );
                     if ( UserData [ i ].ActorNr == MyId ) {
-                        this.TableController.ShowGameLimitView ( ( decimal )Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot );
+                        this.TableController.ShowGameLimitView ( Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot );
                     }
                 }
                 // This runs once per record entry; the result is the same each time.

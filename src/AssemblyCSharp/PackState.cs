@@ -34,7 +34,7 @@ namespace AssemblyCSharp
 				PlayerController Player = this.PlayerContainer.Get (PackPlayerPosition);
 				// PlayerType 1 marks a packed player. ShowEvent relies on this value to reject a
 				// side-show.
-				Player.PlayerType = 1;
+				Player.PlayerType = PlayerType.PACK;
 				Player.ResetCardImages ();
 				Player.GetComponent<DisabledState> ().DeActiveState ();
 				this.PlayerContainer.PackPlayer (PackPlayerPosition);
@@ -51,7 +51,7 @@ namespace AssemblyCSharp
 						TableController.HidePackButton ();
 						TableController.HideChaalAmountView();
 						TableController.HideChaalButton();
-						TableController.ShowGameLimitView ((decimal)Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot);
+						TableController.ShowGameLimitView (Game.MaxBlind, Game.MaxChaal, Game.BootAmount, Game.MaxPot);
 					} else {
 						Player.HideSeeCardsobject ();
 						Player.ShowPackObject ();
