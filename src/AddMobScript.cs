@@ -196,10 +196,10 @@ public class AddMobScript : BaseScene
     {
         // The saved time is parsed with the current culture, so it must be read back with the same
         // culture it was written in. When nothing is saved, the current time is used.
-        DateTime prif = Convert.ToDateTime(string.IsNullOrEmpty(PlayerConfig.GetVideoAddTime()) ? DateTime.Now.ToString() : PlayerConfig.GetVideoAddTime());
+        DateTime lastPlayTime = Convert.ToDateTime(string.IsNullOrEmpty(PlayerConfig.GetVideoAddTime()) ? DateTime.Now.ToString() : PlayerConfig.GetVideoAddTime());
         // The button is ready when no time is saved or when more than one hour has passed, for
         // example after 10:00 it is ready after 11:00.
-        if (string.IsNullOrEmpty(PlayerConfig.GetVideoAddTime()) || DateTime.Now > prif.AddHours(1))
+        if (string.IsNullOrEmpty(PlayerConfig.GetVideoAddTime()) || DateTime.Now > lastPlayTime.AddHours(1))
         {
             TimerText.text = "Play";
             Debug.Log("Video TimerPriftime " + PlayerConfig.GetVideoAddTime().ToString());
@@ -208,12 +208,12 @@ public class AddMobScript : BaseScene
         else
         {
             Debug.Log("Video Timernow " + DateTime.Now.ToString());
-            Debug.Log("Video Timerend " + prif.AddHours(1).ToString());
+            Debug.Log("Video Timerend " + lastPlayTime.AddHours(1).ToString());
             // Any running countdown is stopped first, so only one coroutine writes to the timer
             // text.
             if (timerRoutine != null)
                 StopCoroutine(timerRoutine);
-            timerRoutine = StartCoroutine(TimeDemo(DateTime.Now, prif.AddHours(1)));
+            timerRoutine = StartCoroutine(TimeDemo(DateTime.Now, lastPlayTime.AddHours(1)));
         }
     }
 
@@ -224,9 +224,7 @@ public class AddMobScript : BaseScene
     /// </summary>
     public IEnumerator TimeDemo(DateTime Now, DateTime end)
     {
-        float Diff = 0;
-
-        TimeSpan span = TimeSpan.FromSeconds(Diff);
+        TimeSpan span = TimeSpan.Zero;
         while (true)
         {
 
