@@ -72,8 +72,7 @@ public class ChooseGameSceneScript : BaseScene
         int i = 1;
         while (true)
         {
-            string ProgressString = null;
-            ProgressString += new string('.', i);
+            string ProgressString = new string('.', i);
             if (i == 3)
             {
                 i = 1;
