@@ -1239,12 +1239,11 @@ public class ChooseGameSceneScript : BaseScene
     /// </summary>
     public IEnumerator TimeDemo(DateTime Now, DateTime end)
     {
-        float Diff = 0.0f;
-        TimeSpan span = TimeSpan.FromSeconds(Diff);
+        TimeSpan span = TimeSpan.Zero;
         while (true)
         {
-            TimeSpan test = end - Now;
-            string timeText = string.Format("{0:D2}:{1:D2}:{2:D2}", test.Hours, test.Minutes, test.Seconds);
+            TimeSpan remaining = end - Now;
+            string timeText = string.Format("{0:D2}:{1:D2}:{2:D2}", remaining.Hours, remaining.Minutes, remaining.Seconds);
             if (Now < end)
             {
                 isBonus = false;
@@ -1381,18 +1380,18 @@ public class ChooseGameSceneScript : BaseScene
     {
         decimal AddValue = Convert.ToDecimal(CommonBonusPojos.BonusCoins);
         PlayerDataModel PlayerDataModels = PlayerConfig.GetPlayerData();
-        decimal TableChipsValue = Convert.ToDecimal(PlayerDataModels.Score);
+        decimal ScoreValue = Convert.ToDecimal(PlayerDataModels.Score);
         decimal CurrentValue = Convert.ToDecimal(PlayerDataModels.Score);
         decimal Total = CurrentValue;
         decimal incrementValue = AddValue / 10;
-        for (decimal i = 1; i <= Convert.ToDecimal(AddValue); i += incrementValue)
+        for (decimal i = 1; i <= AddValue; i += incrementValue)
         {
             Total += incrementValue;
             UserCoin.text =CommonUtils.getCoinsInWord(Total);
             yield return null;
         }
-        Total = TableChipsValue + AddValue;
-        TableChipsValue = Total;
+        Total = ScoreValue + AddValue;
+        ScoreValue = Total;
         UserCoin.text = CommonUtils.getCoinsInWord(Total);
         SoundManager.instance.StartAudioTurnCoinSound();
         // The saved score comes from the server's TotalCoins, not from the animated sum, so the
