@@ -17,10 +17,10 @@ public class AvtarImageScript : MonoBehaviour
 
     public void SetDetailOfOffer(JsonUtils.AvtarPojo plane)
     {
-        PlayerDataModel log = PlayerConfig.GetPlayerData();
+        PlayerDataModel playerData = PlayerConfig.GetPlayerData();
         // The highlight shows only when the player's current profile picture URL exactly matches
         // this entry's image.
-        if (log.ProfilePicUrl.Equals(plane.Image))
+        if (playerData.ProfilePicUrl.Equals(plane.Image))
         {
             HightLight.SetActive(true);
         }

@@ -58,9 +58,9 @@ public class AvtarListScript : MonoBehaviour
             list.Clear();
         }
 
-        JsonUtils.CommonUserData log = PlayerConfig.GetCommonUserData();
+        JsonUtils.CommonUserData commonUserData = PlayerConfig.GetCommonUserData();
         JsonUtils.AvtarPojo[] plane;
-        plane = log.AvatarImage;
+        plane = commonUserData.AvatarImage;
         for (int i = 0; i < plane.Length; i++)
         {
             PurchageListlist.Add(plane[i].Image);
@@ -96,7 +96,7 @@ public class AvtarListScript : MonoBehaviour
         for (int i = 0; i < itemCount; i++)
         {
 
-            GameObject Instance = Instantiate(CellPrefab) as GameObject;
+            GameObject Instance = Instantiate(CellPrefab);
             AddListenerToButton(Instance, plane[i]);
             Instance.transform.SetParent(this.gameObject.transform, false);
 
