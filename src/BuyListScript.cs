@@ -49,9 +49,9 @@ public class BuyListScript : MonoBehaviour
             list.Clear();
         }
 
-        JsonUtils.PlanPurchagePojo Tables = (JsonUtils.PlanPurchagePojo)args;
+        JsonUtils.PlanPurchagePojo purchasePlans = (JsonUtils.PlanPurchagePojo)args;
 
-        plan = Tables.NormalPlan;
+        plan = purchasePlans.NormalPlan;
 
         Debug.Log("Plan Count" + plan.Length);
 
@@ -89,15 +89,15 @@ public class BuyListScript : MonoBehaviour
 
         for (int i = 0; i < itemCount; i++)
         {
-            GameObject gameObjects = Instantiate(CellPrefab);
-            AddListenerToButton(gameObjects, i);
-            gameObjects.transform.SetParent(gameObject.transform, false);
-            VipBuyItemScript mycell = gameObjects.GetComponent<VipBuyItemScript>();
+            GameObject cell = Instantiate(CellPrefab);
+            AddListenerToButton(cell, i);
+            cell.transform.SetParent(gameObject.transform, false);
+            VipBuyItemScript mycell = cell.GetComponent<VipBuyItemScript>();
 
             mycell.SetDetailOfOffer(plan[i]);
 
 
-            list.Add(gameObjects);
+            list.Add(cell);
         }
         this.PostNotification("dataRecive");
     }
