@@ -795,7 +795,7 @@ namespace AssemblyCSharp
 
             PhotonUserData Data = Game.PlayerTurnData;
             string Content = JsonWriter.Serialize(Data);
-            PhotonNetwork.RaiseEvent(55, Content, true, RaiseEventOptions);
+            PhotonNetwork.RaiseEvent(PhotonEventCodes.USER_PACK_EVENT, Content, true, RaiseEventOptions);
         }
 
         public void SendChaalEvent(ChaalType chaalType, string userID, decimal chaalValue)
@@ -833,7 +833,7 @@ namespace AssemblyCSharp
 
             if (chaalType == model.ChaalType.SHOW)
             {
-                PhotonNetwork.RaiseEvent(56, Content, true, RaiseEventOptions);
+                PhotonNetwork.RaiseEvent(PhotonEventCodes.SHOW_EVENT, Content, true, RaiseEventOptions);
                 
             }
             else if (chaalType == model.ChaalType.SIDE_SHOW)
@@ -842,7 +842,7 @@ namespace AssemblyCSharp
                 if(PlayerController.PlayerType != PlayerType.PLAYER1)
                 {
 
-                PhotonNetwork.RaiseEvent(57, Content, true, RaiseEventOptions);
+                PhotonNetwork.RaiseEvent(PhotonEventCodes.SIDE_SHOW_EVENT, Content, true, RaiseEventOptions);
                 }
                 else
                 {
@@ -851,7 +851,7 @@ namespace AssemblyCSharp
             }
             else
             {
-                PhotonNetwork.RaiseEvent(52, Content, true, RaiseEventOptions);
+                PhotonNetwork.RaiseEvent(PhotonEventCodes.CHAAL_EVENT, Content, true, RaiseEventOptions);
             }
 
         }
@@ -879,7 +879,7 @@ namespace AssemblyCSharp
 
            
 
-            PhotonNetwork.RaiseEvent(60, Content, true, RaiseEventOptions);
+            PhotonNetwork.RaiseEvent(PhotonEventCodes.HAMMER_CHAAL, Content, true, RaiseEventOptions);
 
         }
 
@@ -887,7 +887,7 @@ namespace AssemblyCSharp
         {
             RaiseEventOptions RaiseEventOptions = new RaiseEventOptions();
             RaiseEventOptions.Receivers = ReceiverGroup.All;
-            PhotonNetwork.RaiseEvent(58, null, true, RaiseEventOptions);
+            PhotonNetwork.RaiseEvent(PhotonEventCodes.SIDE_SHOW_CANCEL, null, true, RaiseEventOptions);
         }
 
         public void SendSideShowAcceptEvent(int FromPosition, int ToPosition)
@@ -899,7 +899,7 @@ namespace AssemblyCSharp
             string Content = JsonWriter.Serialize(SideShowData);
             RaiseEventOptions RaiseEventOptions = new RaiseEventOptions();
             RaiseEventOptions.Receivers = ReceiverGroup.All;
-            PhotonNetwork.RaiseEvent(59, Content, true, RaiseEventOptions);
+            PhotonNetwork.RaiseEvent(PhotonEventCodes.SIDE_SHOW_ACCEPT, Content, true, RaiseEventOptions);
         }
 
         public void SendHammerEndEvent(int FromPosition, int ToPosition)
@@ -911,7 +911,7 @@ namespace AssemblyCSharp
             string Content = JsonWriter.Serialize(SideShowData);
             RaiseEventOptions RaiseEventOptions = new RaiseEventOptions();
             RaiseEventOptions.Receivers = ReceiverGroup.All;
-            PhotonNetwork.RaiseEvent(61, Content, true, RaiseEventOptions);
+            PhotonNetwork.RaiseEvent(PhotonEventCodes.HAMMER_RESULT, Content, true, RaiseEventOptions);
         }
 
         public void SendBackgroundEvent(bool IsBackground)
@@ -923,7 +923,7 @@ namespace AssemblyCSharp
 
             RaiseEventOptions RaiseEventOptions = new RaiseEventOptions();
             RaiseEventOptions.Receivers = ReceiverGroup.All;
-            PhotonNetwork.RaiseEvent(62, Content, true, RaiseEventOptions);
+            PhotonNetwork.RaiseEvent(PhotonEventCodes.USER_BACKGROUND, Content, true, RaiseEventOptions);
         }
 
         public void SendCardSeenEvent(string UserId)
@@ -933,7 +933,7 @@ namespace AssemblyCSharp
 
             RaiseEventOptions RaiseEventOptions = new RaiseEventOptions();
             RaiseEventOptions.Receivers = ReceiverGroup.All;
-            PhotonNetwork.RaiseEvent(22, Content, true, RaiseEventOptions);
+            PhotonNetwork.RaiseEvent(PhotonEventCodes.CARD_SEEN_EVENT, Content, true, RaiseEventOptions);
         }
 
 
@@ -946,7 +946,7 @@ namespace AssemblyCSharp
 
             RaiseEventOptions RaiseEventOptions = new RaiseEventOptions();
             RaiseEventOptions.Receivers = ReceiverGroup.All;
-            PhotonNetwork.RaiseEvent((byte)199, Content, true, RaiseEventOptions);
+            PhotonNetwork.RaiseEvent(PhotonEventCodes.DUMMY_EVENT, Content, true, RaiseEventOptions);
         }
 
 
@@ -959,7 +959,7 @@ namespace AssemblyCSharp
 
             Debug.Log("OnPhotonEvent".Colored(Colors.blue) + "eventCode" + eventcode + " " + (string)content);
 
-            if (eventcode == 11)
+            if (eventcode == PhotonEventCodes.TABLE_RULES)
             {
                 //_________Game Completed___________
 
@@ -984,7 +984,7 @@ namespace AssemblyCSharp
                 PlayerConfig.SetTableRules(Data);
             }
 
-            if (eventcode == 9 || eventcode == 18)
+            if (eventcode == PhotonEventCodes.NORMAL_PLAYER_START || eventcode == PhotonEventCodes.GUEST_PLAYER_START_NEW)
             {
                 RPCEnabled = true;
                
@@ -994,7 +994,7 @@ namespace AssemblyCSharp
                 return;
             }
 
-            if (InBackground && eventcode != 21)
+            if (InBackground && eventcode != PhotonEventCodes.FOREGROUND_PLAYER)
             {
                
                 return;
@@ -1003,7 +1003,7 @@ namespace AssemblyCSharp
 
             switch (eventcode)
             {
-                case 9:
+                case PhotonEventCodes.NORMAL_PLAYER_START:
                 {
                         
                         Gametype = "Active";
@@ -1059,7 +1059,7 @@ namespace AssemblyCSharp
                     }
                     break;
 
-                case 18:
+                case PhotonEventCodes.GUEST_PLAYER_START_NEW:
                 {
                         Debug.Log("GUEST_PLAYER_START_NEW!!!!!1!!!!!!!!!!!!!!!!!!!!!!!" + (string)content);
                         State CurState = base.CurrentState;
@@ -1087,7 +1087,7 @@ namespace AssemblyCSharp
                 }
                     break;
 
-                case 10:
+                case PhotonEventCodes.GUEST_PLAYER_START:
                 {
                         
                         State CurState = base.CurrentState;
@@ -1108,7 +1108,7 @@ namespace AssemblyCSharp
                 }
                     break;
 
-                case 11:
+                case PhotonEventCodes.TABLE_RULES:
                     {
                         State CurState = base.CurrentState;
                         if (CurState is GuestPlayerJoinState)
@@ -1127,7 +1127,7 @@ namespace AssemblyCSharp
                     }
                     break;
 
-                case 3:
+                case PhotonEventCodes.GAME_CARDS:
                 {
                     List<GameCards> CardsData = JsonReader.Deserialize<List<GameCards>>((string)content);
 
@@ -1139,7 +1139,7 @@ namespace AssemblyCSharp
 
 
 
-                case 12:
+                case PhotonEventCodes.TURN_EVENT:
                 {
 
                         PhotonUserData Data = JsonReader.Deserialize<PhotonUserData>((string)content);
@@ -1196,7 +1196,7 @@ namespace AssemblyCSharp
 
                     }
                     break;
-                case 14:
+                case PhotonEventCodes.MAX_POT_WINNER_EVENT:
                 {
 
                         CardWinner Data = JsonReader.Deserialize<CardWinner>((string)content);
@@ -1210,7 +1210,7 @@ namespace AssemblyCSharp
                 }
                     break;
 
-                case 16:
+                case PhotonEventCodes.PACK_WINNER_EVENT:
                 {
 
                        CardWinner Data = JsonReader.Deserialize<CardWinner>((string)content);
@@ -1225,7 +1225,7 @@ namespace AssemblyCSharp
 
                     break;
 
-                case 15:
+                case PhotonEventCodes.PACK_EVENT:
                 {
 
                     PhotonUserData Data = JsonReader.Deserialize<PhotonUserData>((string)content);
@@ -1238,13 +1238,13 @@ namespace AssemblyCSharp
                 }
                     break;
 
-                case 17:
+                case PhotonEventCodes.PLAYER_LEAVE:
                         PhotonUserData PUserData = JsonReader.Deserialize<PhotonUserData>((string)content);
                         PlayerLeft(PUserData.ActorNr);
                     break;
              
 
-                case 19:
+                case PhotonEventCodes.PLAYER_STATUS_CHANGE:
                 {
 
                     State CurState = base.CurrentState;
@@ -1257,7 +1257,7 @@ namespace AssemblyCSharp
                 }
                     break;
 
-                case 20:
+                case PhotonEventCodes.PLAYER_KICK:
 
                     {
 
@@ -1282,7 +1282,7 @@ namespace AssemblyCSharp
                       break;
 
 
-                case 21:
+                case PhotonEventCodes.FOREGROUND_PLAYER:
                     {
 
                         State CurState = base.CurrentState;
@@ -1304,7 +1304,7 @@ namespace AssemblyCSharp
                     }
                     break;
 
-                case 23:
+                case PhotonEventCodes.TURN_EVENT_AFTER_FOREGROUND:
                     {
                         PhotonUserData Data = JsonReader.Deserialize<PhotonUserData>((string)content);
                         Debug.Log("Event code = 23 !!!!!" + (string)content);
@@ -1342,7 +1342,7 @@ namespace AssemblyCSharp
                     break;
 
 
-                case 31:
+                case PhotonEventCodes.BOT_CHAAL:
 
                     BotTurnData BotTurnResult = JsonReader.Deserialize<BotTurnData>((string)content);
 
@@ -1356,7 +1356,7 @@ namespace AssemblyCSharp
 
                     break;
 
-                case 32:
+                case PhotonEventCodes.BOT_CARD_SEEN:
 
                     int Position = Convert.ToInt32((string)content);
                     PlayerCardSee (Position);
