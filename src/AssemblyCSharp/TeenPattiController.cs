@@ -1263,16 +1263,16 @@ namespace AssemblyCSharp
 
                           List<PhotonUserData> data = JsonReader.Deserialize<List<PhotonUserData>>((string)content);
 
-                      foreach (PhotonUserData kr in data)  {
+                      foreach (PhotonUserData KickedUser in data)  {
 
                         int MyPhotonID = PhotonNetwork.player.ID;
-                                                if (MyPhotonID == kr.ActorNr)
+                                                if (MyPhotonID == KickedUser.ActorNr)
                         {
                             ExitLobby(null, null);
                         }
                         else
                         {
-                            PlayerLeft(kr.ActorNr);
+                            PlayerLeft(KickedUser.ActorNr);
                         }
                       }
 
