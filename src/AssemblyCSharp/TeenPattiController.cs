@@ -865,8 +865,7 @@ namespace AssemblyCSharp
             Data.Points = chaalValue.ToString();
             Data.HammerValue = hammer;
 
-            string ChaalStatus = string.Empty;
-            ChaalStatus = "hammer";
+            string ChaalStatus = "hammer";
 
             Data.ChalStatus = ChaalStatus;
             string Content = JsonWriter.Serialize(Data);
@@ -1095,7 +1094,7 @@ namespace AssemblyCSharp
 
                         PhotonUserData UsersData = JsonReader.Deserialize<PhotonUserData>((string)content);
 
-                        Debug.Log("GUEST_PLAYER_START!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!" + (string)content);
+                        Debug.Log("GUEST_PLAYER_START!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!" + content);
 
                     Gametype = UsersData.PlayerState;
                        
@@ -1292,7 +1291,7 @@ namespace AssemblyCSharp
                             Debug.Log("StartForegroundPlayer");
                             GuestGameRecord gameRecord = JsonReader.Deserialize<GuestGameRecord>((string)content);
 
-                            Debug.Log("Event code = 21 !!!!!" + (string)content);
+                            Debug.Log("Event code = 21 !!!!!" + content);
 
                             ChangeState<GuestPlayerJoinState>();
                             GuestPlayerJoinState GuestPlayerJoinState = (GuestPlayerJoinState)CurrentState;
@@ -1307,7 +1306,7 @@ namespace AssemblyCSharp
                 case PhotonEventCodes.TURN_EVENT_AFTER_FOREGROUND:
                     {
                         PhotonUserData Data = JsonReader.Deserialize<PhotonUserData>((string)content);
-                        Debug.Log("Event code = 23 !!!!!" + (string)content);
+                        Debug.Log("Event code = 23 !!!!!" + content);
                         Game.PlayerTurnData = Data;
                         Game.SetPlayerTurnPosition (Data.Position);
 
