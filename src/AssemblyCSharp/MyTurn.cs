@@ -72,10 +72,10 @@ namespace AssemblyCSharp
 			// line. Later code in this method reads the local.
 			int PlayerPosition = Game.GetPlayerTurnPosition();
 			this.PlayerPosition = PlayerPosition;
-			PlayerController firstPlayer = (PlayerController)this.PlayerContainer.Get(PlayerPosition);
+			PlayerController firstPlayer = this.PlayerContainer.Get(PlayerPosition);
 			int previousPlayerPosition = this.PlayerContainer.FindPreviousPlayer (PlayerPosition);
 			this.PreviousPlayerPosition = previousPlayerPosition;
-			PlayerController secondPlayer = (PlayerController)this.PlayerContainer.Get(previousPlayerPosition);
+			PlayerController secondPlayer = this.PlayerContainer.Get(previousPlayerPosition);
 
 			firstPlayer.ResetBackgroundImage();
 
@@ -219,11 +219,11 @@ namespace AssemblyCSharp
 		/// ChaalType, and therefore eligibility.
 		/// </summary>
 		public void SeeCard () {
-			PlayerController playerController = (PlayerController)this.PlayerContainer.Get(PlayerPosition);
+			PlayerController playerController = this.PlayerContainer.Get(PlayerPosition);
 
 			int previousPlayerPosition = this.PlayerContainer.FindPreviousPlayer (PlayerPosition);
 			this.PreviousPlayerPosition = previousPlayerPosition;
-			PlayerController secondPlayer = (PlayerController)this.PlayerContainer.Get(previousPlayerPosition);
+			PlayerController secondPlayer = this.PlayerContainer.Get(previousPlayerPosition);
 
 			List<PlayerController> activePlayers = this.PlayerContainer.GetActivePlayers();
 
@@ -256,11 +256,11 @@ namespace AssemblyCSharp
 		public override void PlayerLeft(int GlobalPosition) {
 			base.PlayerLeft(GlobalPosition);
 
-			PlayerController playerController = (PlayerController)this.PlayerContainer.Get(PlayerPosition);
+			PlayerController playerController = this.PlayerContainer.Get(PlayerPosition);
 
 			int previousPlayerPosition = this.PlayerContainer.FindPreviousPlayer (PlayerPosition);
 			this.PreviousPlayerPosition = previousPlayerPosition;
-			PlayerController secondPlayer = (PlayerController)this.PlayerContainer.Get(previousPlayerPosition);
+			PlayerController secondPlayer = this.PlayerContainer.Get(previousPlayerPosition);
 
 			List<PlayerController> activePlayers = this.PlayerContainer.GetActivePlayers();
 
@@ -298,10 +298,10 @@ namespace AssemblyCSharp
 		/// data carries a chal value.
 		/// </summary>
 		public void SetChaalAmount(long MyChaalType, int PlayerPosition, out Decimal MinChaalValue, out Decimal MaxChaalValue) {
-			PlayerController player = (PlayerController)this.PlayerContainer.Get(PlayerPosition);
+			PlayerController player = this.PlayerContainer.Get(PlayerPosition);
 
 			bool IsMaxLimight = false;
-			long PreviousChaalType = (long)Game.PreviousChaalType;
+			long PreviousChaalType = Game.PreviousChaalType;
 			decimal PreviousStack = Game.PreviousStack;
 
 			string LastChalVal = Game.PlayerTurnData.ChalValue;
