@@ -300,7 +300,7 @@ namespace AssemblyCSharp
 		public void SetChaalAmount(long MyChaalType, int PlayerPosition, out Decimal MinChaalValue, out Decimal MaxChaalValue) {
 			PlayerController player = this.PlayerContainer.Get(PlayerPosition);
 
-			bool IsMaxLimight = false;
+			bool NoChaalLimit = false;
 			long PreviousChaalType = Game.PreviousChaalType;
 			decimal PreviousStack = Game.PreviousStack;
 
@@ -338,7 +338,7 @@ namespace AssemblyCSharp
 			// A MaxChaal of -1 means there is no limit. The caps below then never apply, and the
 			// maximum rises to the player's score.
 			if (Game.MaxChaal == new decimal(-1)) {
-				IsMaxLimight = true;
+				NoChaalLimit = true;
 			}
 
 
@@ -359,18 +359,18 @@ namespace AssemblyCSharp
 				if (MyChaalType == PlayerDataModel.CHAAL_TYPE_BLIND) {
 					StackAmount = Game.BootAmount;
 					if (StackAmount > Game.MaxChaal) {
-						if (!IsMaxLimight) {
+						if (!NoChaalLimit) {
 							StackAmount = Game.MaxChaal;
 						}
 					}
 					MaxValue = 2 * StackAmount;
 					if (MaxValue > Game.MaxChaal) {
-						if (!IsMaxLimight) {
+						if (!NoChaalLimit) {
 							MaxValue = Game.MaxChaal;
 						}
 					}
 					if (playerScore > MaxValue) {
-						if (IsMaxLimight) {
+						if (NoChaalLimit) {
 							MaxValue = playerScore;
 						}
 					}
@@ -387,18 +387,18 @@ namespace AssemblyCSharp
 					// Example: boot 10 gives a stake of 20 and a maximum of 40.
 					StackAmount = Game.BootAmount * 2;
 					if (StackAmount > Game.MaxChaal) {
-						if (!IsMaxLimight) {
+						if (!NoChaalLimit) {
 							StackAmount = Game.MaxChaal;
 						}
 					}
 					MaxValue = StackAmount * 2;
 					if (MaxValue > Game.MaxChaal) {
-						if (!IsMaxLimight) {
+						if (!NoChaalLimit) {
 							MaxValue = Game.MaxChaal;
 						}
 					}
 					if (playerScore > MaxValue) {
-						if (IsMaxLimight) {
+						if (NoChaalLimit) {
 							MaxValue = playerScore;
 						}
 					}
@@ -413,18 +413,18 @@ namespace AssemblyCSharp
 				if (MyChaalType == PlayerDataModel.CHAAL_TYPE_BLIND) {
 					StackAmount = PreviousStack;
 					if (StackAmount > Game.MaxChaal) {
-						if (!IsMaxLimight) {
+						if (!NoChaalLimit) {
 							StackAmount = Game.MaxChaal;
 						}
 					}
 					MaxValue = 2 * StackAmount;
 					if (MaxValue > Game.MaxChaal) {
-						if (!IsMaxLimight) {
+						if (!NoChaalLimit) {
 							MaxValue = Game.MaxChaal;
 						}
 					}
 					if (playerScore > MaxValue) {
-						if (IsMaxLimight) {
+						if (NoChaalLimit) {
 							MaxValue = playerScore;
 						}
 					}
@@ -439,18 +439,18 @@ namespace AssemblyCSharp
 					// stake of 20 and a maximum of 40.
 					StackAmount = PreviousStack * 2;
 					if (StackAmount > Game.MaxChaal) {
-						if (!IsMaxLimight) {
+						if (!NoChaalLimit) {
 							StackAmount = Game.MaxChaal;
 						}
 					}
 					MaxValue = StackAmount * 2;
 					if (MaxValue > Game.MaxChaal) {
-						if (!IsMaxLimight) {
+						if (!NoChaalLimit) {
 							MaxValue = Game.MaxChaal;
 						}
 					}
 					if (playerScore > MaxValue) {
-						if (IsMaxLimight) {
+						if (NoChaalLimit) {
 							MaxValue = playerScore;
 						}
 					}
@@ -474,18 +474,18 @@ namespace AssemblyCSharp
 						}
 					}
 					if (StackAmount > Game.MaxChaal) {
-						if (!IsMaxLimight) {
+						if (!NoChaalLimit) {
 							StackAmount = Game.MaxChaal;
 						}
 					}
 					MaxValue = 2 * StackAmount;
 					if (MaxValue > Game.MaxChaal) {
-						if (!IsMaxLimight) {
+						if (!NoChaalLimit) {
 							MaxValue = Game.MaxChaal;
 						}
 					}
 					if (playerScore > MaxValue) {
-						if (IsMaxLimight) {
+						if (NoChaalLimit) {
 							MaxValue = playerScore;
 						}
 					}
@@ -498,19 +498,19 @@ namespace AssemblyCSharp
 				} else if (MyChaalType == PlayerDataModel.CHAAL_TYPE_SEEN) {
 					StackAmount = PreviousStack;
 					if (StackAmount > Game.MaxChaal) {
-						if (!IsMaxLimight) {
+						if (!NoChaalLimit) {
 							StackAmount = Game.MaxChaal;
 						}
 					}
 					MaxValue = StackAmount * 2;
 					if (MaxValue > Game.MaxChaal) {
-						if (!IsMaxLimight) {
+						if (!NoChaalLimit) {
 							MaxValue = Game.MaxChaal;
 						}
 					}
 
 					if (playerScore > MaxValue) {
-						if (IsMaxLimight) {
+						if (NoChaalLimit) {
 							MaxValue = playerScore;
 						}
 					}
