@@ -11,7 +11,7 @@ namespace AssemblyCSharp
 
     public class TableController : MonoBehaviour
     {
-        bool Status = true;
+        bool FirstPlusPress = true;
 
 
         decimal TempCurrentAmount;
@@ -505,7 +505,7 @@ namespace AssemblyCSharp
         public void ShowChaalAmountView(decimal MaxChal, decimal MinChaal, decimal CurrentChaal)
         {
             Debug.Log("Second!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");
-            Status = true;
+            FirstPlusPress = true;
             MaxChaalAmount = MaxChal;
             MinChaalAmount = MinChaal;
             CurrentChaalAmount = CurrentChaal;
@@ -539,7 +539,7 @@ namespace AssemblyCSharp
 
         /// <summary>
         /// This overload shows the amount view with both the plus and minus buttons disabled. It
-        /// leaves the stored amounts and Status unchanged.
+        /// leaves the stored amounts and FirstPlusPress unchanged.
         /// </summary>
         public void ShowChaalAmountView()
         {
@@ -681,10 +681,10 @@ namespace AssemblyCSharp
                 decimal MaxLimit = MaxChaalAmount;
                 decimal IncrementValue = CurrentAmount * 2;
 
-                // Status is set back to true only in ShowChaalAmountView(decimal, decimal,
+                // FirstPlusPress is set back to true only in ShowChaalAmountView(decimal, decimal,
                 // decimal). The Temp values are therefore captured once per turn, at the first
                 // plus press.
-                if (Status)
+                if (FirstPlusPress)
                 {
                     TempDouble = 0;
                     TempCurrentAmount = CurrentAmount;
@@ -692,7 +692,7 @@ namespace AssemblyCSharp
                     TempDouble = TempCurrentAmount * 2;
                     Debug.Log("TEMPCURRENT " + TempCurrentAmount);
                     Debug.Log("TEMPINC " + TempIncrement);
-                    Status = false;
+                    FirstPlusPress = false;
                 }
 
                 // TempIncrement and TempCurrentAmount are captured together from the same
@@ -1016,24 +1016,24 @@ namespace AssemblyCSharp
         /// frame, so rounding t to one decimal ends the move at roughly 0.95 s. The position is
         /// then snapped onto the target.
         /// </summary>
-        IEnumerator RingAnim(GameObject Object, GameObject SourceRing, GameObject TargetRing)
+        IEnumerator RingAnim(GameObject Ring, GameObject SourceRing, GameObject TargetRing)
         {
             Vector3 Source3 = SourceRing.transform.position;
             Vector3 Target3 = TargetRing.transform.position;
-            Object.transform.position = SourceRing.transform.position;
+            Ring.transform.position = SourceRing.transform.position;
             // The ring is reparented to the source ring's parent, so the copied localScale and
             // localRotation take effect in the same space as the source.
-            Object.transform.parent = SourceRing.transform.parent;
-            Object.transform.localScale = SourceRing.transform.localScale;
-            Object.transform.localRotation = SourceRing.transform.localRotation;
+            Ring.transform.parent = SourceRing.transform.parent;
+            Ring.transform.localScale = SourceRing.transform.localScale;
+            Ring.transform.localRotation = SourceRing.transform.localRotation;
             float StartTime = Time.time;
             while (true)
             {
                 float t = (Time.time - StartTime);
-                Object.transform.position = Vector3.Lerp(Source3, Target3, t);
+                Ring.transform.position = Vector3.Lerp(Source3, Target3, t);
                 double TimeValue = Math.Round(t, 1);
-                if (Object.transform.position == Target3 || TimeValue == 1) {
-                    Object.transform.position = Target3;
+                if (Ring.transform.position == Target3 || TimeValue == 1) {
+                    Ring.transform.position = Target3;
                     yield break;
                 }
                 yield return null;
@@ -1096,19 +1096,19 @@ namespace AssemblyCSharp
             }
         }
 
-        IEnumerator moveBorderDiagonal(GameObject prefab, GameObject source, GameObject target, float alpha, float angle)
+        IEnumerator moveBorderDiagonal(GameObject ring, GameObject source, GameObject target, float alpha, float angle)
         {
 
             Transform targetTransfer = target.transform;
 
-            prefab.transform.position = source.transform.position;
-            prefab.transform.rotation = source.transform.rotation;
+            ring.transform.position = source.transform.position;
+            ring.transform.rotation = source.transform.rotation;
             // SetParent with worldPositionStays false keeps the local values. The world position
             // set above is then overwritten by the first Lerp step.
-            prefab.transform.SetParent(gameObject.transform, false);
+            ring.transform.SetParent(gameObject.transform, false);
 
 
-            GameObject clone = prefab;
+            GameObject clone = ring;
 
             Color color = clone.GetComponent<Image>().color;
             color.a = alpha;
