@@ -1150,7 +1150,7 @@ namespace AssemblyCSharp
             string decimalValue = AmountValue[0];
             previousScore = Convert.ToDecimal(decimalValue);
 
-            SetScore(Convert.ToDecimal(previousScore));
+            SetScore(previousScore);
             SetHammers(Convert.ToInt32(User.Hammer));
 
             // The three state strings are compared exactly, and any other state leaves the panel,
