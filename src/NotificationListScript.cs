@@ -83,7 +83,7 @@ using UnityEngine;
 			for (int i = 0; i < itemCount; i++) {
 				// Entries with no message get no cell.
 				if (!String.IsNullOrEmpty (finaldata [i].Msg)) {
-					GameObject newCell = Instantiate (CellPrefab) as GameObject;
+					GameObject newCell = Instantiate (CellPrefab);
 					this.AddListenerToButton (newCell, i, finaldata [i]);
 					newCell.transform.SetParent (gameObject.transform, false);                      
 			

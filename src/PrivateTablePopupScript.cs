@@ -175,7 +175,7 @@ public class PrivateTablePopupScript : MonoBehaviour
         for (decimal i = System.Convert.ToDecimal(SelectionSlider.minValue); i <= System.Convert.ToDecimal(SelectionSlider.maxValue); i += BootDiffrence)
         {
             SelectionSlider.value = (float)i;
-            GameObject tapeObject = Instantiate(MeasurementTape, ScalBarParent.transform, false) as GameObject;
+            GameObject tapeObject = Instantiate(MeasurementTape, ScalBarParent.transform, false);
             tapeObject.transform.position = new Vector2(SliderHandle.transform.position.x, ScalBarParent.transform.position.y);
             tapeObject.transform.GetChild(0).GetComponent<Text>().text = i.ToString();
         }

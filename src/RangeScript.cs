@@ -52,7 +52,7 @@ public class RangeScript : MonoBehaviour {
 		}
 		//Add List item on layout
 		for (int i = 0; i < itemCount; i++) {
-			GameObject go = Instantiate (CellPrefab) as GameObject;
+			GameObject go = Instantiate (CellPrefab);
 			AddListenerToButton (go, i);
 			// Passing false keeps the prefab's local layout instead of its world position.
 			go.transform.SetParent (this.gameObject.transform, false);

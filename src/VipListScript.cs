@@ -83,7 +83,7 @@ public class VipListScript : MonoBehaviour {
 		}
 		//Add List item on layout
 		for (int i = 0; i < itemCount; i++) {
-			GameObject go = Instantiate (CellPrefab) as GameObject;
+			GameObject go = Instantiate (CellPrefab);
 			AddListenerToButton (go, i);
 			go.transform.SetParent (this.gameObject.transform, false);
 			// Cells must carry a BuyItemScript; the cell prefab is expected to have one.
