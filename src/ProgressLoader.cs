@@ -54,8 +54,7 @@ public class ProgressLoader : MonoBehaviour
         {
             // The dots are rebuilt from the stored message on each tick, so they never pile up and
             // a new message from Show takes effect on the next tick.
-            string ProgressString = ProgressText;
-            ProgressString += new string('.', i);
+            string ProgressString = ProgressText + new string('.', i);
             // Cycles 1, 2, 3 dots, then back to 1.
             if(i == 3)
                 i = 1;
