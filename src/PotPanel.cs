@@ -26,10 +26,9 @@ public class PotPanel : MonoBehaviour
 	{
 		Started = true;
 		SiblingIndex = base.gameObject.GetComponent<RectTransform>().GetSiblingIndex();
-		Animator component = GetComponent<Animator>();
-		PotAnimator = component;
+		PotAnimator = GetComponent<Animator>();
 		// The animator is off until a show, chip or winner animation starts it.
-		component.enabled = false;
+		PotAnimator.enabled = false;
 		Position = base.gameObject.transform.position;
 	}
 
@@ -111,17 +110,17 @@ public class PotPanel : MonoBehaviour
 		}
 	}
 
-	private void ResetAlpha(Image Object)
+	private void ResetAlpha(Image image)
 	{
-		Color color = Object.color;
+		Color color = image.color;
 		color.a = 1f;
-		Object.color = color;
+		image.color = color;
 	}
 
-	private void ResetAlpha(Text Object)
+	private void ResetAlpha(Text text)
 	{
-		Color color = Object.color;
+		Color color = text.color;
 		color.a = 1f;
-		Object.color = color;
+		text.color = color;
 	}
 }
