@@ -82,27 +82,26 @@ using AssemblyCSharp;
             print("GameControllerExample:HandleNotificationReceived: " + message);
             print("displayType: " + notification.displayType);
 
-            Dictionary<string, object> groupData = payload.additionalData;
+            Dictionary<string, object> additionalData = payload.additionalData;
 
-            if (groupData == null)
+            if (additionalData == null)
             {
                 Debug.Log("[HandleNotificationReceived] Additional Data == null");
                 return;
             }
 
-            Debug.Log("[HandleNotificationReceived] message " + message + "" + ", additionalData: " + Json.Serialize(groupData));
+            Debug.Log("[HandleNotificationReceived] message " + message + "" + ", additionalData: " + Json.Serialize(additionalData));
 
-            Dictionary<string, object> data = payload.additionalData;
-            object Data;
-            if (!data.TryGetValue("logout", out Data) || Data == null)
+            object logout;
+            if (!additionalData.TryGetValue("logout", out logout) || logout == null)
             {
                 return;
             }
 
 
-            Debug.Log("Notification Data  " + Data.ToString() + "    message " + message);
+            Debug.Log("Notification Data  " + logout.ToString() + "    message " + message);
 
-            string value = Data.ToString();
+            string value = logout.ToString();
             if (!String.IsNullOrEmpty(value) && value.Equals("true"))
             {
                 // The string value itself becomes the sender of the notification.
