@@ -59,8 +59,8 @@ public class SettingsPopup : MonoBehaviour
         {
             // A click sound plays first in both branches, and again after turning sound back on.
             SoundManager.instance.StartAudioClickSound();
-            int soundCount = PlayerConfig.GetSoundata();
-            if (soundCount == 1)
+            int soundSetting = PlayerConfig.GetSoundata();
+            if (soundSetting == 1)
             {
 
                 Texture2D texture = Resources.Load("notification1") as Texture2D;
@@ -87,8 +87,8 @@ public class SettingsPopup : MonoBehaviour
         btnVibrate.onClick.AddListener(() =>
         {
             SoundManager.instance.StartAudioClickSound();
-            int vibSound = PlayerConfig.GetVibrationData();
-            if (vibSound == 1)
+            int vibrationSetting = PlayerConfig.GetVibrationData();
+            if (vibrationSetting == 1)
             {
 
                 Texture2D texture = Resources.Load("notification1") as Texture2D;
@@ -164,9 +164,9 @@ public class SettingsPopup : MonoBehaviour
     /// </summary>
     public void CheckDefault()
     {
-        int soundCount = PlayerConfig.GetSoundata();
+        int soundSetting = PlayerConfig.GetSoundata();
 
-        if (soundCount != 1)
+        if (soundSetting != 1)
         {
 
             Texture2D texture = Resources.Load("notification1") as Texture2D;
@@ -182,8 +182,8 @@ public class SettingsPopup : MonoBehaviour
             btnSound.tag = "0";
         }
 
-        int vibSound = PlayerConfig.GetVibrationData();
-        if (vibSound != 1)
+        int vibrationSetting = PlayerConfig.GetVibrationData();
+        if (vibrationSetting != 1)
         {
 
             Texture2D texture = Resources.Load("notification1") as Texture2D;
