@@ -50,16 +50,16 @@ public class VipListScript : MonoBehaviour {
 			list.Clear ();
 		}
 		// args must be a GetBuyPlan array; any other type throws here.
-		var newsToShow = (JsonData.JsonUtils.GetBuyPlan[] )args;
-		Debug.Log ("Plan Count"+newsToShow.Length);
-		for (int i = 0; i < newsToShow.Length; i++) 
+		var plans = (JsonData.JsonUtils.GetBuyPlan[] )args;
+		Debug.Log ("Plan Count"+plans.Length);
+		for (int i = 0; i < plans.Length; i++) 
 		{
 			// Store keys are kept in the same order as cells, so a cell index maps to its product.
-			PurchageListlist.Add (newsToShow[i].StoreKey);
+			PurchageListlist.Add (plans[i].StoreKey);
 		}
 		// Purchasing is initialised with the new keys before any cell can be clicked.
-		IAPPurchaser.Instance.InitializePurchasing (PurchageListlist,newsToShow);
-		itemCount = newsToShow.Length;
+		IAPPurchaser.Instance.InitializePurchasing (PurchageListlist,plans);
+		itemCount = plans.Length;
 		#pragma warning disable
 		// Fewer than three plans use one row and a fixed height of 810.
 		if (itemCount < columCount) {
@@ -88,7 +88,7 @@ public class VipListScript : MonoBehaviour {
 			go.transform.SetParent (this.gameObject.transform, false);
 			// Cells must carry a BuyItemScript; the cell prefab is expected to have one.
 			BuyItemScript script = go.GetComponent<BuyItemScript> ();
-			script.SetDetailOfOffer (newsToShow[i]);
+			script.SetDetailOfOffer (plans[i]);
 			list.Add (go);
 		}
 
