@@ -73,18 +73,18 @@ public class InvitePopup : MonoBehaviour {
     /// </summary>
     public void SendInboxReadStatusData(object sender, object args)
     {
-        var obj = (JsonData.JsonUtils.InviteData)args;
-        OfferCoinText.text = obj.InviteeCoins;
-        OfferHammerText.text = obj.InviteeHammer;
-        InviteCoinText.text = obj.InvitorCoins;
-        ReffralCodeText.text = obj.RefferCode;
+        var inviteData = (JsonData.JsonUtils.InviteData)args;
+        OfferCoinText.text = inviteData.InviteeCoins;
+        OfferHammerText.text = inviteData.InviteeHammer;
+        InviteCoinText.text = inviteData.InvitorCoins;
+        ReffralCodeText.text = inviteData.RefferCode;
     }
 
     public void SetInviteData()
     {
-        CommonUserData obj = PlayerConfig.GetCommonUserData();
+        CommonUserData commonData = PlayerConfig.GetCommonUserData();
         // Only the first entry is used; an empty or null invitedate array throws here.
-        JsonData.JsonUtils.InviteData inviteData = obj.invitedate[0];
+        JsonData.JsonUtils.InviteData inviteData = commonData.invitedate[0];
         OfferCoinText.text = inviteData.InviteeCoins;
         OfferHammerText.text = inviteData.InviteeHammer;
         InviteCoinText.text = inviteData.InvitorCoins;
