@@ -109,8 +109,8 @@ public class PrivateTablePopupScript : MonoBehaviour
         var PlayerData = PlayerConfig.GetPlayerData();
         var playerScore = Convert.ToDecimal(PlayerData.Score);
 
-        JsonData.JsonUtils.CommonUserDataPojo obj = PlayerConfig.GetCommonData();
-        JsonData.JsonUtils.Bootsetting[] bootsetting = obj.bootsetting;
+        JsonData.JsonUtils.CommonUserDataPojo commonData = PlayerConfig.GetCommonData();
+        JsonData.JsonUtils.Bootsetting[] bootsetting = commonData.bootsetting;
 
         // Reads the label, not the slider, so the check uses the last value written by
         // SliderButtonUp or SetupSliderRange; non-numeric text throws.
@@ -162,8 +162,8 @@ public class PrivateTablePopupScript : MonoBehaviour
 
     public void SetupSliderRange()
     {
-        JsonData.JsonUtils.CommonUserDataPojo obj = PlayerConfig.GetCommonData();
-        JsonData.JsonUtils.Bootsetting[] bootsetting = obj.bootsetting;
+        JsonData.JsonUtils.CommonUserDataPojo commonData = PlayerConfig.GetCommonData();
+        JsonData.JsonUtils.Bootsetting[] bootsetting = commonData.bootsetting;
 
         SelectionSlider.minValue = (float)System.Convert.ToDecimal(bootsetting[0].MinBoot);
         SelectionSlider.maxValue = (float)System.Convert.ToDecimal(bootsetting[0].MaxBoot);
