@@ -11,9 +11,9 @@ public class NotificationListItemScript : MonoBehaviour
 
     }
 
-    public void SetDetailOfOffer(JsonData.JsonUtils.InboxData plane, int Possition)
+    public void SetDetailOfOffer(JsonData.JsonUtils.InboxData entry, int Possition)
     {
         // Possition is zero based, so index 0 shows as "1. ".
-        Message.text = (Possition + 1) + ". " + plane.Msg;
+        Message.text = (Possition + 1) + ". " + entry.Msg;
     }
 }
