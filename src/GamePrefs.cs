@@ -33,9 +33,7 @@ public class GamePrefs : MonoBehaviour {
     {
         // Returns an empty string when nothing has been saved yet, so callers must treat "" as not
         // logged in through Facebook.
-        string FacebookId = PlayerPrefs.GetString("FacebookId", string.Empty);
-
-        return FacebookId;
+        return PlayerPrefs.GetString("FacebookId", string.Empty);
     }
 
     public static void saveUserEmail(string email)
@@ -46,9 +44,7 @@ public class GamePrefs : MonoBehaviour {
 
     public static string getUserEmail()
     {
-        string Email = PlayerPrefs.GetString("Email", string.Empty);
-
-        return Email;
+        return PlayerPrefs.GetString("Email", string.Empty);
     }
 
 
@@ -61,9 +57,7 @@ public class GamePrefs : MonoBehaviour {
 
     public static string getUserName()
     {
-        string Name = PlayerPrefs.GetString("Name", string.Empty);
-
-        return Name;
+        return PlayerPrefs.GetString("Name", string.Empty);
     }
 
     public static void saveUserProfilePicUrl(string userProfilePicUrl)
@@ -74,9 +68,7 @@ public class GamePrefs : MonoBehaviour {
 
     public static string getUserProfilePicUrl()
     {
-        string Pic = PlayerPrefs.GetString("Pic", string.Empty);
-
-        return Pic;
+        return PlayerPrefs.GetString("Pic", string.Empty);
     }
 
     public static void saveFacebookAccessToken(string facebookAccessToken)
@@ -87,9 +79,7 @@ public class GamePrefs : MonoBehaviour {
 
     public static string getFacebookAccessToken()
     {
-        string FacebookToken = PlayerPrefs.GetString("FacebookToken", string.Empty);
-
-        return FacebookToken;
+        return PlayerPrefs.GetString("FacebookToken", string.Empty);
     }
 
     public static void saveUniqueDeviceIdentifier(string deviceUniqueIdentifier)
@@ -100,9 +90,7 @@ public class GamePrefs : MonoBehaviour {
 
     public static string getUniqueDeviceIdentifier()
     {
-        string DeviceId = PlayerPrefs.GetString("DeviceId", string.Empty);
-
-        return DeviceId;
+        return PlayerPrefs.GetString("DeviceId", string.Empty);
     }
 
     public static void savePlatformName(string platformName)
@@ -113,9 +101,7 @@ public class GamePrefs : MonoBehaviour {
 
     public static string getPlatformName()
     {
-        string DeviceType = PlayerPrefs.GetString("DeviceType", string.Empty);
-
-        return DeviceType;
+        return PlayerPrefs.GetString("DeviceType", string.Empty);
     }
 
 
@@ -132,9 +118,7 @@ public class GamePrefs : MonoBehaviour {
 
     public static string getScore()
     {
-        string Points = PlayerPrefs.GetString("Points", string.Empty);
-
-        return Points;
+        return PlayerPrefs.GetString("Points", string.Empty);
     }
 
     /// <summary>
@@ -148,9 +132,7 @@ public class GamePrefs : MonoBehaviour {
 
     public static string getHammer()
     {
-        string Hammer = PlayerPrefs.GetString("Hammer", string.Empty);
-
-        return Hammer;
+        return PlayerPrefs.GetString("Hammer", string.Empty);
     }
 
     public static void saveUserId(string userId)
@@ -161,9 +143,7 @@ public class GamePrefs : MonoBehaviour {
 
     public static string getUserId()
     {
-        string UserId = PlayerPrefs.GetString("UserId", string.Empty);
-
-        return UserId;
+        return PlayerPrefs.GetString("UserId", string.Empty);
 
     }
 
@@ -178,9 +158,7 @@ public class GamePrefs : MonoBehaviour {
 
     public static string getIsGuest()
     {
-        string IsGuest = PlayerPrefs.GetString("IsGuest", string.Empty);
-
-        return IsGuest;
+        return PlayerPrefs.GetString("IsGuest", string.Empty);
     }
 
     public static void saveCreateDate(string date)
@@ -191,9 +169,7 @@ public class GamePrefs : MonoBehaviour {
 
     public static string getCreateDate()
     {
-        string CreateDate = PlayerPrefs.GetString("CreateDate", string.Empty);
-
-        return CreateDate;
+        return PlayerPrefs.GetString("CreateDate", string.Empty);
     }
 
     /// <summary>
@@ -207,9 +183,7 @@ public class GamePrefs : MonoBehaviour {
 
     public static string  getLevel()
     {
-        string level = PlayerPrefs.GetString("Level", string.Empty);
-
-        return level;
+        return PlayerPrefs.GetString("Level", string.Empty);
     }
 
 
