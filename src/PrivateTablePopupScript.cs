@@ -150,10 +150,10 @@ public class PrivateTablePopupScript : MonoBehaviour
 
     public void SliderButtonUp()
     {
-        decimal temp = (decimal)SelectionSlider.value;
+        decimal sliderValue = (decimal)SelectionSlider.value;
         // Snaps to the nearest multiple of BootDiffrence, e.g. 730 with a step of 100 becomes 700;
         // a zero step throws DivideByZeroException.
-        decimal result = Math.Round(temp / BootDiffrence) * BootDiffrence;
+        decimal result = Math.Round(sliderValue / BootDiffrence) * BootDiffrence;
 
         // The int cast drops any fraction, so fractional steps do not survive.
         SelectionSlider.value = (int)result;
