@@ -109,8 +109,8 @@ public class PrivateTablePopupScript : MonoBehaviour
         var PlayerData = PlayerConfig.GetPlayerData();
         var playerScore = Convert.ToDecimal(PlayerData.Score);
 
-        JsonData.JsonUtils.CommonUserDataPojo obj = PlayerConfig.GetCommonData();
-        JsonData.JsonUtils.Bootsetting[] bootsetting = obj.bootsetting;
+        JsonData.JsonUtils.CommonUserDataPojo commonData = PlayerConfig.GetCommonData();
+        JsonData.JsonUtils.Bootsetting[] bootsetting = commonData.bootsetting;
 
         // Reads the label, not the slider, so the check uses the last value written by
         // SliderButtonUp or SetupSliderRange; non-numeric text throws.
@@ -150,10 +150,10 @@ public class PrivateTablePopupScript : MonoBehaviour
 
     public void SliderButtonUp()
     {
-        decimal temp = (decimal)SelectionSlider.value;
+        decimal sliderValue = (decimal)SelectionSlider.value;
         // Snaps to the nearest multiple of BootDiffrence, e.g. 730 with a step of 100 becomes 700;
         // a zero step throws DivideByZeroException.
-        decimal result = Math.Round(temp / BootDiffrence) * BootDiffrence;
+        decimal result = Math.Round(sliderValue / BootDiffrence) * BootDiffrence;
 
         // The int cast drops any fraction, so fractional steps do not survive.
         SelectionSlider.value = (int)result;
@@ -162,8 +162,8 @@ public class PrivateTablePopupScript : MonoBehaviour
 
     public void SetupSliderRange()
     {
-        JsonData.JsonUtils.CommonUserDataPojo obj = PlayerConfig.GetCommonData();
-        JsonData.JsonUtils.Bootsetting[] bootsetting = obj.bootsetting;
+        JsonData.JsonUtils.CommonUserDataPojo commonData = PlayerConfig.GetCommonData();
+        JsonData.JsonUtils.Bootsetting[] bootsetting = commonData.bootsetting;
 
         SelectionSlider.minValue = (float)System.Convert.ToDecimal(bootsetting[0].MinBoot);
         SelectionSlider.maxValue = (float)System.Convert.ToDecimal(bootsetting[0].MaxBoot);
@@ -175,7 +175,7 @@ public class PrivateTablePopupScript : MonoBehaviour
         for (decimal i = System.Convert.ToDecimal(SelectionSlider.minValue); i <= System.Convert.ToDecimal(SelectionSlider.maxValue); i += BootDiffrence)
         {
             SelectionSlider.value = (float)i;
-            GameObject tapeObject = Instantiate(MeasurementTape, ScalBarParent.transform, false) as GameObject;
+            GameObject tapeObject = Instantiate(MeasurementTape, ScalBarParent.transform, false);
             tapeObject.transform.position = new Vector2(SliderHandle.transform.position.x, ScalBarParent.transform.position.y);
             tapeObject.transform.GetChild(0).GetComponent<Text>().text = i.ToString();
         }
