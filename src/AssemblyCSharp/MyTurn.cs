@@ -86,8 +86,8 @@ namespace AssemblyCSharp
 			if ((activePlayers.Count >= 3) && 
 				(previousPlayerPosition != -1) && 
 				(previousPlayerPosition != PlayerPosition) && 
-				(firstPlayer.ChaalType == 1) && 
-				(secondPlayer.ChaalType == 1)) {
+				(firstPlayer.ChaalType == PlayerDataModel.CHAAL_TYPE_SEEN) && 
+				(secondPlayer.ChaalType == PlayerDataModel.CHAAL_TYPE_SEEN)) {
 				this.ForcedSideShow = true;
 				this.TableController.ShowShowButton (true);
 				this.TableController.ShowHammerView ();
@@ -230,8 +230,8 @@ namespace AssemblyCSharp
 			if ((activePlayers.Count >= 3) && 
 				(previousPlayerPosition != -1) && 
 				(previousPlayerPosition != PlayerPosition) && 
-				(playerController.ChaalType == 1) && 
-				(secondPlayer.ChaalType == 1)) {
+				(playerController.ChaalType == PlayerDataModel.CHAAL_TYPE_SEEN) && 
+				(secondPlayer.ChaalType == PlayerDataModel.CHAAL_TYPE_SEEN)) {
 				this.ForcedSideShow = true;
 				this.TableController.ShowShowButton (true);
 				this.TableController.ShowHammerView ();
@@ -267,8 +267,8 @@ namespace AssemblyCSharp
 			if ((activePlayers.Count >= 3) && 
 				(previousPlayerPosition != -1) && 
 				(previousPlayerPosition != PlayerPosition) && 
-				(playerController.ChaalType == 1) && 
-				(secondPlayer.ChaalType == 1)) {
+				(playerController.ChaalType == PlayerDataModel.CHAAL_TYPE_SEEN) && 
+				(secondPlayer.ChaalType == PlayerDataModel.CHAAL_TYPE_SEEN)) {
 				this.ForcedSideShow = true;
 				this.TableController.ShowShowButton (true);
 				this.TableController.ShowHammerView ();
@@ -630,7 +630,7 @@ namespace AssemblyCSharp
 		void ShowEvent(object sender, object args) {
 			
 			PlayerController firstPlayer = this.PlayerContainer.Get(this.PlayerContainer.GetMePlayer().GlobalPosition);
-			if (firstPlayer.PlayerType != 1) {
+			if (firstPlayer.PlayerType != PlayerType.PACK) {
 				if (this.AllowButtonClick == false) {
 					return;
 				}

@@ -917,14 +917,14 @@ namespace AssemblyCSharp
         public virtual void SeeCard()
         {
             ShowCardsSeenObject();
-            ChaalType = 1;
+            ChaalType = PlayerDataModel.CHAAL_TYPE_SEEN;
             StartSeenCardAnimation();
         }
 
         public virtual void SeeCardJoker()
         {
             ShowCardsSeenObject();
-            ChaalType = 1;
+            ChaalType = PlayerDataModel.CHAAL_TYPE_SEEN;
             StartSeenCardAnimation();
         }
 
@@ -1166,13 +1166,13 @@ namespace AssemblyCSharp
                     if (this is MyPlayerController)
                     {
                         HideSeeCardsButton();
-                        ChaalType = 1;
+                        ChaalType = PlayerDataModel.CHAAL_TYPE_SEEN;
                         ShowCardsValues();
                     }
                     else
                     {
                         ShowCardsSeenObject();
-                        ChaalType = 1;
+                        ChaalType = PlayerDataModel.CHAAL_TYPE_SEEN;
                     }
                 }
                 else
@@ -1210,20 +1210,20 @@ namespace AssemblyCSharp
             PlayerName.text = Name;
 
             // ChaalType 1 is the value SeeCard and SeeCardJoker set when cards have been seen.
-            if (ChaalType == 1)
+            if (ChaalType == PlayerDataModel.CHAAL_TYPE_SEEN)
             {
                 ShowCardsSeenObject();
             }
 
             // PlayerType 1 shows the pack marker plus the disabled look, and PlayerType 2 shows
             // only the disabled look, matching the Pack and InActive branches of RestorePlayer.
-            if (PlayerType == 1)
+            if (PlayerType == (int)PlayerTypeEnum.PACK)
             {
                 ShowPackObject();
                 GetComponent<DisabledState>().DeActiveState();
 
             }
-            else if (PlayerType == 2)
+            else if (PlayerType == (int)PlayerTypeEnum.GUEST)
             {
                 GetComponent<DisabledState>().DeActiveState();
             }

@@ -458,7 +458,7 @@ namespace AssemblyCSharp
             SoundManager.instance.StartAudioSeenByOtherSound();
 
             PlayerController Player = PlayerContainer.Get(PlayerPosition);
-            Player.ChaalType = 1;
+            Player.ChaalType = PlayerDataModel.CHAAL_TYPE_SEEN;
 
             if (GameType == GameType.JOKER_TABLE)
             {
