@@ -36,7 +36,7 @@ namespace AssemblyCSharp
         [HideInInspector]
         public bool BotsReady;
 
-        private string Gametype = "Active";
+        private string PlayerState = "Active";
         [HideInInspector]
         public Dictionary<int, PlayerDataModel> Bots = new Dictionary<int, PlayerDataModel>();
         private PhotonManager PhotonInstance;
@@ -1005,7 +1005,7 @@ namespace AssemblyCSharp
                 case PhotonEventCodes.NORMAL_PLAYER_START:
                 {
                         
-                        Gametype = "Active";
+                        PlayerState = "Active";
                         TableController.HideChaalAmountView ();
                         State CurState = base.CurrentState;
                         if (CurState is HiddenState || CurState is NextGameWaitState)
@@ -1096,7 +1096,7 @@ namespace AssemblyCSharp
 
                         Debug.Log("GUEST_PLAYER_START!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!" + content);
 
-                    Gametype = UsersData.PlayerState;
+                    PlayerState = UsersData.PlayerState;
                        
                         if (!PlayerContainer.ContainsPhotonID(UsersData.ActorNr))
                         {
@@ -1148,8 +1148,8 @@ namespace AssemblyCSharp
 
                         int PlayerLocalPosition = PlayerContainer.GetLocalPosition(Data.Position);
                         PlayerController LocalPlayer = PlayerContainer.Get(PlayerContainer.GetMePlayer().GlobalPosition);
-                        Debug.Log("Gametype!!!!!!!!!!!!!!!!!!!!!" + Gametype);
-                        if(Gametype=="Active")
+                        Debug.Log("Gametype!!!!!!!!!!!!!!!!!!!!!" + PlayerState);
+                        if(PlayerState=="Active")
                         {
                         if (PlayerLocalPosition == PlayerContainer.GetMePlayer().LocalPosition)
                         {
@@ -1231,7 +1231,7 @@ namespace AssemblyCSharp
                  
                         Game.PackedPlayerPosition = Data.Position;
 
-                        Gametype = "InActive";
+                        PlayerState = "InActive";
                         ChangeState<PackState>();
 
                 }
